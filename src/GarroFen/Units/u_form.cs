@@ -1,0 +1,37 @@
+namespace u_form.Units
+{
+	using Borland.Delphi;
+	using u_input.Units;
+	using Borland.Vcl.Units;
+	using u_load.Units;
+	using u_astar.Units;
+	using u_briveria.Units;
+	using u_resennemi.Units;
+	using u_elvaza.Units;
+	using u_mesh.Units;
+	using u_engine.Units;
+	using u_menu.Units;
+	using u_ia.Units;
+	using u_player.Units;
+	using u_gamemenu.Units;
+	using u_chatform.Units;
+	using u_menu_in_game.Units;
+	using u_timer.Units;
+	using u_server.Units;
+	using u_senar.Units;
+	
+	public sealed class u_form
+	{
+		static u_form() {
+			InitializeForm();
+		}
+		
+		public static void InitializeForm() {
+		}
+		
+		private sealed class FormData
+		{
+			private c_form c_form ;
+		}
+	}
+}

@@ -1,0 +1,23 @@
+namespace u_resennemi.Units
+{
+    public sealed class u_resennemi
+    {
+        static u_resennemi()
+        {
+            ReservedHookF();
+        }
+        
+        public static void ReservedHookF()
+        {
+        }
+        
+        private sealed class EnemyResourceFields
+        {
+            private r_ennemi r_ennemi;
+            
+            private r_ennemi[] t_ennemi;
+            
+            private c_res_ennemi c_res_ennemi;
+        }
+    }
+}

@@ -1,0 +1,89 @@
+using System;
+using System.Windows.Forms;
+using System.Runtime.InteropServices;
+using Microsoft.DirectX;
+using Microsoft.DirectX.Direct3D;
+using Microsoft.DirectX.DirectInput;
+using Microsoft.DirectX.AudioVideoPlayback;
+using Microsoft.DirectX.DirectSound;
+using Borland.Delphi;
+using Borland.Vcl;
+
+namespace u_timer
+{
+    [TUnitNameAttribute("u_timer")]
+    public partial class C_timer
+    {
+        internal uint temps_dep;
+        internal uint temps_lat;
+
+        public void Arm(uint lat)
+        {
+            this.temps_dep = (uint)Borland.Vcl.Units.Windows.GetCurrentTime();
+            this.temps_lat = lat;
+        }
+
+        public bool ConsumeExpired()
+        {
+            bool Result;
+            Result = false;
+            if (Borland.Vcl.Units.Windows.GetCurrentTime() - this.temps_dep >= this.temps_lat)
+            {
+                Result = true;
+                this.temps_dep = (uint)Borland.Vcl.Units.Windows.GetCurrentTime();
+            }
+            return Result;
+        }
+        public void Free()
+        {
+            TObjectHelper.Free(this);
+        }
+        public ClassFactoryBase ClassType()
+        {
+            return TObjectHelper.ClassType(this);
+        }
+        [TMethodAttribute(4u)]
+        static public string ClassName(TimerFactory Self)
+        {
+            return TObjectHelper.ClassName(Self);
+        }
+        [TMethodAttribute(4u)]
+        static public bool ClassNameIs(TimerFactory Self, [In] string Name)
+        {
+            return TObjectHelper.ClassNameIs(Self, Name);
+        }
+        [TMethodAttribute(4u)]
+        static public ClassFactoryBase ClassParent(TimerFactory Self)
+        {
+            return TObjectHelper.ClassParent(Self);
+        }
+        [TMethodAttribute(4u)]
+        static public Type ClassInfo(TimerFactory Self)
+        {
+            return TObjectHelper.ClassInfo(Self);
+        }
+        [TMethodAttribute(4u)]
+        static public bool InheritsFrom(TimerFactory Self, ClassFactoryBase AClass)
+        {
+            return TObjectHelper.InheritsFrom(Self, AClass);
+        }
+        [TMethodAttribute(4u)]
+        static public System.Reflection.MemberInfo MethodAddress(TimerFactory Self, [In] string AName)
+        {
+            return TObjectHelper.MethodAddress(Self, AName);
+        }
+        [TMethodAttribute(4u)]
+        static public string MethodName(TimerFactory Self, System.Reflection.MemberInfo ACode)
+        {
+            return TObjectHelper.MethodName(Self, ACode);
+        }
+        public object FieldAddress([In] string AName)
+        {
+            return TObjectHelper.FieldAddress(this, AName);
+        }
+        public void Dispatch(ref object Message)
+        {
+            TObjectHelper.Dispatch(this, ref Message);
+        }
+    }
+}
