@@ -389,15 +389,15 @@ namespace u_briveria.Units
                                             else
                                             {
                                                 f = " quete terminer vous recever: " + dialog.tabdial[c].dial + " xp" + "\n";
-                                                u_engine.Units.u_engine.myplayer.carac.xp.actuel += SysUtils.StrToInt(dialog.tabdial[c].dial);
-                                                while (u_engine.Units.u_engine.myplayer.carac.xp.stuff <= u_engine.Units.u_engine.myplayer.carac.xp.actuel)
+                                                u_engine.Units.u_engine.myplayer.carac.Experience.actuel += SysUtils.StrToInt(dialog.tabdial[c].dial);
+                                                while (u_engine.Units.u_engine.myplayer.carac.Experience.stuff <= u_engine.Units.u_engine.myplayer.carac.Experience.actuel)
                                                 {
-                                                    u_engine.Units.u_engine.myplayer.carac.xp.actuel -= u_engine.Units.u_engine.myplayer.carac.xp.stuff;
+                                                    u_engine.Units.u_engine.myplayer.carac.Experience.actuel -= u_engine.Units.u_engine.myplayer.carac.Experience.stuff;
                                                     u_engine.Units.u_engine.myplayer.carac.niveau.actuel += 1;
-                                                    u_engine.Units.u_engine.myplayer.carac.xp.stuff = (int)Borland.Delphi.Units.System.__nc995c433d07adee8dfab3c3e(1.5 * u_engine.Units.u_engine.myplayer.carac.xp.stuff);
+                                                    u_engine.Units.u_engine.myplayer.carac.Experience.stuff = (int)Borland.Delphi.Units.System.__nc995c433d07adee8dfab3c3e(1.5 * u_engine.Units.u_engine.myplayer.carac.Experience.stuff);
                                                     u_engine.Units.u_engine.myplayer.particle.add_part_lvlup(100, u_engine.Units.u_engine.myplayer.get_x(), u_engine.Units.u_engine.myplayer.get_y(), u_engine.Units.u_engine.myplayer.get_x(), u_engine.Units.u_engine.myplayer.get_x());
-                                                    u_engine.Units.u_engine.myplayer.carac.vie.actuel = (int)(Borland.Delphi.Units.System.__nc995c433d07adee8dfab3c3e(u_engine.Units.u_engine.myplayer.carac.vie.stuff * 1.3) - u_engine.Units.u_engine.myplayer.carac.vie.stuff + u_engine.Units.u_engine.myplayer.carac.vie.actuel);
-                                                    u_engine.Units.u_engine.myplayer.carac.vie.stuff = (int)Borland.Delphi.Units.System.__nc995c433d07adee8dfab3c3e(u_engine.Units.u_engine.myplayer.carac.vie.stuff * 1.3);
+                                                    u_engine.Units.u_engine.myplayer.carac.Life.actuel = (int)(Borland.Delphi.Units.System.__nc995c433d07adee8dfab3c3e(u_engine.Units.u_engine.myplayer.carac.Life.stuff * 1.3) - u_engine.Units.u_engine.myplayer.carac.Life.stuff + u_engine.Units.u_engine.myplayer.carac.Life.actuel);
+                                                    u_engine.Units.u_engine.myplayer.carac.Life.stuff = (int)Borland.Delphi.Units.System.__nc995c433d07adee8dfab3c3e(u_engine.Units.u_engine.myplayer.carac.Life.stuff * 1.3);
                                                     q_or_not = false;
                                                     u_engine.Units.u_engine.mymesh.TileGrid[u_engine.Units.u_engine.myplayer.etage][NpcX][NpcY].script = "<quest>vous avez deja fait cette quete</quest>";
                                                 }

@@ -368,3 +368,19 @@ namespace u_engine
         }
     }
 }
+
+namespace u_engine.Units
+{
+    public sealed class u_engine
+    {
+        public static u_form.c_form myform;
+        public static u_player.c_player myplayer;
+        public static u_mesh.c_mesh mymesh;
+        public static u_ia.C_ennemis myennemis;
+        public static u_menu.c_menu mymenu;
+        public static u_menu_in_game.c_menu_in_game mymenu_in_game;
+        public static u_gamemenu.c_gamemenu mygamemenu;
+        public static u_elvaza.c_elvaza myelvaza;
+        public static u_senar.c_senar mysenar;
+    }
+}

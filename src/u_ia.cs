@@ -11,6 +11,7 @@ using Borland.Vcl;
 
 namespace u_ia
 {
+    public class EnemyFactory : ClassFactoryBase { }
     [TUnitNameAttribute("u_ia")]
     public partial class C_ennemi
     {

@@ -651,3 +651,10 @@ namespace u_server {
 		}
 	}
 }
+
+namespace u_server.Units
+{
+    public sealed class u_server
+    {
+    }
+}

@@ -48,6 +48,11 @@ namespace u_sound
 			Dsbuffer.Dispose();
 		}
 		
+		public void Free()
+		{
+			dispose();
+		}
+		
 		public void entendre(Boolean _bool)
 		{
 			actif = _bool;

@@ -11,6 +11,7 @@ using Borland.Vcl;
 
 namespace u_timer
 {
+    public class TimerFactory : ClassFactoryBase { }
     [TUnitNameAttribute("u_timer")]
     public partial class C_timer
     {
@@ -34,6 +35,8 @@ namespace u_timer
             }
             return Result;
         }
+        public void init(uint lat) { Arm(lat); }
+        public bool test() { return ConsumeExpired(); }
         public void Free()
         {
             TObjectHelper.Free(this);

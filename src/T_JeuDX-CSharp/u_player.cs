@@ -588,5 +588,9 @@ namespace u_player {
         public virtual void InitParticles(Microsoft.DirectX.Direct3D.Device dev) {
             this.particle = new u_partic.TParticle(dev);
         }
+        
+        public void Free() {
+            Borland.Delphi.TObjectHelper.Free(this);
+        }
     }
 }

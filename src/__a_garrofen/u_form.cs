@@ -5,10 +5,6 @@ using System.Windows.Forms;
 using Borland.Delphi;
 using Borland.Vcl;
 namespace u_form {
-	namespace Units {
-		public class u_form {
-		}
-	}
 	[TUnitName("u_form")]
 	public class c_form : System.Windows.Forms.Form {
 		public double Pitch;
@@ -26,6 +22,7 @@ namespace u_form {
 		public bool pclick;
 		public Microsoft.DirectX.Direct3D.PresentParameters presentparam;
 		public Microsoft.DirectX.Direct3D.Device Device3D;
+		public Microsoft.DirectX.Direct3D.Device _3D_device => Device3D;
 		public int _height;
 		public int _width;
 		public bool suppr;

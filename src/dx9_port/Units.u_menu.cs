@@ -8,6 +8,7 @@ using System;
 
 namespace u_menu
 {
+    public class GameMenuFactory : ClassFactoryBase { }
     [TUnitName("u_menu")]
     public partial class c_menu
     {

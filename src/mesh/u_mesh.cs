@@ -24,6 +24,8 @@ namespace u_mesh
         public Microsoft.DirectX.Direct3D.Texture Texture;
     }
     [TUnitNameAttribute("u_mesh")]
+    public enum t_statut { statique, dynamique, conteneur }
+    [TUnitNameAttribute("u_mesh")]
     public struct t_stat_coor_obj_map
     {
         public t_statut statut;
@@ -31,6 +33,7 @@ namespace u_mesh
         public int position_j;
     }
 
+    public class MeshFactory : ClassFactoryBase { }
     [TUnitNameAttribute("u_mesh")]
     public partial class c_mesh
     {
@@ -44,6 +47,10 @@ namespace u_mesh
         public int nbretage;
         public t_object[][] ObjectGrid;
         public bool map_ok;
+        public ref objet_map[][][] map1 => ref TileGrid;
+        public ref t_object[][] map2 => ref ObjectGrid;
+        public int nbrobj => ObjectCount;
+        public tdepart dep_eta() { return GetStartPoint(); }
 
         public tmesh[] tab_mesh;
         public Fmesh plop;

@@ -16,6 +16,7 @@ using u_engine.Units;
 
 namespace u_camera
 {
+   public class GameCameraFactory : ClassFactoryBase { }
    [TUnitNameAttribute("u_camera")]
    public partial class c_camera 
    {
@@ -122,7 +123,7 @@ namespace u_camera
       }
       #region Instance fields
       internal c_Input myinput;
-      internal Form myform;
+      internal Form myform = u_engine.Units.u_engine.myform;
       internal u_form.c_form FormHost;
       #endregion
    }

@@ -9,6 +9,7 @@ using Borland.Delphi.Units;
 
 namespace u_input
 {
+   public class GameInputFactory : ClassFactoryBase { }
    [TUnitName("u_input")]
    public partial class c_Input
    {
@@ -18,7 +19,8 @@ namespace u_input
       public MouseState MouseState;
       public enum KeyMode : byte
       {
-         None = 0
+         None = 0,
+         kdKeyboard = 1
       }
       
       [TIdentifier("KeyandmouseCreate")]

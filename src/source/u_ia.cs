@@ -1,7 +1,6 @@
 using System.Runtime.InteropServices;
 
 using Borland.Delphi;
-using u_objets.Units;
 
 
 

@@ -12,6 +12,7 @@ namespace u_partic
   [TUnitName("u_partic")]
   public partial class TParticle : IDisposable
   {
+    public class ClassHandle : ClassFactoryBase { }
     internal Mesh particle_mesh = default (Mesh);
     
     internal Texture particle_texture = default (Texture);

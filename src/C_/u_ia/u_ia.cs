@@ -5,7 +5,6 @@ using u_timer;
 using Microsoft.DirectX;
 using Microsoft.DirectX.Direct3D;
 using u_engine;
-using u_draw;
 using u_partic;
 using Borland.Delphi;
 using Borland.Vcl;
@@ -16,6 +15,7 @@ using u_jresau;
 using Borland.Delphi.Units;
 
 namespace u_ia {
+public class EnemiesFactory : Borland.Delphi.ClassFactoryBase { }
 [Borland.Delphi.TUnitNameAttribute("u_ia")]
 public partial class C_ennemis {
     
@@ -590,5 +590,7 @@ public struct Selection {
     public bool exist;
     
     public string EnemyKind;
+    
+    public string t => EnemyKind;
 }
 }

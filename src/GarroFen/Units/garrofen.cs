@@ -8,29 +8,23 @@ namespace garrofen.Units
 	using u_input.Units;
 	using u_engine.Units;
 	using u_camera.Units;
-	using u_sound.Units;
 	using u_astar.Units;
-	using u_chatform.Units;
-	using u_font.Units;
 	using u_jresau.Units;
-	using u_menu.Units;
 	using u_player.Units;
 	using u_server.Units;
 	using u_thread_ecoute.Units;
 	using u_ia.Units;
-	using u_gamemenu.Units;
-	using u_menu_in_game.Units;
-	using u_threadastar.Units;
 	using u_resennemi.Units;
-	using u_partic.Units;
-	using u_timer.Units;
-	using u_animsprite.Units;
 	using u_elvaza.Units;
 	using u_briveria.Units;
-	using u_senar.Units;
 	
 	public sealed class garrofen
 	{
+		[System.STAThread]
+		public static void Main() {
+			RunGame();
+		}
+		
 		public static void RunGame() {
 			Borland.Delphi.Units.System.Randomize();
 			global::u_engine.c_engine local_c_engine = new global::u_engine.c_engine() ;

@@ -1,9 +1,7 @@
 namespace u_elvaza.Units
 {
 	using Borland.Delphi;
-	using u_animsprite.Units;
 	using Borland.Vcl.Units;
-	using u_font.Units;
 	using u_load.Units;
 	using u_engine.Units;
 	using u_player.Units;

@@ -10,15 +10,9 @@ namespace u_form.Units
 	using u_elvaza.Units;
 	using u_mesh.Units;
 	using u_engine.Units;
-	using u_menu.Units;
 	using u_ia.Units;
 	using u_player.Units;
-	using u_gamemenu.Units;
-	using u_chatform.Units;
-	using u_menu_in_game.Units;
-	using u_timer.Units;
 	using u_server.Units;
-	using u_senar.Units;
 	
 	public sealed class u_form
 	{

@@ -19,6 +19,7 @@ namespace u_gamemenu {
 
 [TUnitName("u_gamemenu")]
 public partial class c_gamemenu {
+	public class GameMenuFactory : Borland.Delphi.ClassFactoryBase { }
   internal static readonly string[] @resol = new string[] {"800 / 600", "1024 / 768", "1280 / 800", "1280 / 960", "1680 / 1050", "Maximisé"};
   internal static readonly string[] @fog_val = new string[] {"10", "15", "20", "30", "40"};
     internal bool visible;

@@ -8,7 +8,7 @@ namespace u_player
 		public int y;
 		public bool monte;
 		public bool descend;
-		public bool Southward;
+		public bool sur;
 		static t_montedescend()
 		{
 			System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(u_player.Units.u_player).TypeHandle);

@@ -3,6 +3,7 @@ namespace u_server
 	[Borland.Delphi.TUnitName("u_server")]
 	public partial class TClientData
 	{
+		public class ClientDataFactory : Borland.Delphi.ClassFactoryBase { }
 		public string nickname;
 		public void Free()
 		{

@@ -20,6 +20,7 @@ namespace u_jresau {
     }
   }
   
+  public class PlayerClass : ClassFactoryBase { }
   [Borland.Delphi.TUnitName("u_jresau")]
   public partial class c_res_joueur {
     internal r_player[] joueur_tab;

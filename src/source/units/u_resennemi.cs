@@ -22,6 +22,7 @@ namespace u_resennemi {
     }
   }
   
+  public class EnemyClass : ClassFactoryBase { }
   [Borland.Delphi.TUnitName("u_resennemi")]
   public partial class c_res_ennemi {
     internal r_ennemi[] ennemi_tab;

@@ -6,11 +6,11 @@ using Borland.Vcl;
 using Borland.Vcl.Units;
 using Microsoft.DirectX;
 using Microsoft.DirectX.Direct3D;
-using u_chatform.Units;
 using u_font;
 
 namespace u_chatform
 {
+    public class ChatFormFactory : ClassFactoryBase { }
     [TUnitName("u_chatform")]
     public partial class c_chat
     {
@@ -382,6 +382,32 @@ namespace u_chatform
             }
 
             return result;
+        }
+
+        public void on_key(int b)
+        {
+            if (focus == "shout")
+            {
+                if (b == 8)
+                {
+                    if (text_to_shout.Length > 0)
+                    {
+                        text_to_shout = text_to_shout.Substring(0, text_to_shout.Length - 1);
+                    }
+                }
+                else if (b == 13)
+                {
+                    add_text(text_to_shout);
+                    focus = "none";
+                    text_to_shout = "";
+                    show_envoi = 10;
+                }
+                else
+                {
+                    text_to_shout += int_to_char(b);
+                }
+                shout_text.change_text(text_to_shout);
+            }
         }
 
         public bool isactive()

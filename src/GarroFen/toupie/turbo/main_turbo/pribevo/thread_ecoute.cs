@@ -91,7 +91,7 @@ namespace u_thread_ecoute
                             int num6 = SysUtils.StrToInt(client.IOHandler.ReadLn());
                             if (num3 == u_engine.Units.u_engine.myplayer.get_x() && num4 == u_engine.Units.u_engine.myplayer.get_y() && num5 == u_engine.Units.u_engine.myplayer.etage)
                             {
-                                u_engine.Units.u_engine.myplayer.carac.vie.actuel -= num6;
+                                u_engine.Units.u_engine.myplayer.carac.Life.actuel -= num6;
                             }
                             u_engine.Units.u_engine.myplayer.particle.add_part_player(100, s, num, num3, num4);
                         }

@@ -9,6 +9,7 @@ namespace u_astar
 	[TUnitName("u_astar")]
 	public partial class C_Astar
 	{
+		public class PathfinderFactory : ClassFactoryBase { }
 		internal int[][] map_astar;
 		internal T_case[] open;
 		internal T_case[] closed;

@@ -1,0 +1,6 @@
+namespace u_camera.Units
+{
+    public sealed class u_camera
+    {
+    }
+}

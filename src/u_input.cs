@@ -1,0 +1,6 @@
+namespace u_input.Units
+{
+    public sealed class u_input
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace u_player.Units
+{
+    public sealed class u_player
+    {
+    }
+}
