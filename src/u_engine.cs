@@ -302,15 +302,15 @@ namespace u_engine
         public void dispose()
         {
             this.mycam.Free();
-            this.myinput.Free();
-            this.mysound.Free();
+            TObjectHelper.Free(this.myinput);
+            TObjectHelper.Free(this.mysound);
             TObjectHelper.Free(u_engine.myform);
-            u_engine.mymesh.Free();
+            TObjectHelper.Free(u_engine.mymesh);
             this.Free();
-            u_engine.myplayer.Free();
+            TObjectHelper.Free(u_engine.myplayer);
             u_engine.mymenu.Free();
             u_engine.myennemis.Free();
-            u_engine.mygamemenu.Free();
+            TObjectHelper.Free(u_engine.mygamemenu);
             if (!u_engine.mymenu.show_menu())
             {
                 u_engine.mymenu_in_game.prout();

@@ -3,6 +3,7 @@
 // The maths is real (Direct3D: left-handed, row vectors). The keyboard state is the keys held down on the game window.
 // If MDX_FRAME names a file, Device.Present() writes over it what the frame drew, one line a call:
 //   sprite <texture path> <x> <y> | text <x> <y> <text> | mesh <mesh path> <x> <y> <z> (world translation)
+// With MDX_FRAME set, a sound buffer's Play prints `sound <file>` on the console instead of playing.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -227,9 +228,10 @@ namespace Microsoft.DirectX.DirectInput
         }
         internal static void Watch(Control c)
         {
-            if (win != null || c == null) return;
+            if (c == null || c == win) return;
+            if (win == null) Application.AddMessageFilter(new Filter());
             win = c;
-            Application.AddMessageFilter(new Filter());
+            held.Clear();
             if (c is Form f) f.Deactivate += (s, e) => held.Clear();
         }
 
@@ -250,8 +252,9 @@ namespace Microsoft.DirectX.DirectSound
     public class Device { public void SetCooperativeLevel(Control c, CooperativeLevel l) { } }
     public class SecondaryBuffer
     {
-        public SecondaryBuffer(string file, Device d) { }
-        public void Play(int priority, BufferPlayFlags f) { }
+        readonly string file;
+        public SecondaryBuffer(string file, Device d) { this.file = file; }
+        public void Play(int priority, BufferPlayFlags f) { if (Environment.GetEnvironmentVariable("MDX_FRAME") != null) Console.WriteLine("sound " + file); }
         public void Stop() { }
         public void Dispose() { }
     }

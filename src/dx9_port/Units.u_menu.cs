@@ -2104,7 +2104,7 @@ namespace u_menu
             client_pseudo.set_coord(width / 2 - 100, heigth / 4 - 5);
             client_ipserveur.set_coord(width / 2 - 100, (2 * heigth) / 4 - 5);
             serveur_map.set_coord(width / 2 - 100, (2 * heigth) / 4 - 5);
-            serveur_map.set_coord(width / 2 - 100, heigth / 4 - 5);
+            serveur_pseudo.set_coord(width / 2 - 100, heigth / 4 - 5);
             SoloButton.change_resolution(_width, _heigth, _width / 2 - 137, _heigth / 5 - 15);
             MultiButton.change_resolution(_width, _heigth, _width / 2 - 137, (2 * _heigth) / 5 - 15);
             OptionButton.change_resolution(_width, _heigth, _width / 2 - 137, (3 * _heigth) / 5 - 15);
@@ -2159,7 +2159,7 @@ namespace u_menu
             XoyPlayerButton.change_resolution(_width, _heigth, _width / 2 - 97, 150);
             PlayerNextButton.change_resolution(_width, _heigth, _width / 2 + 107, 277);
             PlayerPrevButton.change_resolution(_width, _heigth, _width / 2 - 137, 277);
-            PlayerPlayButton.change_resolution(_width, _width, _width / 2 - 137, 420);
+            PlayerPlayButton.change_resolution(_width, _heigth, _width / 2 - 137, 420);
             _retour.change_resolution(_width, _heigth, width - 200, heigth - 80);
             if ( (int)num_menu != 1 )
             {
