@@ -63,6 +63,8 @@ namespace u_animsprite
 		{
 			_newx = (System.Convert.ToInt32((((Double) ((_newx))))));
 			_newy = (System.Convert.ToInt32((((Double) ((_newy))))));
+			if ( arr_x == res_x + 400 ) arr_x = t_x + 400;
+			if ( arr_y == res_y + 400 ) arr_y = t_y + 400;
 			res_x = t_x;
 			res_y = t_y;
 			HomeX = ((float) (System.Convert.ToDouble(_newx)));

@@ -255,7 +255,7 @@ namespace u_engine
                                 {
                                     u_engine.myplayer.clientorserveur.send_del_obj_client(SysUtils.IntToStr(u_engine.myform.click_x), SysUtils.IntToStr(u_engine.myform.click_y), SysUtils.IntToStr(u_engine.myplayer.etage));
                                 }
-                                u_engine.mymesh.suppr_obj(u_engine.myform.click_x, u_engine.myform.click_y,0, ref u_engine.myplayer.tab_contenu);
+                                u_engine.mymesh.suppr_obj(u_engine.myform.click_x, u_engine.myform.click_y, u_engine.myplayer.etage, ref u_engine.myplayer.tab_contenu);
                                 u_engine.myplayer.arrive = false;
                                 u_engine.myform.suppr = false;
                             }

@@ -2,7 +2,7 @@
 // only what garrofen calls. It draws nothing, plays nothing and reads no art or sound file.
 // The maths is real (Direct3D: left-handed, row vectors). The keyboard state is the keys held down on the game window.
 // If MDX_FRAME names a file, Device.Present() writes over it what the frame drew, one line a call:
-//   sprite <texture path> <x> <y> | text <x> <y> <text> | mesh <mesh path> <x> <y> <z> (world translation)
+//   sprite <texture path> <x> <y> | text <x> <y> <text> | mesh <mesh path> <x> <y> <z> (world translation) <texture path>
 // With MDX_FRAME set, a sound buffer's Play prints `sound <file>` on the console instead of playing.
 using System;
 using System.Collections.Generic;
@@ -139,7 +139,8 @@ namespace Microsoft.DirectX.Direct3D
         public void Clear(ClearFlags f, Color c, float z, int stencil) { }
         public void BeginScene() { }
         public void EndScene() { }
-        public void SetTexture(int stage, Texture t) { }
+        internal Texture texture;
+        public void SetTexture(int stage, Texture t) { texture = t; }
         public void Dispose() { }
         public void Present()
         {
@@ -167,7 +168,7 @@ namespace Microsoft.DirectX.Direct3D
             m = new[] { new ExtendedMaterial { TextureFilename = System.IO.Path.ChangeExtension(file.Substring(file.LastIndexOfAny(new[] { '\\', '/' }) + 1), ".png") } };
             return FromFile(file, f, d);
         }
-        public void DrawSubset(int subset) { Matrix w = dev.Transform.World; dev.Log("mesh", path, w.M41, w.M42, w.M43); }
+        public void DrawSubset(int subset) { Matrix w = dev.Transform.World; dev.Log("mesh", path, w.M41, w.M42, w.M43, dev.texture?.Path); }
         public void Dispose() { }
     }
 

@@ -145,13 +145,13 @@ namespace u_player {
         public virtual void render_player(Microsoft.DirectX.Direct3D.Device form_dev) {
             if (this.is_loaded) {
                 form_dev.Transform.World = Microsoft.DirectX.Matrix.Multiply(Microsoft.DirectX.Matrix.Multiply(Microsoft.DirectX.Matrix.RotationZ(((float)(1.5707964))), Microsoft.DirectX.Matrix.RotationX(((float)(-1.5707964)))), Microsoft.DirectX.Matrix.Translation(((float)(this.player_x + 0.5)), 0, ((float)(this.player_y + 0.5))));
-                if (u_engine.Units.u_engine.mymenu.player_name == "garnovan") {
+                if (u_engine.Units.u_engine.mymenu.player_name == "titou") {
                     form_dev.SetTexture(0, this.texture_garnovan);
                 }
-                else if (u_engine.Units.u_engine.mymenu.player_name == "nomad") {
+                else if (u_engine.Units.u_engine.mymenu.player_name == "clad") {
                     form_dev.SetTexture(0, this.texture_clad);
                 }
-                else if (u_engine.Units.u_engine.mymenu.player_name == "cyberix") {
+                else if (u_engine.Units.u_engine.mymenu.player_name == "xoy") {
                     form_dev.SetTexture(0, this.texture_cyberix);
                 }
                 else {
