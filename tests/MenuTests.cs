@@ -61,10 +61,10 @@ public class MenuTests
         Click(engine, W / 2, 2 * H / 3);
         Click(engine, W / 2, H / 4 + 15);
         foreach (var key in new[] { Keys.H, Keys.O, Keys.T, Keys.E, Keys.X, Keys.Back, Keys.D1 })
-            Game.Key(key);
+            Game.Press(key);
         Click(engine, W / 2, 2 * H / 4 + 15);
         foreach (var key in new[] { Keys.D, Keys.OemPeriod, Keys.M })
-            Game.Key(key);
+            Game.Press(key);
         string frame = Game.Render(engine);
         Assert.Contains($"text {W / 2 - 100} {H / 4 - 5} hote1", frame);
         Assert.Contains($"text {W / 2 - 100} {2 * H / 4 - 5} d.m", frame);
