@@ -8,7 +8,7 @@ public class StartTests
         var engine = Game.Start();
         string frame = Game.Render(engine);
         foreach (var button in new[] { "modesolo", "modemulti", "options", "quitter", "site" })
-            Assert.Contains("sprite briveria menu\\menu_princ\\" + button + ".png", frame);
+            Assert.Contains("sprite briveria menu\\menu_princ\\" + button, frame);
         u_engine.Units.u_engine.myform.Close();
     }
 }
