@@ -181,7 +181,6 @@ namespace u_ia
                 {
                     this.thread.SetParameters(this.emplacement.x, this.emplacement.y, joueurx, joueury, etge, tx, ty, ma);
                     this.thread.Execute();
-                    this.timer.Arm((uint)200);
                     this.Spotted = false;
                 }
             }

@@ -9,7 +9,7 @@ using Xunit;
 // Starts the game as garrofen.RunGame does, drives its form as the mouse and keys would, and reads what a frame drew (MDX_FRAME).
 static class Game
 {
-    public static readonly string Frame = Path.Combine(Path.GetTempPath(), "garrofen-test-frame.txt");
+    public static readonly string Frame = Path.Combine(Path.GetTempPath(), "garrofen-test-frame-" + System.Diagnostics.Process.GetCurrentProcess().Id + ".txt");
     public static readonly string Root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../.."));
     static readonly string StartFolder = Directory.GetCurrentDirectory();
 
