@@ -55,18 +55,18 @@ namespace u_server {
 								copied = false;
 								
 								if (result.Name == "Espion") {
-									while (copied) {
+									while (!copied) {
 										copied = u_engine.Units.u_engine.myennemis.copy_tab(result.tab, 1);
 									}
 								}
 								else {
 									if (result.Name == "Kamikaze") {
-										while (copied) {
+										while (!copied) {
 											copied = u_engine.Units.u_engine.myennemis.copy_tab(result.tab, 2);
 										}
 									}
 									else {
-										while (copied) {
+										while (!copied) {
 											copied = u_engine.Units.u_engine.myennemis.copy_tab(result.tab, 3);
 										}
 									}

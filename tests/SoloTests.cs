@@ -7,6 +7,15 @@ public class SoloTests
 {
     static u_mesh.c_mesh Mesh => u_engine.Units.u_engine.mymesh;
 
+    // The floor as the map has it, with its enemies standing still, so that only the player moves.
+    static u_engine.c_engine Calm(u_engine.c_engine engine)
+    {
+        u_engine.Units.u_engine.myennemis = new u_ia.C_ennemis();
+        u_engine.Units.u_engine.mymesh = new u_mesh.c_mesh("donjon.map", 'o');
+        Mesh.loader_mesh(Game.Form.Device3D, 0);
+        return engine;
+    }
+
     [Fact]
     public void ASoloGameDrawsTheFloorTheChosenCharacterTheHudAndTheChat()
     {
@@ -31,7 +40,7 @@ public class SoloTests
     [Fact]
     public void AClickOnAFreeCellWalksThePlayerThereAroundTheWalls()
     {
-        var engine = Game.StartSolo("donjon.map");
+        var engine = Calm(Game.StartSolo("donjon.map"));
         Game.ClickCell(engine, 2, 1);
         Game.Render(engine, 100);
         for (int i = 0; i < 6; i++) Game.Press(Keys.S);
@@ -65,7 +74,7 @@ public class SoloTests
     [Fact]
     public void AClickOnAnObjectWalksThereAndPicksItUp()
     {
-        var engine = Game.StartSolo("donjon.map");
+        var engine = Calm(Game.StartSolo("donjon.map"));
         Game.ClickCell(engine, 2, 1);
         for (int i = 0; i < 6; i++) Game.Press(Keys.S);
         Game.ClickCell(engine, 6, 1);
@@ -131,7 +140,7 @@ public class SoloTests
     [Fact]
     public void KSavesTheGameAndTheSaveStartsOnTheSavedCellWithTheSavedStats()
     {
-        var engine = Game.StartSolo("donjon.map");
+        var engine = Calm(Game.StartSolo("donjon.map"));
         Game.ClickCell(engine, 3, 1);
         Game.Render(engine, 300);
         Game.Player.carac.Life.actuel = 77;

@@ -116,7 +116,9 @@ namespace u_player {
             this.attaque.Arm(((uint)(2000)));
             this.prout_etage.monte = false;
             this.prout_etage.descend = false;
-            u_engine.Units.u_engine.mymesh.loader_mesh(u_engine.Units.u_engine.myform._3D_device, this.etage);
+            if (this.game_type != 'c') {
+                u_engine.Units.u_engine.mymesh.loader_mesh(u_engine.Units.u_engine.myform._3D_device, this.etage);
+            }
             this.pointsres = 0;
         }
         
@@ -223,6 +225,7 @@ namespace u_player {
         }
         
         public virtual void connection() {
+            this.InitParticles(u_engine.Units.u_engine.myform._3D_device);
             if (this.game_type == 's') {
                 this.clientorserveur = new u_server.C_server();
                 this.clientorserveur.connectserver(4545, this.pseudo_, this.map_name);

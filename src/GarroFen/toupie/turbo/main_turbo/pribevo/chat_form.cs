@@ -247,7 +247,7 @@ namespace u_chatform
 
                 if (mouse_x > coordx + 185 && mouse_x < coordx + 248 && mouse_y > coordy + 106 && mouse_y < coordy + 120)
                 {
-                    add_text(text_to_shout);
+                    u_engine.Units.u_engine.myplayer.send_message(text_to_shout);
                     focus = "none";
                     text_to_shout = "";
                     shout_text.change_text("");
@@ -397,7 +397,7 @@ namespace u_chatform
                 }
                 else if (b == 13)
                 {
-                    add_text(text_to_shout);
+                    u_engine.Units.u_engine.myplayer.send_message(text_to_shout);
                     focus = "none";
                     text_to_shout = "";
                     show_envoi = 10;

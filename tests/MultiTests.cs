@@ -1,0 +1,231 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using Xunit;
+
+// A multiplayer game on port 4545 (shared/notes/protocol.md), hosted or joined from the menu, against plain TCP peers on 127.0.0.1.
+public class MultiTests
+{
+    static int W => Game.Form.Width;
+    static int H => Game.Form.Height;
+    static readonly string Map = Path.Combine(Game.Root, "donjon.map");
+
+    // A peer speaking lines as Indy's ReadLn / WriteLn do.
+    sealed class Peer : IDisposable
+    {
+        readonly TcpClient tcp;
+        readonly StreamReader reader;
+        readonly StreamWriter writer;
+
+        public Peer(TcpClient tcp)
+        {
+            this.tcp = tcp;
+            tcp.ReceiveTimeout = 10000;
+            reader = new StreamReader(tcp.GetStream());
+            writer = new StreamWriter(tcp.GetStream()) { NewLine = "\r\n", AutoFlush = true };
+        }
+
+        public static Peer Join(string nick)
+        {
+            var peer = new Peer(new TcpClient("127.0.0.1", 4545));
+            peer.Send(nick);
+            return peer;
+        }
+
+        public string Read() => reader.ReadLine() ?? throw new EndOfStreamException();
+
+        public void Send(params string[] lines)
+        {
+            foreach (string line in lines) writer.WriteLine(line);
+        }
+
+        // Reads up to these lines (the other messages pass by).
+        public void Expect(params string[] lines)
+        {
+            var seen = new System.Collections.Generic.List<string>();
+            while (seen.Count < lines.Length || !seen.Skip(seen.Count - lines.Length).SequenceEqual(lines)) seen.Add(Read());
+        }
+
+        public void Dispose() => tcp.Close();
+    }
+
+    // Mode multi, Serveur or Client, the pseudo, the map or the server's IP, Jouer.
+    static u_engine.c_engine StartMulti(bool server, string pseudo, string mapOrIp)
+    {
+        var engine = Game.Start();
+        u_engine.Units.u_engine.mymesh = null; // as at the program's start: no map yet
+        Game.Settle(engine);
+        Game.Choose(engine, W / 2, 2 * H / 5);
+        Game.Choose(engine, W / 2, server ? 2 * H / 3 : H / 3);
+        Game.Choose(engine, W / 2, H / 4 + 15);
+        Game.Type(pseudo);
+        Game.Choose(engine, W / 2, 2 * H / 4 + 15);
+        Game.Type(mapOrIp);
+        Game.Choose(engine, W / 2, 3 * H / 4);
+        return engine;
+    }
+
+    // Renders while the other threads (server, listening thread) do their part.
+    static string Wait(u_engine.c_engine engine)
+    {
+        Game.Render(engine);
+        Thread.Sleep(300);
+        return Game.Render(engine);
+    }
+
+    // Opens the chat by its corner: the frame's text lines show it.
+    static string Chat(u_engine.c_engine engine)
+    {
+        Game.Click(5, 5);
+        return Wait(engine);
+    }
+
+    // bob joins once carol's join is done (two joins at once mix their lines).
+    static Peer Joined(Peer carol)
+    {
+        carol.Expect("#msg", "carol : vient de se connecter");
+        var bob = Peer.Join("bob");
+        carol.Expect("#msg", "bob : vient de se connecter");
+        return bob;
+    }
+
+    static void Stop(u_engine.c_engine engine)
+    {
+        var server = typeof(u_server.C_server).GetField("server", BindingFlags.NonPublic | BindingFlags.Instance);
+        ((IdTCPServer.TIdTCPServer)server.GetValue(Game.Player.clientorserveur)).Active = false;
+        Game.Stop(engine);
+    }
+
+    [Fact]
+    public void AHostedGameRunsAndSendsAJoiningClientTheMapTheSizesThePlayersAndTheEnemyMoves()
+    {
+        var engine = StartMulti(true, "alice", "donjon.map");
+        try
+        {
+            Assert.Contains("**Serveur, créé sans souci**", Chat(engine));
+            using (var bob = Peer.Join("bob"))
+            {
+                Assert.Equal("OK", bob.Read());
+                var join = File.ReadAllLines(Map).Concat(new[] { "endomap", "10", "10", "Yo tranquille t'es sur le serveur!", "#newclient", "alice", "1", "1", "0", "#newennemi" }).ToArray();
+                Assert.Equal(join, join.Select(line => bob.Read()).ToArray());
+                bob.Expect("Espion", "#newennemi");
+                bob.Expect("#newclient", "bob", "1", "1", "0");
+                bob.Expect("#msg", "bob : vient de se connecter");
+                string frame = Wait(engine);
+                Assert.Contains("mesh meshes\\joueur.x 1.5 0 1.5 meshes\\garnovan.png", frame);
+                Assert.Contains("mesh meshes\\joueur.x 1 0.6 1", frame);
+                for (var clock = System.Diagnostics.Stopwatch.StartNew(); clock.ElapsedMilliseconds < 3000;) Game.Render(engine);
+                bob.Expect("#ennmove");
+            }
+        }
+        finally { Stop(engine); }
+    }
+
+    [Fact]
+    public void TheHostRelaysChatLinesAndMovesAndSendsItsOwnChat()
+    {
+        var engine = StartMulti(true, "alice", "donjon.map");
+        try
+        {
+            using (var carol = Peer.Join("carol"))
+            using (var bob = Joined(carol))
+            {
+                bob.Send("#msg", "bob : yo");
+                carol.Expect("#msg", "bob : yo");
+                bob.Send("#newposcli", "1", "1", "0", "2", "1", "0");
+                carol.Expect("#newposjoueur", "1", "1", "0", "2", "1", "0");
+                Assert.Contains("mesh meshes\\joueur.x 2 0.6 1", Chat(engine));
+                Game.Click(60, 112);
+                Game.Type("salut");
+                Game.Press(Keys.Return);
+                carol.Expect("#msg", "alice : salut");
+                Assert.Contains("alice : salut", Wait(engine));
+            }
+        }
+        finally { Stop(engine); }
+    }
+
+    [Fact]
+    public void TheHostAppliesAClientsHitAnswersItAndTellsWhenTheClientLeaves()
+    {
+        var engine = StartMulti(true, "alice", "donjon.map");
+        try
+        {
+            using (var carol = Peer.Join("carol"))
+            {
+                var bob = Joined(carol);
+                Game.Render(engine);
+                var kamikaze = u_engine.Units.u_engine.myennemis.recu_tab(2)[0].emplacement;
+                string x = kamikaze.x.ToString(), y = kamikaze.y.ToString();
+                bob.Send("#hitennemi", "1", "1", "0", x, y, "0", "100");
+                carol.Expect("#enndelpos", x, y, "0");
+                carol.Expect("#hitjoueur", "1", "1", "0", x, y, "0", "100");
+                Wait(engine);
+                Assert.Equal(2, u_engine.Units.u_engine.myennemis.recu_tab(2).Length);
+                Assert.Equal("none", u_engine.Units.u_engine.mymesh.map1[0][kamikaze.x][kamikaze.y]._type);
+                bob.Dispose();
+                carol.Expect("#delclient", "bob");
+                carol.Expect("#msg", "bob : vient de se déconnecter");
+                Assert.Contains("bob : vient de se déconnecter", Chat(engine));
+            }
+        }
+        finally { Stop(engine); }
+    }
+
+    [Fact]
+    public void AJoinedGameLoadsTheServersMapShowsItsPlayersAndEnemiesAndSendsItsMovesChatAndHits()
+    {
+        var listener = new TcpListener(IPAddress.Loopback, 4545);
+        listener.Start();
+        var server = Task.Run(() =>
+        {
+            var peer = new Peer(listener.AcceptTcpClient());
+            peer.Expect("bob");
+            peer.Send("OK");
+            peer.Send(File.ReadAllLines(Map));
+            peer.Send("endomap", "10", "10", "bienvenue", "#newclient", "alice", "1", "1", "0", "#newennemi", "2", "4", "0", "Kamikaze");
+            return peer;
+        });
+        u_engine.c_engine engine = null;
+        try
+        {
+            engine = StartMulti(false, "bob", "127.0.0.1");
+            using (var alice = server.Result)
+            {
+                Assert.Equal(File.ReadAllLines(Map), File.ReadAllLines("titoujtecul.tmp"));
+                string frame = Wait(engine);
+                Assert.Contains("mesh meshes\\joueur.x 1 0.6 1", frame);
+                Assert.Contains("mesh meshes\\Zobi la mouche 2 0 4", frame);
+                alice.Send("#msg", "alice : salut", "#newposjoueur", "1", "1", "0", "3", "1", "0");
+                frame = Chat(engine);
+                Assert.Contains("alice : salut", frame);
+                Assert.Contains("mesh meshes\\joueur.x 3 0.6 1", frame);
+                Game.Click(60, 112);
+                Game.Type("coucou");
+                Game.Click(215, 113);
+                alice.Expect("#msg", "bob : coucou");
+                Game.ClickCell(engine, 2, 1);
+                Game.Render(engine, 30);
+                alice.Expect("#newposcli", "1", "1", "0", "2", "1", "0");
+                for (int i = 0; i < 6; i++) Game.Press(Keys.S);
+                Game.ClickCell(engine, 2, 4);
+                Thread.Sleep(2000); // c_player.attaque: one hit each 2 s
+                Game.Press(Keys.X);
+                alice.Expect("#hitennemi", "2", "1", "0", "2", "4", "0", "20");
+                alice.Send("#hitjoueur", "2", "1", "0", "2", "4", "0", "20");
+                Assert.Contains("mesh meshes\\carre.x 2", Wait(engine));
+            }
+        }
+        finally
+        {
+            listener.Stop();
+            if (engine != null) Game.Stop(engine);
+        }
+    }
+}
