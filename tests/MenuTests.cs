@@ -18,6 +18,8 @@ public class MenuTests
     {
         var engine = Game.Start();
         Game.Settle(engine);
+        At(10, H - 30);
+        Game.Render(engine);
         string sounds = Game.Console(() =>
         {
             At(W / 2, H / 5);
