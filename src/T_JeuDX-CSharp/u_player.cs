@@ -175,7 +175,7 @@ namespace u_player {
         }
 
         public virtual void calcul_astar(int to_x, int to_y) {
-            this.myastar.init_sg(this.player_x, this.player_y, to_x, to_y, u_engine.Units.u_engine.mymesh.GetStartPoint().etage, u_engine.Units.u_engine.mymesh.taillex, u_engine.Units.u_engine.mymesh.tailley, u_engine.Units.u_engine.mymesh.ObjectGrid);
+            this.myastar.init_sg(this.player_x, this.player_y, to_x, to_y, this.etage, u_engine.Units.u_engine.mymesh.taillex, u_engine.Units.u_engine.mymesh.tailley, u_engine.Units.u_engine.mymesh.ObjectGrid);
         }
 
         public virtual int get_x() {

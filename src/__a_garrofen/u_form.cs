@@ -92,7 +92,9 @@ namespace u_form {
 					if (u_engine.Units.u_engine.myplayer.etage == min) {
 						return;
 					}
-					u_engine.Units.u_engine.myplayer.etage -= 1;
+					u_engine.Units.u_engine.myplayer.prout_etage.descend = true;
+					u_engine.Units.u_engine.myplayer.prout_etage.x = u_engine.Units.u_engine.myplayer.get_x ();
+					u_engine.Units.u_engine.myplayer.prout_etage.y = u_engine.Units.u_engine.myplayer.get_y ();
 				}
 				if (input.KeyState [Microsoft.DirectX.DirectInput.Key.Escape] && !u_engine.Units.u_engine.mymenu.show_menu ()) {
 					if (u_engine.Units.u_engine.mygamemenu._visible ()) {
@@ -249,9 +251,11 @@ namespace u_form {
 					} else {
 						if(u_engine.Units.u_engine.myelvaza.visible  && !u_engine.Units.u_engine.myelvaza.goto_elvaza){
 							u_engine.Units.u_engine.myelvaza.onclick(MouseX,MouseY,this.Width,this.Height);
+							return;
 						}
 						else if(u_engine.Units.u_engine.myelvaza.visible  && u_engine.Units.u_engine.myelvaza.goto_elvaza){
 							u_engine.Units.u_engine.myelvaza.click(MouseX,MouseY,this.Height,this.Width,ref u_engine.Units.u_engine.myplayer.tab_contenu);
+							return;
 						}
 						click_x = (int)(u_engine.Units.u_engine.mymesh.plop.x);
 						click_y = (int)(u_engine.Units.u_engine.mymesh.plop.y);
