@@ -422,9 +422,12 @@ namespace u_ia
             {
                 if (this.Spotted)
                 {
-                    this.particle.add_part_player(100, this.emplacement.x, this.emplacement.y, joueurs[this.id_kres].PosX, joueurs[this.id_kres].PosY);
-                    u_engine.Units.u_engine.myplayer.suicide(10, this.emplacement.x, this.emplacement.y, joueurs[this.id_kres].PosX, joueurs[this.id_kres].PosY);
-                    this.attaque.Arm((uint)2000);
+                    if (this.attaque.ConsumeExpired())
+                    {
+                        this.particle.add_part_player(100, this.emplacement.x, this.emplacement.y, joueurs[this.id_kres].PosX, joueurs[this.id_kres].PosY);
+                        u_engine.Units.u_engine.myplayer.suicide(10, this.emplacement.x, this.emplacement.y, joueurs[this.id_kres].PosX, joueurs[this.id_kres].PosY);
+                        this.attaque.Arm((uint)2000);
+                    }
                 }
                 else
                 {

@@ -219,6 +219,7 @@ namespace u_server {
 				this.client_list = newList;
 			}
 			
+			u_engine.Units.u_engine.myplayer.myreseau.del_player_name(clientData.nickname);
 			this.send_del_client(clientData.nickname);
 			this.Send_msg_allclients(clientData.nickname + " : vient de se déconnecter");
 			clientData.Free();
@@ -279,9 +280,10 @@ namespace u_server {
 			this.client.IOHandler.WriteLn(nick_);
 			this.locked = true;
 			
-			if (this.client.IOHandler.ReadLn() == "OK") {
-				u_engine.Units.u_engine.myplayer.mychat.add_text("OK de conection reçu!");
+			while (this.client.IOHandler.ReadLn() != "OK") {
 			}
+			
+			u_engine.Units.u_engine.myplayer.mychat.add_text("OK de conection reçu!");
 			
 			int sizeX;
 			int sizeY;

@@ -128,6 +128,29 @@ public class MultiTests
     }
 
     [Fact]
+    public void AHostedWarriorThatSeesAPlayerHitsOnlyWhenItsAttackTimerAllows()
+    {
+        var engine = StartMulti(true, "alice", "donjon.map");
+        try
+        {
+            using (var bob = Peer.Join("bob"))
+            {
+                bob.Expect("#msg", "bob : vient de se connecter");
+                var warrior = u_engine.Units.u_engine.myennemis.recu_tab(3)[0];
+                warrior.emplacement.x = 1;
+                warrior.emplacement.y = 7;
+                typeof(u_ia.C_ennemi).GetField("orientation", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(warrior, 0); // looking up column 1 to the start corner
+                for (var clock = System.Diagnostics.Stopwatch.StartNew(); clock.ElapsedMilliseconds < 4000;) Game.Render(engine);
+                bob.Send("#msg", "bob : fin");
+                var seen = new System.Collections.Generic.List<string>();
+                while (seen.LastOrDefault() != "bob : fin") seen.Add(bob.Read());
+                Assert.InRange(Enumerable.Range(2, seen.Count - 2).Count(i => seen[i - 2] == "#hitjoueur" && seen[i - 1] == "1" && seen[i] == "7"), 1, 2);
+            }
+        }
+        finally { Stop(engine); }
+    }
+
+    [Fact]
     public void TheHostRelaysChatLinesAndMovesAndSendsItsOwnChat()
     {
         var engine = StartMulti(true, "alice", "donjon.map");
@@ -172,6 +195,9 @@ public class MultiTests
                 bob.Dispose();
                 carol.Expect("#delclient", "bob");
                 carol.Expect("#msg", "bob : vient de se déconnecter");
+                u_jresau.r_player[] players = null;
+                Game.Player.myreseau.get_all_info(ref players);
+                Assert.DoesNotContain("bob", players.Select(player => player.name));
                 Assert.Contains("bob : vient de se déconnecter", Chat(engine));
             }
         }
@@ -187,7 +213,7 @@ public class MultiTests
         {
             var peer = new Peer(listener.AcceptTcpClient());
             peer.Expect("bob");
-            peer.Send("OK");
+            peer.Send("#newposjoueur", "1", "1", "0", "2", "1", "0", "OK"); // a broadcast made before the host's handshake
             peer.Send(File.ReadAllLines(Map));
             peer.Send("endomap", "10", "10", "bienvenue", "#newclient", "alice", "1", "1", "0", "#newennemi", "2", "4", "0", "Kamikaze");
             return peer;
