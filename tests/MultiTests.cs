@@ -45,11 +45,12 @@ public class MultiTests
             foreach (string line in lines) writer.WriteLine(line);
         }
 
-        // Reads up to these lines (the other messages pass by).
-        public void Expect(params string[] lines)
+        // Reads up to these lines (the other messages pass by), and gives all it read.
+        public System.Collections.Generic.List<string> Expect(params string[] lines)
         {
             var seen = new System.Collections.Generic.List<string>();
             while (seen.Count < lines.Length || !seen.Skip(seen.Count - lines.Length).SequenceEqual(lines)) seen.Add(Read());
+            return seen;
         }
 
         public void Dispose() => tcp.Close();
@@ -142,8 +143,7 @@ public class MultiTests
                 typeof(u_ia.C_ennemi).GetField("orientation", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(warrior, 0); // looking up column 1 to the start corner
                 for (var clock = System.Diagnostics.Stopwatch.StartNew(); clock.ElapsedMilliseconds < 4000;) Game.Render(engine);
                 bob.Send("#msg", "bob : fin");
-                var seen = new System.Collections.Generic.List<string>();
-                while (seen.LastOrDefault() != "bob : fin") seen.Add(bob.Read());
+                var seen = bob.Expect("#msg", "bob : fin");
                 Assert.InRange(Enumerable.Range(2, seen.Count - 2).Count(i => seen[i - 2] == "#hitjoueur" && seen[i - 1] == "1" && seen[i] == "7"), 1, 2);
             }
         }
