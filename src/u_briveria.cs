@@ -338,7 +338,7 @@ namespace u_briveria.Units
                                         {
                                             break;
                                         }
-                                        while (dialog.tabdial[c].numquest != (e * 10L + 1L))
+                                        while (c < d && dialog.tabdial[c].numquest != (e * 10L + 1L))
                                         {
                                             c++;
                                         }
@@ -378,7 +378,7 @@ namespace u_briveria.Units
                                                 }
                                                 else
                                                 {
-                                                    while (dialog.tabdial[c].numquest != (e * 10L + 1L))
+                                                    while (c < d && dialog.tabdial[c].numquest != (e * 10L + 1L))
                                                     {
                                                         c++;
                                                     }
@@ -395,12 +395,12 @@ namespace u_briveria.Units
                                                     u_engine.Units.u_engine.myplayer.carac.Experience.actuel -= u_engine.Units.u_engine.myplayer.carac.Experience.stuff;
                                                     u_engine.Units.u_engine.myplayer.carac.niveau.actuel += 1;
                                                     u_engine.Units.u_engine.myplayer.carac.Experience.stuff = (int)Borland.Delphi.Units.System.__nc995c433d07adee8dfab3c3e(1.5 * u_engine.Units.u_engine.myplayer.carac.Experience.stuff);
-                                                    u_engine.Units.u_engine.myplayer.particle.add_part_lvlup(100, u_engine.Units.u_engine.myplayer.get_x(), u_engine.Units.u_engine.myplayer.get_y(), u_engine.Units.u_engine.myplayer.get_x(), u_engine.Units.u_engine.myplayer.get_x());
+                                                    u_engine.Units.u_engine.myplayer.particle.add_part_lvlup(100, u_engine.Units.u_engine.myplayer.get_x(), u_engine.Units.u_engine.myplayer.get_y(), u_engine.Units.u_engine.myplayer.get_x(), u_engine.Units.u_engine.myplayer.get_y());
                                                     u_engine.Units.u_engine.myplayer.carac.Life.actuel = (int)(Borland.Delphi.Units.System.__nc995c433d07adee8dfab3c3e(u_engine.Units.u_engine.myplayer.carac.Life.stuff * 1.3) - u_engine.Units.u_engine.myplayer.carac.Life.stuff + u_engine.Units.u_engine.myplayer.carac.Life.actuel);
                                                     u_engine.Units.u_engine.myplayer.carac.Life.stuff = (int)Borland.Delphi.Units.System.__nc995c433d07adee8dfab3c3e(u_engine.Units.u_engine.myplayer.carac.Life.stuff * 1.3);
-                                                    q_or_not = false;
-                                                    u_engine.Units.u_engine.mymesh.TileGrid[u_engine.Units.u_engine.myplayer.etage][NpcX][NpcY].script = "<quest>vous avez deja fait cette quete</quest>";
                                                 }
+                                                q_or_not = false;
+                                                u_engine.Units.u_engine.mymesh.TileGrid[u_engine.Units.u_engine.myplayer.etage][NpcX][NpcY].script = "<quest>vous avez deja fait cette quete</quest>";
                                                 dialog.tabdial[c].dial = " ";
                                                 if (Borland.Delphi.Units.System.__n5c13c701d68c16d38d30a747(dialog.tabdial[c].balise_exit, "<exit>") == 0)
                                                 {
@@ -441,7 +441,7 @@ namespace u_briveria.Units
                                                 type_mission = dialog.tabdial[a].dial[0];
                                                 inhit = true;
                                                 c = a;
-                                                while (dialog.tabdial[c].numquest != (e * 10L + 1L))
+                                                while (c < d && dialog.tabdial[c].numquest != (e * 10L + 1L))
                                                 {
                                                     c++;
                                                 }

@@ -132,6 +132,9 @@ public class EnemyTests
         Assert.Equal(life, Game.Player.carac.Life.actuel);
         kamikaze.traitement_k(0, 10, 10, 5, 6, ref Mesh.map1, ref Mesh.map2, true);
         Assert.Equal(life - 5, Game.Player.carac.Life.actuel);
+        Game.Player.carac.armure.actuel = 0;
+        Game.Player.suicide(10, 5, 6, 5, 6);
+        Assert.Equal(life - 15, Game.Player.carac.Life.actuel);
         Game.Stop(engine);
     }
 

@@ -134,6 +134,40 @@ public class FloorTests
     }
 
     [Fact]
+    public void ARewardTooSmallForALevelStillEndsTheQuest()
+    {
+        var engine = Start();
+        Game.ClickCell(engine, 7, 2);
+        Say("1");
+        Game.Render(engine, 2);
+        Say("1");
+        Assert.Contains("0/3Kamikaze", Game.Render(engine, 2));
+        u_engine.Units.u_engine.mysenar.CurrentCount = 3;
+        Game.Player.carac.Experience.stuff = 1000;
+        Game.ClickCell(engine, 7, 2);
+        Assert.Contains("150 xp", Game.Render(engine, 2));
+        Assert.Equal(1, Game.Player.carac.niveau.actuel);
+        Game.ClickCell(engine, 7, 2);
+        Assert.Contains("Bob dit:vous avez deja fait", Game.Render(engine, 2));
+        Game.Stop(engine);
+    }
+
+    // A gift or an objective that ends its branch ends the dialogue there.
+    [Fact]
+    public void ADialogueThatEndsOnAGiftOrAnObjectiveStopsThere()
+    {
+        foreach (var (script, said) in new[] { ("Al<quest>Salut<rep>Un cadeau?<givobj>epee</givobj></rep></quest>", "Al vous donne: "), ("Al<quest>Salut<rep>Une mission?<obj>tuer:3 Kamikaze</obj></rep></quest>", "tuer:3 Kamikaze") })
+        {
+            Briveria.dialoge = new u_briveria.Tscript();
+            Briveria.q_or_not = false;
+            bool wait = false;
+            Assert.Contains("Al dit:Salut", Briveria.affichage(script, ref wait));
+            wait = true;
+            Assert.Equal(said, Briveria.reprise(ref wait, "1"));
+        }
+    }
+
+    [Fact]
     public void TheStairsUpOpenTheShopWhoseBasketIsBoughtWithGoldThenFloorOneIsLoaded()
     {
         var engine = Upstairs();
@@ -226,6 +260,12 @@ public class FloorTests
         Assert.False(Briveria.quetelance);
         Assert.True(Briveria.obj);
         Assert.Equal(1111, Briveria.mars);
+        Briveria.TypedWord = "12 Kamikaze";
+        Briveria.quetelance = true;
+        senar.quete_inhit();
+        senar.CurrentCount = 2;
+        senar.affiche_quete(800, 600, Game.Form.Device3D, Game.Player);
+        Assert.True(Briveria.quetelance);
         Game.Stop(engine);
     }
 
@@ -245,6 +285,10 @@ public class FloorTests
         shop.acheter(ref tab);
         Assert.Equal(0, tab[0].quantite);
         Assert.Equal("AK 47", tab[8].Name);
+        tab[0].quantite = 100;
+        shop.acheter(ref tab);
+        Assert.Equal(100, tab[0].quantite);
+        Assert.Equal(9, tab.Length);
         Game.Stop(engine);
     }
 

@@ -87,6 +87,21 @@ public class SoloTests
         Game.Stop(engine);
     }
 
+    // The first gold into an empty inventory, and an object with no floor beside it to take its place.
+    [Fact]
+    public void APickupIntoAnEmptyInventoryOrWithNoFloorBesideIt()
+    {
+        var engine = Calm(Game.StartSolo("donjon.map"));
+        var empty = new u_load.t_contenu[0];
+        Mesh.suppr_obj(3, 2, 0, ref empty);
+        Assert.Equal(25, empty[0].quantite);
+        Mesh.map1[0][6][6]._type = Mesh.map1[0][8][6]._type = Mesh.map1[0][7][5]._type = Mesh.map1[0][7][7]._type = "Mur";
+        Mesh.suppr_obj(7, 6, 0, ref Game.Player.tab_contenu);
+        Assert.Equal("none", Mesh.map1[0][7][6]._type);
+        Assert.Equal(9, Game.Player.tab_contenu.Length);
+        Game.Stop(engine);
+    }
+
     [Fact]
     public void ICAndPOpenAndCloseThePanelsAndAnIconShowsItsTooltip()
     {

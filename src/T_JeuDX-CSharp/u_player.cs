@@ -371,6 +371,9 @@ namespace u_player {
                 this.carac.armure.actuel = (this.carac.armure.actuel - (int)System.Math.Round((0.5 * force)));
                 this.carac.Life.actuel = (this.carac.Life.actuel - (int)System.Math.Round((0.5 * force)));
             }
+            else {
+                this.carac.Life.actuel = (this.carac.Life.actuel - force);
+            }
 
             if (this.game_type == 's') {
                 this.clientorserveur.send_joueur_hit(Borland.Vcl.Units.SysUtils.IntToStr(x), Borland.Vcl.Units.SysUtils.IntToStr(y), Borland.Vcl.Units.SysUtils.IntToStr(this.etage), Borland.Vcl.Units.SysUtils.IntToStr(px), Borland.Vcl.Units.SysUtils.IntToStr(py), Borland.Vcl.Units.SysUtils.IntToStr(this.etage), Borland.Vcl.Units.SysUtils.IntToStr(0));
@@ -566,10 +569,10 @@ namespace u_player {
                 this.carac.force.emplacement_libre = (this.carac.force.emplacement_libre + 1);
             }
             else if (this.tab_contenu[posi]._type == "Carte graphique") {
-                this.carac.discretion.stuff = (10 + this.tab_contenu[posi].carac1);
+                this.carac.discretion.stuff = this.carac.discretion.init;
             }
             else if (this.tab_contenu[posi]._type == "Disque dur") {
-                this.carac.taille.stuff = (this.carac.taille.init + this.tab_contenu[posi].carac1);
+                this.carac.taille.stuff = this.carac.taille.init;
             }
             else if ((this.tab_contenu[posi]._type == "Armes")
                         && (this.carac.portee.emplacement_libre == 1)) {

@@ -274,6 +274,11 @@ namespace u_mesh
                         cont.quantite = 1;
                     }
 
+                    if ((cont._type == ("Argent")))
+                    {
+                        cont.quantite = ObjectGrid[z][stat.objet_i].objet.quantite;
+                    }
+
                     Array.Resize(ref tab_cont, (tab_cont == null ? 0 : tab_cont.Length) + 1);
                     u_engine.Units.u_engine.myplayer.mychat.add_text("Vous venez de ramasser: " + cont.Name);
                     tab_cont[(tab_cont).Length - 1] = cont;
@@ -304,29 +309,35 @@ namespace u_mesh
 
 
 
-                if ((((TileGrid[z][x + 1][y]._type) == ("none"))) || (((TileGrid[z][x + 1][y]._type) == ("Sol"))))
+                if (x < taillex - 1 && ((((TileGrid[z][x + 1][y]._type) == ("none"))) || (((TileGrid[z][x + 1][y]._type) == ("Sol")))))
                 {
                     comp = x + 1;
                     comp_y = y;
                     comp2 = TileGrid[z][x + 1][y]._type;
                 }
-                else if ((((TileGrid[z][x - 1][y]._type) == ("none"))) || (((TileGrid[z][x - 1][y]._type) == ("Sol"))))
+                else if (x > 0 && ((((TileGrid[z][x - 1][y]._type) == ("none"))) || (((TileGrid[z][x - 1][y]._type) == ("Sol")))))
                 {
                     comp = x - 1;
                     comp_y = y;
                     comp2 = TileGrid[z][x - 1][y]._type;
                 }
-                else if ((((TileGrid[z][x][y + 1]._type) == ("none"))) || (((TileGrid[z][x][y + 1]._type) == ("Sol"))))
+                else if (y < tailley - 1 && ((((TileGrid[z][x][y + 1]._type) == ("none"))) || (((TileGrid[z][x][y + 1]._type) == ("Sol")))))
                 {
                     comp = x;
                     comp_y = y + 1;
                     comp2 = TileGrid[z][x][y + 1]._type;
                 }
-                else if ((((TileGrid[z][x][y - 1]._type) == ("none"))) || (((TileGrid[z][x][y - 1]._type) == ("Sol"))))
+                else if (y > 0 && ((((TileGrid[z][x][y - 1]._type) == ("none"))) || (((TileGrid[z][x][y - 1]._type) == ("Sol")))))
                 {
                     comp = x;
                     comp_y = y - 1;
                     comp2 = TileGrid[z][x][y - 1]._type;
+                }
+                else
+                {
+                    TileGrid[z][x][y]._type = "none";
+                    TileGrid[z][x][y].Name = "none";
+                    return;
                 }
 
 

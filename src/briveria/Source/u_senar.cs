@@ -55,10 +55,11 @@ namespace u_senar {
 			string desc = "";
 			int length = u_briveria.TypedWord != null ? u_briveria.TypedWord.Length : 0;
 			int index = 1;
-			while (index <= length && (u_briveria.TypedWord[index - 1] < '1' || u_briveria.TypedWord[index - 1] > '9')) 
+			while (index <= length && (u_briveria.TypedWord[index - 1] < '0' || u_briveria.TypedWord[index - 1] > '9')) 
 				index++;
-			while (index <= length && u_briveria.TypedWord[index - 1] >= '1' && u_briveria.TypedWord[index - 1] <= '9') {
-				targetCount = Borland.Vcl.Units.SysUtils.StrToInt(u_briveria.TypedWord[index - 1].ToString());
+			targetCount = 0;
+			while (index <= length && u_briveria.TypedWord[index - 1] >= '0' && u_briveria.TypedWord[index - 1] <= '9') {
+				targetCount = targetCount * 10 + Borland.Vcl.Units.SysUtils.StrToInt(u_briveria.TypedWord[index - 1].ToString());
 				index++;
 			}
 			index++;

@@ -561,6 +561,7 @@ namespace u_elvaza
 							}
 							tab = tabx;
 							tab[((tab != null)?tab.Length:0) - 1] = this.tab_coor_sprite[i].cont;
+							this.tab_coor_sprite[i].panier = false;
 							u_engine.Units.u_engine.mymesh.modif_tab_cont = true;
 						}
 						i++;
