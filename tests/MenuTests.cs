@@ -131,4 +131,18 @@ public class MenuTests
         finally { Directory.SetCurrentDirectory(saved); }
         Game.Stop(engine);
     }
+
+    [Fact]
+    public void KeypadDigitsTypeDigitsAndKeysWithoutACharacterTypeNothing()
+    {
+        var engine = Game.Start();
+        Game.Settle(engine);
+        Click(engine, W / 2, 2 * H / 5);
+        Click(engine, W / 2, 2 * H / 3);
+        Click(engine, W / 2, H / 4 + 15);
+        foreach (var key in new[] { Keys.NumPad1, Keys.NumPad2, Keys.Decimal, Keys.NumPad7, Keys.Delete, Keys.Left, Keys.ShiftKey, Keys.D3 })
+            Game.Press(key);
+        Assert.Contains($"text {W / 2 - 100} {H / 4 - 5} 12.73\n", Game.Render(engine).Replace("\r", ""));
+        Game.Stop(engine);
+    }
 }

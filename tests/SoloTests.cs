@@ -172,4 +172,36 @@ public class SoloTests
         Assert.Equal(500, Game.Player.tab_contenu[0].quantite);
         Game.Stop(engine);
     }
+
+    [Fact]
+    public void ASaveThatIsNotAFileKeepsTheMenuAndClearsTheSaveBar()
+    {
+        var engine = Game.StartSolo("nowhere", 1, true);
+        Assert.True(u_engine.Units.u_engine.mymenu.show_menu());
+        string frame = Game.Choose(engine, Game.Form.Width - 100, Game.Form.Height - 65);
+        Assert.Contains("menu_princ\\choix map", frame);
+        Assert.DoesNotContain("nowhere", frame);
+        Game.Stop(engine);
+    }
+
+    [Fact]
+    public void AnIconOnTheInventorysSecondRowShowsItsTooltip()
+    {
+        var engine = Game.StartSolo("donjon.map");
+        Game.ClickCell(engine, 2, 1);
+        var tab = Game.Player.tab_contenu;
+        System.Array.Resize(ref tab, 11);
+        for (int i = 8; i < 11; i++)
+        {
+            tab[i] = tab[6];
+            tab[i].Name = "Ram" + i;
+        }
+        Game.Player.tab_contenu = tab;
+        Mesh.modif_tab_cont = true;
+        Game.Press(Keys.I);
+        Game.Render(engine);
+        Game.Move(60, 195);
+        Assert.Contains("nom: Ram10", Game.Render(engine));
+        Game.Stop(engine);
+    }
 }

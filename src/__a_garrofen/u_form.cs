@@ -74,6 +74,7 @@ namespace u_form {
 			input = new u_input.c_Input (u_input.c_Input.KeyMode.kdKeyboard);
 			input.InitializeKeyboard (this);
 			input.Keybupdate ();
+			input.Dispose ();
 			if (u_engine.Units.u_engine.mymenu.show_menu ()) {
 				u_engine.Units.u_engine.mymenu.on_key (e.KeyValue);
 			} else if (u_engine.Units.u_engine.myplayer.mychat.isactive ()) {
@@ -89,12 +90,11 @@ namespace u_form {
 					u_engine.Units.u_engine.mymenu_in_game.menu_ouvert (ref u_engine.Units.u_engine.mymenu_in_game.p, ref u_engine.Units.u_engine.mymenu_in_game.c, ref u_engine.Units.u_engine.mymenu_in_game.tou_i);
 				}
 				if (input.KeyState [Microsoft.DirectX.DirectInput.Key.O]) {
-					if (u_engine.Units.u_engine.myplayer.etage == min) {
-						return;
+					if (u_engine.Units.u_engine.myplayer.etage != min) {
+						u_engine.Units.u_engine.myplayer.prout_etage.descend = true;
+						u_engine.Units.u_engine.myplayer.prout_etage.x = u_engine.Units.u_engine.myplayer.get_x ();
+						u_engine.Units.u_engine.myplayer.prout_etage.y = u_engine.Units.u_engine.myplayer.get_y ();
 					}
-					u_engine.Units.u_engine.myplayer.prout_etage.descend = true;
-					u_engine.Units.u_engine.myplayer.prout_etage.x = u_engine.Units.u_engine.myplayer.get_x ();
-					u_engine.Units.u_engine.myplayer.prout_etage.y = u_engine.Units.u_engine.myplayer.get_y ();
 				}
 				if (input.KeyState [Microsoft.DirectX.DirectInput.Key.Escape] && !u_engine.Units.u_engine.mymenu.show_menu ()) {
 					if (u_engine.Units.u_engine.mygamemenu._visible ()) {
@@ -265,7 +265,7 @@ namespace u_form {
 								string[] column = map_client[(int)(u_engine.Units.u_engine.mymesh.plop.x)];
 								if ((int)(u_engine.Units.u_engine.mymesh.plop.y) >= 0 && (int)(u_engine.Units.u_engine.mymesh.plop.y) <= (column != null ? column.Length : 0) - 1) {
 									if (System.String.CompareOrdinal (u_engine.Units.u_engine.myplayer.myreseauennemis.map_client[(int)(u_engine.Units.u_engine.mymesh.plop.x)][(int)(u_engine.Units.u_engine.mymesh.plop.y)], "Espion") == 0 || System.String.CompareOrdinal (u_engine.Units.u_engine.myplayer.myreseauennemis.map_client[(int)(u_engine.Units.u_engine.mymesh.plop.x)][(int)(u_engine.Units.u_engine.mymesh.plop.y)], "Kamikaze") == 0 || System.String.CompareOrdinal (u_engine.Units.u_engine.myplayer.myreseauennemis.map_client[(int)(u_engine.Units.u_engine.mymesh.plop.x)][(int)(u_engine.Units.u_engine.mymesh.plop.y)], "Ennemi dynamique") == 0) {
-										u_engine.Units.u_engine.myplayer.selection ((int)(u_engine.Units.u_engine.mymesh.plop.x), (int)(u_engine.Units.u_engine.mymesh.plop.y), u_engine.Units.u_engine.mymesh.map1[0][(int)(u_engine.Units.u_engine.mymesh.plop.x)][(int)(u_engine.Units.u_engine.mymesh.plop.y)]._type, ref u_engine.Units.u_engine.mymesh.map2);
+										u_engine.Units.u_engine.myplayer.selection ((int)(u_engine.Units.u_engine.mymesh.plop.x), (int)(u_engine.Units.u_engine.mymesh.plop.y), u_engine.Units.u_engine.myplayer.myreseauennemis.map_client[(int)(u_engine.Units.u_engine.mymesh.plop.x)][(int)(u_engine.Units.u_engine.mymesh.plop.y)], ref u_engine.Units.u_engine.mymesh.map2);
 									} else {
 										u_engine.Units.u_engine.myplayer.calcul_astar ((int)(u_engine.Units.u_engine.mymesh.plop.x), (int)(u_engine.Units.u_engine.mymesh.plop.y));
 										u_engine.Units.u_engine.myplayer.timer.init (100);

@@ -103,10 +103,19 @@ namespace u_menu
         {
             char result = new char();
             
-            if ( key_ == 190 )
+            if ( ( key_ == 190 ) || ( key_ == 110 ) )
             {
                 // point
                 result = '.';
+            }
+            else if ( ( key_ >= 96 ) && ( key_ <= 105 ) )
+            {
+                // chiffre du pave numerique
+                result = (char)(key_ - 48);
+            }
+            else if ( ( key_ != 32 ) && ( key_ < 48 ) || ( key_ > 57 ) && ( key_ < 65 ) || ( key_ > 90 ) )
+            {
+                // touche sans caractere (fleches, suppr, shift...) : rien
             }
             else if ( (Windows.GetKeyState(20) == 0) ) // caps_lock pas actif
             {
@@ -2003,6 +2012,10 @@ namespace u_menu
                                 u_load.Units.u_load.load_save(solo_charge.get_text());
                             }
                         }
+                        else if ( !select_map )
+                        {
+                            solo_charge.change_text("");
+                        }
                         else
                         {
                             solo_map.change_text("");
@@ -2064,7 +2077,10 @@ namespace u_menu
                 else
                 {
                     key_ = int_to_char(b);
-                    texte.change_text(s + key_);
+                    if ( key_ != '\0' )
+                    {
+                        texte.change_text(s + key_);
+                    }
                 }
             }
         }

@@ -623,6 +623,14 @@ namespace u_menu_in_game
 		public void rempli_tab_tex_inv_equip(Device dev, t_contenu[] tab)
 		{
 			bool flag = true;
+			for (int k = 0; k < ((tab_text_equip != null) ? tab_text_equip.Length : 0); k++)
+			{
+				tab_text_equip[k].texture.Dispose();
+			}
+			for (int k = 0; k < ((tab_text_inv != null) ? tab_text_inv.Length : 0); k++)
+			{
+				tab_text_inv[k].texture.Dispose();
+			}
 			System.Array.Resize(ref tab_text_equip, 0);
 			System.Array.Resize(ref tab_text_inv, 0);
 			int num = 0;
@@ -807,9 +815,9 @@ namespace u_menu_in_game
 					num3++;
 					do
 					{
-						int num5 = num4 % 5;
-						int num6 = num4 / 5;
-						if (mousex >= num2 + num5 * 31 && mousex <= num2 + 21 + num5 * 31 && mousey >= 146 + num6 * 31 && mousey <= 171 + num6 * 31)
+						int num5 = num4 % 4;
+						int num6 = num4 / 4;
+						if (mousex >= num2 + num5 * 31 && mousex <= num2 + 21 + num5 * 31 && mousey >= 155 + num6 * 35 && mousey <= 180 + num6 * 35)
 						{
 							num = tab_text_inv[num4].pos_con;
 						}
@@ -902,6 +910,25 @@ namespace u_menu_in_game
 			pseudo.dispose();
 			EnemyNameText.dispose();
 			text_bull.dispose();
+			text_or.dispose();
+			LifeMinText.dispose();
+			LifeActualText.dispose();
+			LifeMaxText.dispose();
+			_sprite.Dispose();
+			_sprite2.Dispose();
+			inventaire.Dispose();
+			_carac.Dispose();
+			b_progre.Dispose();
+			equip.Dispose();
+			barre_bas.Dispose();
+			photo.Dispose();
+			empl.Dispose();
+			ennemi.Dispose();
+			barre_vie.Dispose();
+			trait.Dispose();
+			bulle.Dispose();
+			ligneh.Dispose();
+			lignev.Dispose();
 		}
 	}
 }
