@@ -142,20 +142,20 @@ namespace u_animsprite
 				case 2:		
 					arr_x = ((float) (System.Convert.ToDouble(((Int32) ((res_x + 400))))));
 					arr_y = ((float) ((( - 400))));
-					StepX = ((float) (System.Convert.ToDouble(((Double) ((pos_x + 400))) / Step)));
+					StepX = ((float) (System.Convert.ToDouble(((Double) ((res_x + 400 - pos_x))) / Step)));
 					StepY = ((float) (System.Convert.ToDouble(((Double) ((((Double) ((( - 1))))) * (pos_y + 400))) / Step)));
 					break;
 				case 3:		
 					arr_x = ((float) ((( - 400))));
 					arr_y = ((float) (System.Convert.ToDouble(((Int32) ((res_y + 400))))));
 					StepX = ((float) (System.Convert.ToDouble(((Double) ((((Double) ((( - 1))))) * (pos_x + 400))) / Step)));
-					StepY = ((float) (System.Convert.ToDouble(((Double) ((pos_y + 400))) / Step)));
+					StepY = ((float) (System.Convert.ToDouble(((Double) ((res_y + 400 - pos_y))) / Step)));
 					break;
 				case 4:		
 					arr_x = ((float) (System.Convert.ToDouble(((Int32) ((res_x + 400))))));
 					arr_y = ((float) (System.Convert.ToDouble(((Int32) ((res_y + 400))))));
-					StepX = ((float) (System.Convert.ToDouble(((Double) ((pos_x + 400))) / Step)));
-					StepY = ((float) (System.Convert.ToDouble(((Double) ((pos_y + 400))) / Step)));
+					StepX = ((float) (System.Convert.ToDouble(((Double) ((res_x + 400 - pos_x))) / Step)));
+					StepY = ((float) (System.Convert.ToDouble(((Double) ((res_y + 400 - pos_y))) / Step)));
 					break;
 			}
 		}
@@ -231,6 +231,7 @@ namespace u_animsprite
 		{
 			s_sprite.Dispose();
 			s_texture.Dispose();
+			s_texture_sel.Dispose();
 		}
 		
 		public void pause()

@@ -289,6 +289,7 @@ namespace u_engine
                     }
                     else if (string.CompareOrdinal(u_engine.mymesh.map2[u_engine.myplayer.etage][i].objet.nom, "depart") == 0)
                     {
+                        u_engine.myform.Device3D.Transform.World = Matrix.Translation((float)u_engine.mymesh.map2[u_engine.myplayer.etage][i].tab_etage[j].x, 0, (float)u_engine.mymesh.map2[u_engine.myplayer.etage][i].tab_etage[j].y);
                     }
                     else
                     {
@@ -302,6 +303,13 @@ namespace u_engine
         public void dispose()
         {
             this.mycam.Free();
+            this.m_espion.Dispose();
+            this.t_espion.Dispose();
+            this.m_kamikaze.Dispose();
+            this.t_kamikaze.Dispose();
+            this.m_warrior.Dispose();
+            this.t_warrior.Dispose();
+            this.menu_mesh.Dispose();
             TObjectHelper.Free(this.myinput);
             TObjectHelper.Free(this.mysound);
             TObjectHelper.Free(u_engine.myform);

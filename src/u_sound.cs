@@ -21,10 +21,12 @@ namespace u_sound
 		
 		internal Boolean actif;
 		
+		internal Control ctrl;
+		
 		public c_sound(String f_name)
 		{
 			actif = true;
-			Control ctrl = new System.Windows.Forms.Control();
+			ctrl = new System.Windows.Forms.Control();
 			sound_dev = new Device();
 			sound_dev.SetCooperativeLevel(ctrl, CooperativeLevel.Normal);
 			Dsbuffer = new SecondaryBuffer(f_name, sound_dev);
@@ -46,6 +48,8 @@ namespace u_sound
 		public void dispose()
 		{
 			Dsbuffer.Dispose();
+			Borland.Delphi.TObjectHelper.Free(sound_dev);
+			ctrl.Dispose();
 		}
 		
 		public void Free()

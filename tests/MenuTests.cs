@@ -145,4 +145,29 @@ public class MenuTests
         Assert.Contains($"text {W / 2 - 100} {H / 4 - 5} 12.73\n", Game.Render(engine).Replace("\r", ""));
         Game.Stop(engine);
     }
+
+    [Fact]
+    public void LeavingButtonsSlideOffTheScreenWithoutAJump()
+    {
+        var engine = Game.Start();
+        Game.Settle(engine);
+        // Mode solo: the main buttons slide out one after the other, a few pixels a frame, towards a corner.
+        Game.Click(W / 2 - 10, H / 5 - 10);
+        var last = new System.Collections.Generic.Dictionary<string, double[]>();
+        double jump = 0;
+        string frame = "";
+        for (int i = 0; i < 3000 && !frame.Contains(Menu + "choix map"); i++)
+            foreach (string line in (frame = Game.Render(engine)).Replace("\r", "").Split('\n'))
+            {
+                string[] f = line.Split(' ');
+                if (!line.StartsWith(Menu) || f.Length != 5 || !System.Text.RegularExpressions.Regex.IsMatch(f[2], "modesolo|modemulti|options|quitter")) continue;
+                double[] at = { double.Parse(f[3], System.Globalization.CultureInfo.InvariantCulture), double.Parse(f[4], System.Globalization.CultureInfo.InvariantCulture) };
+                string button = f[2].Replace("1.png", ".png");
+                if (last.TryGetValue(button, out var was)) jump = System.Math.Max(jump, System.Math.Abs(at[0] - was[0]) + System.Math.Abs(at[1] - was[1]));
+                last[button] = at;
+            }
+        Assert.Contains(Menu + "choix map", frame);
+        Assert.InRange(jump, 0, 20);
+        Game.Stop(engine);
+    }
 }

@@ -155,6 +155,12 @@ namespace u_partic
       if (!Disposed_)
       {
         Disposed_ = true;
+        this.particle_mesh.Dispose();
+        this.particle_texture.Dispose();
+        this.part.Dispose();
+        this.texture1.Dispose();
+        this.texture2.Dispose();
+        this.texture_lvl.Dispose();
       }
     }
     #endregion IDisposable Support
@@ -162,11 +168,10 @@ namespace u_partic
     
     public void add_part_player(int nbr, int x, int y, int vx, int vy)
     {
-      int n_part = 0;
+      int n_part = (this.t_tab_part == null) ? 0 : this.t_tab_part.Length;
       int n_nbr_end;
-      System.Array.Resize(ref t_tab_part, Math.Max(nbr, 0));
+      System.Array.Resize(ref t_tab_part, n_part + Math.Max(nbr, 0));
       double n_delta = 0.0d;
-      n_part = 0;
       n_nbr_end = (n_part) + (nbr) - 1;
       
       while (n_part <= n_nbr_end)
@@ -195,11 +200,10 @@ namespace u_partic
     
     public void add_part_ennemi(int nbr, int x, int y, int vx, int vy)
     {
-      int n_part = 0;
+      int n_part = (this.t_tab_part_enne == null) ? 0 : this.t_tab_part_enne.Length;
       int n_nbr_end;
-      System.Array.Resize(ref t_tab_part_enne, Math.Max(nbr, 0));
+      System.Array.Resize(ref t_tab_part_enne, n_part + Math.Max(nbr, 0));
       double n_delta = 0.0d;
-      n_part = 0;
       n_nbr_end = (n_part) + (nbr) - 1;
       
       while (n_part <= n_nbr_end)
@@ -257,10 +261,9 @@ namespace u_partic
 
     public void add_part_lvlup(int nbr, int x, int y, int vx, int vy)
     {
-      int n_part = 0;
+      int n_part = (this.t_tab_part_lvl == null) ? 0 : this.t_tab_part_lvl.Length;
       int n_nbr_end;
-      System.Array.Resize(ref t_tab_part_lvl, Math.Max(nbr, 0));
-      n_part = 0;
+      System.Array.Resize(ref t_tab_part_lvl, n_part + Math.Max(nbr, 0));
       n_nbr_end = (n_part) + (nbr) - 1;
       
       while (n_part <= n_nbr_end)
