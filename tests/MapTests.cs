@@ -1,4 +1,6 @@
 using System.IO;
+using System.Linq;
+using System.Windows.Forms;
 using Xunit;
 
 // The map loader and sort (u_load) and the A* path (C_Astar) that a solo game rests on.
@@ -53,5 +55,30 @@ public class MapTests
             py = step.Y;
         }
         Assert.Equal((1, 3), (px, py));
+    }
+
+    // K saves the map the game started from: a Boss and a chest cell come back as the loader reads them, and the loader lets the file go.
+    [Fact]
+    public void ASavedMapWithABossAndAChestLoadsBack()
+    {
+        var engine = Game.StartSolo("donjon.map");
+        Game.ClickCell(engine, 3, 1);
+        Game.Render(engine, 5);
+        var lines = File.ReadAllLines("donjon.map").ToList();
+        lines[4] = "Boss";
+        lines.InsertRange(10, new[] { "Gros", "3", "Bob<quest>Salut</quest>" });
+        lines[13] = "Coffre";
+        lines.Insert(19, "Epee");
+        File.WriteAllLines("donjon.map", lines);
+        Game.Press(Keys.K);
+        string saved = Path.GetFullPath("pipicaca.map");
+        Game.Stop(engine);
+        u_load.objet_map[][][] map = null;
+        int x = 0, y = 0, floors = 0, count = 0, floor = 0, startX = 0, startY = 0;
+        Assert.True(u_load.Units.u_load.load_map(ref map, ref x, ref y, ref floors, ref count, ref floor, ref startX, ref startY, saved, 'o'));
+        Assert.Equal(("Gros", 3, "Bob<quest>Salut</quest>"), (map[0][0][0].contenu.Name, map[0][0][0].niveau, map[0][0][0].script));
+        Assert.Equal(("Coffre", "Epee"), (map[0][0][1]._type, map[0][0][1].contenu.Name));
+        Assert.Equal("Mur", map[0][0][2]._type);
+        File.AppendAllText(saved, "");
     }
 }

@@ -208,6 +208,10 @@ namespace u_load.Units
                 DelphiSystem.__n59b97438b7f5db8dad1b3afd();
                 DelphiSystem.__n27183e02080b4dd4d85181a9 = null;
             }
+            finally
+            {
+                DelphiSystem.__nd73bff9837e11f3bfecdee3e(f);
+            }
             return result;
         }
 
@@ -553,11 +557,7 @@ namespace u_load.Units
                             }
                             if (Same(t_map[etage][i][j]._type, "Boss"))
                             {
-                                WriteLine(f, t_map[etage][i][j].contenu._type);
                                 WriteLine(f, t_map[etage][i][j].contenu.Name);
-                                WriteLine(f, t_map[etage][i][j].contenu.carac1);
-                                WriteLine(f, t_map[etage][i][j].contenu.carac2);
-                                WriteLine(f, t_map[etage][i][j].contenu.mesh);
                                 WriteLine(f, t_map[etage][i][j].niveau);
                                 WriteLine(f, t_map[etage][i][j].script);
                             }
@@ -567,11 +567,7 @@ namespace u_load.Units
                             }
                             if (Same(t_map[etage][i][j]._type, "Coffre"))
                             {
-                                WriteLine(f, t_map[etage][i][j].contenu._type);
                                 WriteLine(f, t_map[etage][i][j].contenu.Name);
-                                WriteLine(f, t_map[etage][i][j].contenu.carac1);
-                                WriteLine(f, t_map[etage][i][j].contenu.carac2);
-                                WriteLine(f, t_map[etage][i][j].contenu.mesh);
                             }
                             if (Same(t_map[etage][i][j]._type, "Disque dur"))
                             {
