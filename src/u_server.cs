@@ -9,7 +9,7 @@ namespace u_server {
 		internal string nick;
 		internal string[] client_list;
 		internal u_thread_ecoute.ecoute thread_ecoute;
-		internal bool locked;
+		internal volatile bool locked;
 		
 		internal void ServerExecute(IdContext.TIdContext AContext) {
 			bool copied;
@@ -81,91 +81,102 @@ namespace u_server {
 		
 		internal void ServerConnect(IdContext.TIdContext AContext) {
 			u_jresau.r_player[] players = null;
-			this.locked = true;
-			Borland.Vcl.Units.SysUtils.Sleep(100);
 			int index;
 			string nickname = AContext.Connection.IOHandler.ReadLn();
 			TClientData clientData;
+			System.IO.StreamReader mapReader = null;
+			this.server.Contexts.LockList();
+			try {
+				this.locked = true;
+				Borland.Vcl.Units.SysUtils.Sleep(100);
 			
-			if (this.is_client(nickname)) {
-				u_engine.Units.u_engine.myplayer.mychat.add_text("client ajouté!");
-			}
-			else {
-				clientData = new TClientData();
-				AContext.Data = clientData;
-				AContext.Connection.Disconnect();
+				if (this.is_client(nickname)) {
+					u_engine.Units.u_engine.myplayer.mychat.add_text("client ajouté!");
+				}
+				else {
+					clientData = new TClientData();
+					AContext.Data = clientData;
+					AContext.Connection.Disconnect();
+					this.locked = false;
+					return;
+				}
+			
+				AContext.Connection.IOHandler.WriteLn("OK");
+				mapReader = new System.IO.StreamReader(this.f_name, System.Text.Encoding.Default);
+				string line = mapReader.ReadLine();
+			
+				while (line != null) {
+					AContext.Connection.IOHandler.WriteLn(line);
+					line = mapReader.ReadLine();
+				}
+			
+				mapReader.Close();
+				AContext.Connection.IOHandler.WriteLn("endomap");
+				AContext.Connection.IOHandler.WriteLn(Borland.Vcl.Units.SysUtils.IntToStr(u_engine.Units.u_engine.mymesh.taillex));
+				AContext.Connection.IOHandler.WriteLn(Borland.Vcl.Units.SysUtils.IntToStr(u_engine.Units.u_engine.mymesh.tailley));
+				AContext.Connection.IOHandler.WriteLn("Yo tranquille t'es sur le serveur!");
+				u_engine.Units.u_engine.myplayer.myreseau.get_all_info(ref players);
+			
+				if (players != null) {
+					for (index = 0; index < players.Length; index++) {
+						AContext.Connection.IOHandler.WriteLn("#newclient");
+						AContext.Connection.IOHandler.WriteLn(players[index].name);
+						AContext.Connection.IOHandler.WriteLn(Borland.Vcl.Units.SysUtils.IntToStr(players[index].PosX));
+						AContext.Connection.IOHandler.WriteLn(Borland.Vcl.Units.SysUtils.IntToStr(players[index].PosY));
+						AContext.Connection.IOHandler.WriteLn(Borland.Vcl.Units.SysUtils.IntToStr(players[index].PosZ));
+					}
+				}
+			
+				AContext.Connection.IOHandler.WriteLn("#newclient");
+				AContext.Connection.IOHandler.WriteLn(u_engine.Units.u_engine.myplayer.pseudo_);
+				AContext.Connection.IOHandler.WriteLn(Borland.Vcl.Units.SysUtils.IntToStr(u_engine.Units.u_engine.myplayer.get_x()));
+				AContext.Connection.IOHandler.WriteLn(Borland.Vcl.Units.SysUtils.IntToStr(u_engine.Units.u_engine.myplayer.get_y()));
+				AContext.Connection.IOHandler.WriteLn(Borland.Vcl.Units.SysUtils.IntToStr(u_engine.Units.u_engine.myplayer.etage));
+				u_ia.C_ennemi[] enemies = u_engine.Units.u_engine.myennemis.recu_tab(1);
+			
+				if (enemies != null) {
+					for (index = 0; index < enemies.Length; index++) {
+						AContext.Connection.IOHandler.WriteLn("#newennemi");
+						AContext.Connection.IOHandler.WriteLn(Borland.Vcl.Units.SysUtils.IntToStr(enemies[index].emplacement.x));
+						AContext.Connection.IOHandler.WriteLn(Borland.Vcl.Units.SysUtils.IntToStr(enemies[index].emplacement.y));
+						AContext.Connection.IOHandler.WriteLn(Borland.Vcl.Units.SysUtils.IntToStr(enemies[index].petg));
+						AContext.Connection.IOHandler.WriteLn("Espion");
+					}
+				}
+			
+				enemies = u_engine.Units.u_engine.myennemis.recu_tab(2);
+			
+				if (enemies != null) {
+					for (index = 0; index < enemies.Length; index++) {
+						AContext.Connection.IOHandler.WriteLn("#newennemi");
+						AContext.Connection.IOHandler.WriteLn(Borland.Vcl.Units.SysUtils.IntToStr(enemies[index].emplacement.x));
+						AContext.Connection.IOHandler.WriteLn(Borland.Vcl.Units.SysUtils.IntToStr(enemies[index].emplacement.y));
+						AContext.Connection.IOHandler.WriteLn(Borland.Vcl.Units.SysUtils.IntToStr(enemies[index].petg));
+						AContext.Connection.IOHandler.WriteLn("Kamikaze");
+					}
+				}
+			
+				enemies = u_engine.Units.u_engine.myennemis.recu_tab(3);
+			
+				if (enemies != null) {
+					for (index = 0; index < enemies.Length; index++) {
+						AContext.Connection.IOHandler.WriteLn("#newennemi");
+						AContext.Connection.IOHandler.WriteLn(Borland.Vcl.Units.SysUtils.IntToStr(enemies[index].emplacement.x));
+						AContext.Connection.IOHandler.WriteLn(Borland.Vcl.Units.SysUtils.IntToStr(enemies[index].emplacement.y));
+						AContext.Connection.IOHandler.WriteLn(Borland.Vcl.Units.SysUtils.IntToStr(enemies[index].petg));
+						AContext.Connection.IOHandler.WriteLn("Ennemi dynamique");
+					}
+				}
+			
 				this.locked = false;
-				return;
 			}
-			
-			AContext.Connection.IOHandler.WriteLn("OK");
-			System.IO.StreamReader mapReader = new System.IO.StreamReader(this.f_name, System.Text.Encoding.Default);
-			string line = mapReader.ReadLine();
-			
-			while (line != null) {
-				AContext.Connection.IOHandler.WriteLn(line);
-				line = mapReader.ReadLine();
-			}
-			
-			mapReader.Close();
-			AContext.Connection.IOHandler.WriteLn("endomap");
-			AContext.Connection.IOHandler.WriteLn(Borland.Vcl.Units.SysUtils.IntToStr(u_engine.Units.u_engine.mymesh.taillex));
-			AContext.Connection.IOHandler.WriteLn(Borland.Vcl.Units.SysUtils.IntToStr(u_engine.Units.u_engine.mymesh.tailley));
-			AContext.Connection.IOHandler.WriteLn("Yo tranquille t'es sur le serveur!");
-			u_engine.Units.u_engine.myplayer.myreseau.get_all_info(ref players);
-			
-			if (players != null) {
-				for (index = 0; index < players.Length; index++) {
-					AContext.Connection.IOHandler.WriteLn("#newclient");
-					AContext.Connection.IOHandler.WriteLn(players[index].name);
-					AContext.Connection.IOHandler.WriteLn(Borland.Vcl.Units.SysUtils.IntToStr(players[index].PosX));
-					AContext.Connection.IOHandler.WriteLn(Borland.Vcl.Units.SysUtils.IntToStr(players[index].PosY));
-					AContext.Connection.IOHandler.WriteLn(Borland.Vcl.Units.SysUtils.IntToStr(players[index].PosZ));
+			finally {
+				this.locked = false;
+				if (mapReader != null) {
+					mapReader.Close();
 				}
+				this.server.Contexts.UnlockList();
 			}
-			
-			AContext.Connection.IOHandler.WriteLn("#newclient");
-			AContext.Connection.IOHandler.WriteLn(u_engine.Units.u_engine.myplayer.pseudo_);
-			AContext.Connection.IOHandler.WriteLn(Borland.Vcl.Units.SysUtils.IntToStr(u_engine.Units.u_engine.myplayer.get_x()));
-			AContext.Connection.IOHandler.WriteLn(Borland.Vcl.Units.SysUtils.IntToStr(u_engine.Units.u_engine.myplayer.get_y()));
-			AContext.Connection.IOHandler.WriteLn(Borland.Vcl.Units.SysUtils.IntToStr(u_engine.Units.u_engine.myplayer.etage));
-			u_ia.C_ennemi[] enemies = u_engine.Units.u_engine.myennemis.recu_tab(1);
-			
-			if (enemies != null) {
-				for (index = 0; index < enemies.Length; index++) {
-					AContext.Connection.IOHandler.WriteLn("#newennemi");
-					AContext.Connection.IOHandler.WriteLn(Borland.Vcl.Units.SysUtils.IntToStr(enemies[index].emplacement.x));
-					AContext.Connection.IOHandler.WriteLn(Borland.Vcl.Units.SysUtils.IntToStr(enemies[index].emplacement.y));
-					AContext.Connection.IOHandler.WriteLn(Borland.Vcl.Units.SysUtils.IntToStr(enemies[index].petg));
-					AContext.Connection.IOHandler.WriteLn("Espion");
-				}
-			}
-			
-			enemies = u_engine.Units.u_engine.myennemis.recu_tab(2);
-			
-			if (enemies != null) {
-				for (index = 0; index < enemies.Length; index++) {
-					AContext.Connection.IOHandler.WriteLn("#newennemi");
-					AContext.Connection.IOHandler.WriteLn(Borland.Vcl.Units.SysUtils.IntToStr(enemies[index].emplacement.x));
-					AContext.Connection.IOHandler.WriteLn(Borland.Vcl.Units.SysUtils.IntToStr(enemies[index].emplacement.y));
-					AContext.Connection.IOHandler.WriteLn(Borland.Vcl.Units.SysUtils.IntToStr(enemies[index].petg));
-					AContext.Connection.IOHandler.WriteLn("Kamikaze");
-				}
-			}
-			
-			enemies = u_engine.Units.u_engine.myennemis.recu_tab(3);
-			
-			if (enemies != null) {
-				for (index = 0; index < enemies.Length; index++) {
-					AContext.Connection.IOHandler.WriteLn("#newennemi");
-					AContext.Connection.IOHandler.WriteLn(Borland.Vcl.Units.SysUtils.IntToStr(enemies[index].emplacement.x));
-					AContext.Connection.IOHandler.WriteLn(Borland.Vcl.Units.SysUtils.IntToStr(enemies[index].emplacement.y));
-					AContext.Connection.IOHandler.WriteLn(Borland.Vcl.Units.SysUtils.IntToStr(enemies[index].petg));
-					AContext.Connection.IOHandler.WriteLn("Ennemi dynamique");
-				}
-			}
-			
-			this.locked = false;
 			u_mesh.tdepart start = u_engine.Units.u_engine.mymesh.dep_eta();
 			int startX = start.X;
 			start = u_engine.Units.u_engine.mymesh.dep_eta();
@@ -182,41 +193,48 @@ namespace u_server {
 			clientData = new TClientData();
 			clientData.nickname = nickname;
 			AContext.Data = clientData;
-			string[] oldList = this.client_list;
-			int count = (oldList != null ? oldList.Length : 0);
-			string[] newList = new string[count + 1];
+			lock (this) {
+				string[] oldList = this.client_list;
+				int count = (oldList != null ? oldList.Length : 0);
+				string[] newList = new string[count + 1];
 			
-			if (count > 0) {
-				System.Array.Copy(oldList, newList, count);
+				if (count > 0) {
+					System.Array.Copy(oldList, newList, count);
+				}
+			
+				this.client_list = newList;
+				this.client_list[count] = nickname;
 			}
-			
-			this.client_list = newList;
-			this.client_list[count] = nickname;
 			this.Send_msg_allclients(nickname + " : vient de se connecter");
 		}
 
 		
 		internal void ServerDisconnect(IdContext.TIdContext AContext) {
 			TClientData clientData = AContext.Data as TClientData;
-			int count = (this.client_list != null ? this.client_list.Length : 0);
-			int index = 0;
-			
-			while (index < count && clientData.nickname != this.client_list[index]) {
-				index++;
+			if (clientData == null || clientData.nickname == null) {
+				return;
 			}
+			lock (this) {
+				int count = (this.client_list != null ? this.client_list.Length : 0);
+				int index = 0;
 			
-			if (index < count) {
-				for (int position = index; position < count - 1; position++) {
-					this.client_list[position] = this.client_list[position + 1];
+				while (index < count && clientData.nickname != this.client_list[index]) {
+					index++;
 				}
+			
+				if (index < count) {
+					for (int position = index; position < count - 1; position++) {
+						this.client_list[position] = this.client_list[position + 1];
+					}
 				
-				string[] newList = new string[count - 1];
+					string[] newList = new string[count - 1];
 				
-				if (count - 1 > 0) {
-					System.Array.Copy(this.client_list, newList, count - 1);
+					if (count - 1 > 0) {
+						System.Array.Copy(this.client_list, newList, count - 1);
+					}
+				
+					this.client_list = newList;
 				}
-				
-				this.client_list = newList;
 			}
 			
 			u_engine.Units.u_engine.myplayer.myreseau.del_player_name(clientData.nickname);
@@ -244,11 +262,13 @@ namespace u_server {
 				this.Send_msg_allclients("Good bye le serveur vous quitte");
 				this.Send_msg_allclients("&-" + this.nick);
 				Borland.Vcl.TList contexts = this.server.Contexts.LockList();
-				this.server.Contexts.UnlockList();
 				
 				for (int index = 0; index < contexts.Count; index++) {
 					(contexts.get_Items(index) as IdContext.TIdContext).Connection.Disconnect();
 				}
+				
+				this.server.Contexts.UnlockList();
+				this.server.Active = false;
 			}
 		}
 
@@ -278,29 +298,38 @@ namespace u_server {
 			this.client.Port = port_;
 			this.client.Connect();
 			this.client.IOHandler.WriteLn(nick_);
+			System.IO.StreamWriter mapWriter = null;
 			this.locked = true;
+			try {
 			
-			while (this.client.IOHandler.ReadLn() != "OK") {
-			}
+				while (this.client.IOHandler.ReadLn() != "OK") {
+				}
 			
-			u_engine.Units.u_engine.myplayer.mychat.add_text("OK de conection reçu!");
+				u_engine.Units.u_engine.myplayer.mychat.add_text("OK de conection reçu!");
 			
-			int sizeX;
-			int sizeY;
-			string line;
-			System.IO.StreamWriter mapWriter = new System.IO.StreamWriter("titoujtecul.tmp", false, System.Text.Encoding.Default);
-			line = this.client.IOHandler.ReadLn();
-			
-			while (line != "endomap") {
-				mapWriter.WriteLine(line);
+				int sizeX;
+				int sizeY;
+				string line;
+				mapWriter = new System.IO.StreamWriter("titoujtecul.tmp", false, System.Text.Encoding.Default);
 				line = this.client.IOHandler.ReadLn();
-			}
 			
-			mapWriter.Close();
-			sizeX = Borland.Vcl.Units.SysUtils.StrToInt(this.client.IOHandler.ReadLn());
-			sizeY = Borland.Vcl.Units.SysUtils.StrToInt(this.client.IOHandler.ReadLn());
-			u_engine.Units.u_engine.myplayer.myreseauennemis.set_taille(sizeX, sizeY);
-			this.locked = false;
+				while (line != "endomap") {
+					mapWriter.WriteLine(line);
+					line = this.client.IOHandler.ReadLn();
+				}
+			
+				mapWriter.Close();
+				sizeX = Borland.Vcl.Units.SysUtils.StrToInt(this.client.IOHandler.ReadLn());
+				sizeY = Borland.Vcl.Units.SysUtils.StrToInt(this.client.IOHandler.ReadLn());
+				u_engine.Units.u_engine.myplayer.myreseauennemis.set_taille(sizeX, sizeY);
+				this.locked = false;
+			}
+			finally {
+				this.locked = false;
+				if (mapWriter != null) {
+					mapWriter.Close();
+				}
+			}
 			u_engine.Units.u_engine.myplayer.mychat.add_text(this.client.IOHandler.ReadLn());
 			
 			if (!this.client.Connected()) {

@@ -57,9 +57,9 @@ public class MultiTests
     }
 
     // Mode multi, Serveur or Client, the pseudo, the map or the server's IP, Jouer.
-    static u_engine.c_engine StartMulti(bool server, string pseudo, string mapOrIp)
+    static u_engine.c_engine StartMulti(bool server, string pseudo, string mapOrIp, u_engine.c_engine engine = null)
     {
-        var engine = Game.Start();
+        engine = engine ?? Game.Start();
         u_engine.Units.u_engine.mymesh = null; // as at the program's start: no map yet
         Game.Settle(engine);
         Game.Choose(engine, W / 2, 2 * H / 5);
@@ -98,8 +98,8 @@ public class MultiTests
 
     static void Stop(u_engine.c_engine engine)
     {
-        var server = typeof(u_server.C_server).GetField("server", BindingFlags.NonPublic | BindingFlags.Instance);
-        ((IdTCPServer.TIdTCPServer)server.GetValue(Game.Player.clientorserveur)).Active = false;
+        var server = (IdTCPServer.TIdTCPServer)typeof(u_server.C_server).GetField("server", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Game.Player.clientorserveur);
+        if (server.Active) server.Active = false;
         Game.Stop(engine);
     }
 
@@ -228,9 +228,10 @@ public class MultiTests
                 string frame = Wait(engine);
                 Assert.Contains("mesh meshes\\joueur.x 1 0.6 1", frame);
                 Assert.Contains("mesh meshes\\Zobi la mouche 2 0 4", frame);
-                alice.Send("#msg", "alice : salut", "#newposjoueur", "1", "1", "0", "3", "1", "0");
+                alice.Send("#msg", "alice : " + new string('x', 40), "#msg", "alice : salut", "#newposjoueur", "1", "1", "0", "3", "1", "0");
                 frame = Chat(engine);
                 Assert.Contains("alice : salut", frame);
+                Assert.Contains("text 5 82 " + new string('x', 7), frame); // the long line goes on over two chat lines
                 Assert.Contains("mesh meshes\\joueur.x 3 0.6 1", frame);
                 Game.Click(60, 112);
                 Game.Type("coucou");
@@ -252,6 +253,56 @@ public class MultiTests
         {
             listener.Stop();
             if (engine != null) Game.Stop(engine);
+        }
+    }
+
+    // Two joins at once each read a whole handshake; a connection that leaves before its nick leaves the host serving; serverstop closes the port.
+    [Fact]
+    public void JoinsAtOnceAndADroppedJoinKeepTheHostServingUntilItStops()
+    {
+        var engine = StartMulti(true, "alice", "donjon.map");
+        try
+        {
+            var join = File.ReadAllLines(Map).Concat(new[] { "endomap" }).ToArray();
+            using (var carol = Peer.Join("carol"))
+            using (var bob = Peer.Join("bob"))
+            {
+                foreach (var peer in new[] { carol, bob })
+                {
+                    peer.Expect("OK");
+                    Assert.Equal(join, join.Select(line => peer.Read()).ToArray());
+                }
+                new TcpClient("127.0.0.1", 4545).Close();
+                Thread.Sleep(500);
+                carol.Send("#msg", "carol : yo");
+                bob.Expect("#msg", "carol : yo");
+                Game.Player.clientorserveur.serverstop();
+                Assert.Throws<SocketException>(() => new TcpClient("127.0.0.1", 4545));
+            }
+        }
+        finally { Stop(engine); }
+    }
+
+    // A host that turns the nick down closes the connection: the join fails, and the client's sends don't wait for ever.
+    [Fact]
+    public void AJoinTurnedDownLeavesTheClientsSendsFree()
+    {
+        var listener = new TcpListener(IPAddress.Loopback, 4545);
+        listener.Start();
+        Task.Run(() =>
+        {
+            using (var host = new Peer(listener.AcceptTcpClient())) host.Expect("bob");
+        });
+        var engine = Game.Start();
+        try
+        {
+            Assert.ThrowsAny<Exception>(() => StartMulti(false, "bob", "127.0.0.1", engine));
+            Assert.True(Task.Run(() => Game.Player.clientorserveur.msg_client("bob : hop")).Wait(5000));
+        }
+        finally
+        {
+            listener.Stop();
+            Game.Stop(engine);
         }
     }
 }

@@ -245,7 +245,7 @@ namespace u_chatform
 
                 bool result = !reduite;
 
-                if (mouse_x > coordx + 185 && mouse_x < coordx + 248 && mouse_y > coordy + 106 && mouse_y < coordy + 120)
+                if (!reduite && mouse_x > coordx + 185 && mouse_x < coordx + 248 && mouse_y > coordy + 106 && mouse_y < coordy + 120)
                 {
                     u_engine.Units.u_engine.myplayer.send_message(text_to_shout);
                     focus = "none";
@@ -298,10 +298,10 @@ namespace u_chatform
                     else
                     {
                         text2 = substring.Substring(num - 1, num2 - num + 1);
+                        num2++;
                     }
 
-                    num2++;
-                    num = num2;
+                    num = num2 + 1;
                     i = 1;
                     do
                     {
@@ -316,7 +316,7 @@ namespace u_chatform
                             if (text2[i - 1] == ' ')
                             {
                                 num = num - 1 - text2.Length + i;
-                                num2 = num;
+                                num2 = num - 1;
                                 break;
                             }
                         }
@@ -324,6 +324,8 @@ namespace u_chatform
                         if (i == 0)
                         {
                             i = 33;
+                            num = num - 1 - text2.Length + i;
+                            num2 = num - 1;
                         }
 
                         text2 = text2.Substring(0, i);
@@ -378,7 +380,7 @@ namespace u_chatform
             }
             else
             {
-                result = ']';
+                result = '\0';
             }
 
             return result;
@@ -402,7 +404,7 @@ namespace u_chatform
                     text_to_shout = "";
                     show_envoi = 10;
                 }
-                else
+                else if (int_to_char(b) != '\0')
                 {
                     text_to_shout += int_to_char(b);
                 }
