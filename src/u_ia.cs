@@ -101,7 +101,7 @@ namespace u_ia
                     }
                     case 1:
                     {
-                        if ((joueurx >= this.emplacement.x - this.tlargeur/2)  &&  (joueurx <= this.emplacement.x + this.tlargeur/2)  &&  (joueury <= this.emplacement.y)  &&  (joueury >= this.emplacement.y - this.tlongueur))
+                        if ((joueury >= this.emplacement.y - this.tlargeur/2)  &&  (joueury <= this.emplacement.y + this.tlargeur/2)  &&  (joueurx <= this.emplacement.x)  &&  (joueurx >= this.emplacement.x - this.tlongueur))
                         {
                             Result = true;
                         }
@@ -209,7 +209,7 @@ namespace u_ia
                         }
                         case 1:
                         {
-                            if ((joueurx >= this.emplacement.x - this.tlargeur/2)  &&  (joueurx <= this.emplacement.x + this.tlargeur/2)  &&  (joueury <= this.emplacement.y)  &&  (joueury >= this.emplacement.y - this.tlongueur))
+                            if ((joueury >= this.emplacement.y - this.tlargeur/2)  &&  (joueury <= this.emplacement.y + this.tlargeur/2)  &&  (joueurx <= this.emplacement.x)  &&  (joueurx >= this.emplacement.x - this.tlongueur))
                             {
                                 this.Spotted = true;
                                 this.bouge.Arm((uint)5000);
@@ -296,7 +296,7 @@ namespace u_ia
                     else
                     {
                         i = 0;
-                        while (((i < ((joueurs != null?joueurs.Length:0) - 1)) && (!this.Spotted)))
+                        while (((i < (joueurs != null?joueurs.Length:0)) && (!this.Spotted)))
                         {
                             switch((this.orientation))
                             {
@@ -311,7 +311,7 @@ namespace u_ia
                                 }
                                 case 1:
                                 {
-                                    if ((joueurs[i].PosX >= this.emplacement.x - this.tlargeur/2)  &&  (joueurs[i].PosX <= this.emplacement.x + this.tlargeur/2)  &&  (joueurs[i].PosY <= this.emplacement.y)  &&  (joueurs[i].PosY >= this.emplacement.y - this.tlongueur))
+                                    if ((joueurs[i].PosY >= this.emplacement.y - this.tlargeur/2)  &&  (joueurs[i].PosY <= this.emplacement.y + this.tlargeur/2)  &&  (joueurs[i].PosX <= this.emplacement.x)  &&  (joueurs[i].PosX >= this.emplacement.x - this.tlongueur))
                                     {
                                         this.Spotted = true;
                                         this.id_kres = i;
@@ -367,7 +367,7 @@ namespace u_ia
                     }
                     case 1:
                     {
-                        if ((joueurs[i].PosX >= this.emplacement.x - this.tlargeur/2)  &&  (joueurs[i].PosX <= this.emplacement.x + this.tlargeur/2)  &&  (joueurs[i].PosY <= this.emplacement.y)  &&  (joueurs[i].PosY >= this.emplacement.y - this.tlongueur))
+                        if ((joueurs[i].PosY >= this.emplacement.y - this.tlargeur/2)  &&  (joueurs[i].PosY <= this.emplacement.y + this.tlargeur/2)  &&  (joueurs[i].PosX <= this.emplacement.x)  &&  (joueurs[i].PosX >= this.emplacement.x - this.tlongueur))
                         {
                             this.Spotted = true;
                             this.id_kres = i;
@@ -508,7 +508,7 @@ namespace u_ia
                         }
                         case 1:
                         {
-                            if ((joueurs[i].PosX >= this.emplacement.x - this.tlargeur/2)  &&  (joueurs[i].PosX <= this.emplacement.x + this.tlargeur/2)  &&  (joueurs[i].PosY <= this.emplacement.y)  &&  (joueurs[i].PosY >= this.emplacement.y - this.tlongueur))
+                            if ((joueurs[i].PosY >= this.emplacement.y - this.tlargeur/2)  &&  (joueurs[i].PosY <= this.emplacement.y + this.tlargeur/2)  &&  (joueurs[i].PosX <= this.emplacement.x)  &&  (joueurs[i].PosX >= this.emplacement.x - this.tlongueur))
                             {
                                 Result.Seen = true;
                                 Result.rang = i;
@@ -568,7 +568,7 @@ namespace u_ia
                 }
                 case 1:
                 {
-                    if ((joueurx >= this.emplacement.x - this.tlargeur/2)  &&  (joueurx <= this.emplacement.x + this.tlargeur/2)  &&  (joueury <= this.emplacement.y)  &&  (joueury >= this.emplacement.y - this.tlongueur))
+                    if ((joueury >= this.emplacement.y - this.tlargeur/2)  &&  (joueury <= this.emplacement.y + this.tlargeur/2)  &&  (joueurx <= this.emplacement.x)  &&  (joueurx >= this.emplacement.x - this.tlongueur))
                     {
                         this.pipi = true;
                     }

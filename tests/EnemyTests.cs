@@ -17,6 +17,10 @@ public class EnemyTests
         return false;
     }
 
+    // Turns the spy at (2, 6) up its column, where the player starts (1, 1); it starts facing left.
+    static void SpyFacesThePlayer() =>
+        typeof(u_ia.C_ennemi).GetField("orientation", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(Enemies.recu_tab(1)[0], 0);
+
     static int Distance(u_ia.C_ennemi e, int x, int y) => System.Math.Max(System.Math.Abs(e.emplacement.x - x), System.Math.Abs(e.emplacement.y - y));
 
     // Clicks on an enemy where it stands (the first click also takes the keys from the chat).
@@ -44,6 +48,7 @@ public class EnemyTests
     public void ASpyThatSeesThePlayerFleesAndTheKamikazesComeAroundHim()
     {
         var engine = Game.StartSolo("donjon.map");
+        SpyFacesThePlayer();
         Run(engine, 3000);
         Assert.NotEqual((2, 6), (Enemies.recu_tab(1)[0].emplacement.x, Enemies.recu_tab(1)[0].emplacement.y));
         Assert.Contains(Enemies.recu_tab(2), k => Distance(k, 1, 1) == 1);
@@ -112,13 +117,18 @@ public class EnemyTests
         Game.Stop(engine);
     }
 
+    // The spy at (2, 6) starts facing left (orientation 1): it sees the left of its row, not its right nor above it.
     [Fact]
     public void ASpySeesOnlyWhatIsInItsViewCone()
     {
         var spy = Fresh(out var engine).recu_tab(1)[0];
         Assert.False(spy.traitement(0, 10, 10, 5, 6, ref Mesh.map1, ref Mesh.map2, false));
-        Assert.False(spy.traitement(0, 10, 10, 2, 7, ref Mesh.map1, ref Mesh.map2, false));
-        Assert.True(spy.traitement(0, 10, 10, 4, 2, ref Mesh.map1, ref Mesh.map2, false));
+        Assert.False(spy.traitement(0, 10, 10, 2, 1, ref Mesh.map1, ref Mesh.map2, false));
+        Assert.True(spy.traitement(0, 10, 10, 0, 7, ref Mesh.map1, ref Mesh.map2, false));
+        Enemies.tableaux(0, ref Mesh.map2);
+        var players = new[] { (5, 6), (2, 1), (0, 7) }.Select(p => new u_jresau.r_player { PosX = p.Item1, PosY = p.Item2 }).ToArray();
+        var seen = Enemies.recu_tab(1)[0].traitementres(0, 10, 10, players, ref Mesh.map1, ref Mesh.map2);
+        Assert.Equal((true, 2), (seen.Seen, seen.rang));
         Game.Stop(engine);
     }
 

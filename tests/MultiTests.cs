@@ -151,6 +151,28 @@ public class MultiTests
     }
 
     [Fact]
+    public void AHostedKamikazeThatSeesTheOnlyPlayerHitsHim()
+    {
+        var engine = StartMulti(true, "alice", "donjon.map");
+        try
+        {
+            using (var bob = Peer.Join("bob"))
+            {
+                bob.Expect("#msg", "bob : vient de se connecter");
+                var enemies = u_engine.Units.u_engine.myennemis;
+                while (!enemies.copy_tab(new u_ia.C_ennemi[0], 1) || !enemies.copy_tab(new u_ia.C_ennemi[0], 3)) Game.Render(engine); // only the kamikazes play
+                var orientation = typeof(u_ia.C_ennemi).GetField("orientation", BindingFlags.NonPublic | BindingFlags.Instance);
+                foreach (var kamikaze in enemies.recu_tab(2)) orientation.SetValue(kamikaze, kamikaze.emplacement.x == 2 && kamikaze.emplacement.y == 4 ? 0 : 2); // (2, 4) looks up at bob (1, 1), the others away
+                for (var clock = System.Diagnostics.Stopwatch.StartNew(); clock.ElapsedMilliseconds < 6000;) Game.Render(engine);
+                bob.Send("#msg", "bob : fin");
+                var seen = bob.Expect("#msg", "bob : fin");
+                Assert.Matches("#hitjoueur \\d+ \\d+ 0 1 1 0 ", string.Join(" ", seen));
+            }
+        }
+        finally { Stop(engine); }
+    }
+
+    [Fact]
     public void TheHostRelaysChatLinesAndMovesAndSendsItsOwnChat()
     {
         var engine = StartMulti(true, "alice", "donjon.map");
@@ -185,6 +207,8 @@ public class MultiTests
                 var bob = Joined(carol);
                 Game.Render(engine);
                 var kamikaze = u_engine.Units.u_engine.myennemis.recu_tab(2)[0].emplacement;
+                var selected = u_engine.Units.u_engine.myennemis.recu_tab(2)[2]; // the host's selection, moved in place of the killed one
+                Game.Player.selection(selected.emplacement.x, selected.emplacement.y, "Kamikaze", ref u_engine.Units.u_engine.mymesh.map2);
                 string x = kamikaze.x.ToString(), y = kamikaze.y.ToString();
                 bob.Send("#hitennemi", "1", "1", "0", x, y, "0", "100");
                 carol.Expect("#enndelpos", x, y, "0");
@@ -192,6 +216,11 @@ public class MultiTests
                 Wait(engine);
                 Assert.Equal(2, u_engine.Units.u_engine.myennemis.recu_tab(2).Length);
                 Assert.Equal("none", u_engine.Units.u_engine.mymesh.map1[0][kamikaze.x][kamikaze.y]._type);
+                Assert.Same(selected, u_engine.Units.u_engine.myennemis.recu_tab(2)[Game.Player.selection_pos.posj]);
+                bob.Send("#hitennemi", "1", "1", "0", selected.emplacement.x.ToString(), selected.emplacement.y.ToString(), "0", "100");
+                carol.Expect("#enndelpos", selected.emplacement.x.ToString(), selected.emplacement.y.ToString(), "0");
+                Wait(engine);
+                Assert.False(Game.Player.selection_pos.exist);
                 bob.Dispose();
                 carol.Expect("#delclient", "bob");
                 carol.Expect("#msg", "bob : vient de se déconnecter");
@@ -247,6 +276,14 @@ public class MultiTests
                 alice.Expect("#hitennemi", "2", "1", "0", "2", "4", "0", "20");
                 alice.Send("#hitjoueur", "2", "1", "0", "2", "4", "0", "20");
                 Assert.Contains("mesh meshes\\carre.x 2", Wait(engine));
+                alice.Send("#newennemi", "4", "4", "0", "Kamikaze", "#enndelpos", "2", "4", "0", "#newennemi", "3", "4", "0", "Kamikaze");
+                Wait(engine);
+                Game.ClickCell(engine, 3, 4);
+                Thread.Sleep(2000);
+                Game.Press(Keys.X);
+                alice.Expect("#hitennemi", "2", "1", "0", "3", "4", "0", "20");
+                Game.ClickCell(engine, 2, 4); // the removed enemy's cell is hovered as an empty one
+                Assert.Contains("meshes\\plop2.bmp", Wait(engine));
             }
         }
         finally

@@ -85,6 +85,7 @@ public partial class C_ennemis {
                     kamikazes[i].attaque = new C_timer();
                     kamikazes[i].bouge = new C_timer();
                     kamikazes[i].attaque.Arm(4000);
+                    kamikazes[i].bouge.Arm(5000);
                     kamikazes[i].objet = mapobj[etge][g].objet;
                     kamikazes[i].emplacement.x = mapobj[etge][g].tab_etage[i].x;
                     kamikazes[i].emplacement.y = mapobj[etge][g].tab_etage[i].y;
@@ -171,30 +172,30 @@ public partial class C_ennemis {
                 if ((kamikazes != null ? kamikazes.Length : 0) > 0) {
                     KamikazesReady = false;
                     if (joueurx + 1 < taillemx) {
-                        i = Borland.Delphi.Units.System.Random(((kamikazes != null ? kamikazes.Length : 0) - 1));
+                        i = Borland.Delphi.Units.System.Random((kamikazes != null ? kamikazes.Length : 0));
                         kamikazes[i].traitement_k(etge, taillemx, taillemy, joueurx + 1, joueury, ref mapobj, ref ma, respu);
                         if (joueury + 1 < taillemy) {
-                            i = Borland.Delphi.Units.System.Random(((kamikazes != null ? kamikazes.Length : 0) - 1));
+                            i = Borland.Delphi.Units.System.Random((kamikazes != null ? kamikazes.Length : 0));
                             kamikazes[i].traitement_k(etge, taillemx, taillemy, joueurx + 1, joueury + 1, ref mapobj, ref ma, respu);
                         }
                         
                         if (joueury - 1 > 0) {
-                            i = Borland.Delphi.Units.System.Random(((kamikazes != null ? kamikazes.Length : 0) - 1));
+                            i = Borland.Delphi.Units.System.Random((kamikazes != null ? kamikazes.Length : 0));
                             kamikazes[i].traitement_k(etge, taillemx, taillemy, joueurx + 1, joueury - 1, ref mapobj, ref ma, respu);
                         }
                         
                     }
                     
                     if (joueurx - 1 > 0) {
-                        i = Borland.Delphi.Units.System.Random(((kamikazes != null ? kamikazes.Length : 0) - 1));
+                        i = Borland.Delphi.Units.System.Random((kamikazes != null ? kamikazes.Length : 0));
                         kamikazes[i].traitement_k(etge, taillemx, taillemy, joueurx - 1, joueury, ref mapobj, ref ma, respu);
                         if (joueury + 1 < taillemy) {
-                            i = Borland.Delphi.Units.System.Random(((kamikazes != null ? kamikazes.Length : 0) - 1));
+                            i = Borland.Delphi.Units.System.Random((kamikazes != null ? kamikazes.Length : 0));
                             kamikazes[i].traitement_k(etge, taillemx, taillemy, joueurx - 1, joueury + 1, ref mapobj, ref ma, respu);
                         }
                         
                         if (joueury - 1 > 0) {
-                            i = Borland.Delphi.Units.System.Random(((kamikazes != null ? kamikazes.Length : 0) - 1));
+                            i = Borland.Delphi.Units.System.Random((kamikazes != null ? kamikazes.Length : 0));
                             kamikazes[i].traitement_k(etge, taillemx, taillemy, joueurx - 1, joueury - 1, ref mapobj, ref ma, respu);
                         }
                         
@@ -256,30 +257,30 @@ public partial class C_ennemis {
                 if ((kamikazes != null ? kamikazes.Length : 0) > 0) {
                     KamikazesReady = false;
                     if (joueurs[requipe.rang].PosX + 1 < tx) {
-                        n = Borland.Delphi.Units.System.Random(((kamikazes != null ? kamikazes.Length : 0) - 1));
+                        n = Borland.Delphi.Units.System.Random((kamikazes != null ? kamikazes.Length : 0));
                         kamikazes[n].traitement_kres(etge, tx, ty, joueurs[requipe.rang].PosX + 1, joueurs[requipe.rang].PosY, joueurs, ref mapobj, ref ma, requipe);
                         if (joueurs[requipe.rang].PosY + 1 < ty) {
-                            n = Borland.Delphi.Units.System.Random(((kamikazes != null ? kamikazes.Length : 0) - 1));
+                            n = Borland.Delphi.Units.System.Random((kamikazes != null ? kamikazes.Length : 0));
                             kamikazes[n].traitement_kres(etge, tx, ty, joueurs[requipe.rang].PosX + 1, joueurs[requipe.rang].PosY + 1, joueurs, ref mapobj, ref ma, requipe);
                         }
                         
                         if (joueurs[requipe.rang].PosY - 1 > 0) {
-                            n = Borland.Delphi.Units.System.Random(((kamikazes != null ? kamikazes.Length : 0) - 1));
+                            n = Borland.Delphi.Units.System.Random((kamikazes != null ? kamikazes.Length : 0));
                             kamikazes[n].traitement_kres(etge, tx, ty, joueurs[requipe.rang].PosX + 1, joueurs[requipe.rang].PosY - 1, joueurs, ref mapobj, ref ma, requipe);
                         }
                         
                     }
                     
                     if (joueurs[requipe.rang].PosX - 1 > 0) {
-                        n = Borland.Delphi.Units.System.Random(((kamikazes != null ? kamikazes.Length : 0) - 1));
+                        n = Borland.Delphi.Units.System.Random((kamikazes != null ? kamikazes.Length : 0));
                         kamikazes[n].traitement_kres(etge, tx, ty, joueurs[requipe.rang].PosX - 1, joueurs[requipe.rang].PosY, joueurs, ref mapobj, ref ma, requipe);
                         if (joueurs[requipe.rang].PosY + 1 < ty) {
-                            n = Borland.Delphi.Units.System.Random(((kamikazes != null ? kamikazes.Length : 0) - 1));
+                            n = Borland.Delphi.Units.System.Random((kamikazes != null ? kamikazes.Length : 0));
                             kamikazes[n].traitement_kres(etge, tx, ty, joueurs[requipe.rang].PosX - 1, joueurs[requipe.rang].PosY + 1, joueurs, ref mapobj, ref ma, requipe);
                         }
                         
                         if (joueurs[requipe.rang].PosY - 1 > 0) {
-                            n = Borland.Delphi.Units.System.Random(((kamikazes != null ? kamikazes.Length : 0) - 1));
+                            n = Borland.Delphi.Units.System.Random((kamikazes != null ? kamikazes.Length : 0));
                             kamikazes[n].traitement_kres(etge, tx, ty, joueurs[requipe.rang].PosX - 1, joueurs[requipe.rang].PosY - 1, joueurs, ref mapobj, ref ma, requipe);
                         }
                         
@@ -441,8 +442,13 @@ public partial class C_ennemis {
         if (i <= (result.tab != null ? result.tab.Length : 0) - 1) {
             result.tab[i].Life.actuel = result.tab[i].Life.actuel - deg;
             if (result.tab[i].Life.actuel < 1) {
-                if ((i == (result.tab != null ? result.tab.Length : 0) - 1) && (u_engine.Units.u_engine.myplayer.selection_pos.posj == i)) {
-                    u_engine.Units.u_engine.myplayer.selection_pos.exist = false;
+                if (Borland.Delphi.TObjectHelper.Equals(u_engine.Units.u_engine.myplayer.selection_pos.EnemyKind, mouton[z][x][y]._type)) {
+                    if (u_engine.Units.u_engine.myplayer.selection_pos.posj == i) {
+                        u_engine.Units.u_engine.myplayer.selection_pos.exist = false;
+                    }
+                    else if (u_engine.Units.u_engine.myplayer.selection_pos.posj == (result.tab != null ? result.tab.Length : 0) - 1) {
+                        u_engine.Units.u_engine.myplayer.selection_pos.posj = i;
+                    }
                 }
                 
                 mouton[z][x][y]._type = "none";

@@ -58,6 +58,8 @@ namespace u_resennemi {
       if ((i != ((this.ennemi_tab != null)? this.ennemi_tab.Length : 0))) {
         if ((u_engine.Units.u_engine.myplayer.etage == last_z)) {
           u_engine.Units.u_engine.myplayer.myreseauennemis.map_client[last_x][last_y] = "none";
+        }
+        if ((u_engine.Units.u_engine.myplayer.etage == new_z)) {
           u_engine.Units.u_engine.myplayer.myreseauennemis.map_client[new_x][new_y] = ennemi_tab[i].typ;
         }
         ennemi_tab[i].x = new_x;
@@ -72,7 +74,7 @@ namespace u_resennemi {
       ennemi_tab[oldLength].x = n_x;
       ennemi_tab[oldLength].y = n_y;
       ennemi_tab[oldLength].z = n_z;
-      ennemi_tab[oldLength].id = oldLength;
+      ennemi_tab[oldLength].id = ((oldLength > 0)? (ennemi_tab[(oldLength - 1)].id + 1) : 0);
       ennemi_tab[oldLength].typ = typ;
       if ((u_engine.Units.u_engine.myplayer.etage == n_z)) {
         map_client[n_x][n_y] = typ;
@@ -89,6 +91,9 @@ namespace u_resennemi {
           i++;
         }
         if ((((this.ennemi_tab != null)? this.ennemi_tab.Length : 0) != i)) {
+          if ((u_engine.Units.u_engine.myplayer.etage == pos_z)) {
+            map_client[pos_x][pos_y] = "none";
+          }
           System.Array.Copy(this.ennemi_tab, (i + 1), this.ennemi_tab, i, ((this.ennemi_tab.Length - 1) 
                           - i));
           c_res_ennemi.InternalSetLength(ref this.ennemi_tab, (this.ennemi_tab.Length - 1));
@@ -112,7 +117,7 @@ namespace u_resennemi {
     }
     
     public int coord_to_id(int x_, int y_, int z_) {
-      int id_ = default(int);
+      int id_ = -1;
       {
         int i = 0;
         while (((i <= (((this.ennemi_tab != null)? this.ennemi_tab.Length : 0) - 1)) 
