@@ -150,24 +150,20 @@ public class MultiTests
         finally { Stop(engine); }
     }
 
+    // The host is the last (here the only) player of the list its enemies look through.
     [Fact]
-    public void AHostedKamikazeThatSeesTheOnlyPlayerHitsHim()
+    public void AHostedKamikazeThatSeesTheHostBlowsUp()
     {
         var engine = StartMulti(true, "alice", "donjon.map");
         try
         {
-            using (var bob = Peer.Join("bob"))
-            {
-                bob.Expect("#msg", "bob : vient de se connecter");
-                var enemies = u_engine.Units.u_engine.myennemis;
-                while (!enemies.copy_tab(new u_ia.C_ennemi[0], 1) || !enemies.copy_tab(new u_ia.C_ennemi[0], 3)) Game.Render(engine); // only the kamikazes play
-                var orientation = typeof(u_ia.C_ennemi).GetField("orientation", BindingFlags.NonPublic | BindingFlags.Instance);
-                foreach (var kamikaze in enemies.recu_tab(2)) orientation.SetValue(kamikaze, kamikaze.emplacement.x == 2 && kamikaze.emplacement.y == 4 ? 0 : 2); // (2, 4) looks up at bob (1, 1), the others away
-                for (var clock = System.Diagnostics.Stopwatch.StartNew(); clock.ElapsedMilliseconds < 6000;) Game.Render(engine);
-                bob.Send("#msg", "bob : fin");
-                var seen = bob.Expect("#msg", "bob : fin");
-                Assert.Matches("#hitjoueur \\d+ \\d+ 0 1 1 0 ", string.Join(" ", seen));
-            }
+            var enemies = u_engine.Units.u_engine.myennemis;
+            while (!enemies.copy_tab(new u_ia.C_ennemi[0], 1) || !enemies.copy_tab(new u_ia.C_ennemi[0], 3)) Game.Render(engine); // only the kamikazes play
+            var orientation = typeof(u_ia.C_ennemi).GetField("orientation", BindingFlags.NonPublic | BindingFlags.Instance);
+            foreach (var kamikaze in enemies.recu_tab(2)) orientation.SetValue(kamikaze, kamikaze.emplacement.x == 2 && kamikaze.emplacement.y == 4 ? 0 : 2); // (2, 4) looks up at the host (1, 1), the others away
+            int life = Game.Player.carac.Life.actuel;
+            for (var clock = System.Diagnostics.Stopwatch.StartNew(); clock.ElapsedMilliseconds < 6000;) Game.Render(engine);
+            Assert.True(Game.Player.carac.Life.actuel < life);
         }
         finally { Stop(engine); }
     }
