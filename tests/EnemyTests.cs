@@ -23,13 +23,14 @@ public class EnemyTests
 
     static int Distance(u_ia.C_ennemi e, int x, int y) => System.Math.Max(System.Math.Abs(e.emplacement.x - x), System.Math.Abs(e.emplacement.y - y));
 
-    // Clicks on an enemy where it stands (the first click also takes the keys from the chat).
+    // Clicks on an enemy where it stands (the first click, on the player, also takes the keys from the chat); again if it stepped away as the frame before the click ran.
     static u_ia.C_ennemi Select(u_engine.c_engine engine, int kind)
     {
-        Game.ClickCell(engine, 2, 1);
+        Game.ClickCell(engine, 1, 1);
         for (int i = 0; i < 6; i++) Game.Press(Keys.S);
         var enemy = Enemies.recu_tab(kind)[0];
-        Game.ClickCell(engine, enemy.emplacement.x, enemy.emplacement.y);
+        for (int tries = 0; tries < 5 && !(Game.Player.selection_pos.exist && Game.Player.selection_pos.posj == 0); tries++)
+            Game.ClickCell(engine, enemy.emplacement.x, enemy.emplacement.y);
         return enemy;
     }
 
@@ -71,9 +72,9 @@ public class EnemyTests
     {
         var engine = Game.StartSolo("donjon.map");
         var start = (Enemies.recu_tab(3)[0].emplacement.x, Enemies.recu_tab(3)[0].emplacement.y);
+        Assert.True(Enemies.copy_tab(new u_ia.C_ennemi[0], 2));
         Run(engine, 2500);
         Assert.NotEqual(start, (Enemies.recu_tab(3)[0].emplacement.x, Enemies.recu_tab(3)[0].emplacement.y));
-        Assert.True(Enemies.copy_tab(new u_ia.C_ennemi[0], 2));
         Game.ClickCell(engine, 2, 1);
         var warrior = Enemies.recu_tab(3)[0];
         Game.Player.selection(warrior.emplacement.x, warrior.emplacement.y, "Ennemi dynamique", ref Mesh.map2);
