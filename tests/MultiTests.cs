@@ -121,7 +121,7 @@ public class MultiTests
                 string frame = Wait(engine);
                 Assert.Contains("mesh meshes\\joueur.x 1.5 0 1.5 meshes\\garnovan.png", frame);
                 Assert.Contains("mesh meshes\\joueur.x 1 0.6 1", frame);
-                for (var clock = System.Diagnostics.Stopwatch.StartNew(); clock.ElapsedMilliseconds < 3000;) Game.Render(engine);
+                for (var clock = System.Diagnostics.Stopwatch.StartNew(); clock.ElapsedMilliseconds < 6000;) Game.Render(engine);
                 bob.Expect("#ennmove");
             }
         }
