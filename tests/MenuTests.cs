@@ -65,11 +65,11 @@ public class MenuTests
         foreach (var key in new[] { Keys.H, Keys.O, Keys.T, Keys.E, Keys.X, Keys.Back, Keys.D1 })
             Game.Press(key);
         Click(engine, W / 2, 2 * H / 4 + 15);
-        foreach (var key in new[] { Keys.D, Keys.OemPeriod, Keys.M })
+        foreach (var key in new[] { Keys.D, Keys.OemPeriod, Keys.M, Keys.NumPad1, Keys.Decimal, Keys.NumPad7, Keys.Delete, Keys.Left, Keys.ShiftKey })
             Game.Press(key);
-        string frame = Game.Render(engine);
+        string frame = Game.Render(engine).Replace("\r", "");
         Assert.Contains($"text {W / 2 - 100} {H / 4 - 5} hote1", frame);
-        Assert.Contains($"text {W / 2 - 100} {2 * H / 4 - 5} d.m", frame);
+        Assert.Contains($"text {W / 2 - 100} {2 * H / 4 - 5} d.m1.7\n", frame);
         Game.Stop(engine);
     }
 
@@ -129,20 +129,6 @@ public class MenuTests
             Assert.Contains(Menu + "modesolo", Game.Render(engine));
         }
         finally { Directory.SetCurrentDirectory(saved); }
-        Game.Stop(engine);
-    }
-
-    [Fact]
-    public void KeypadDigitsTypeDigitsAndKeysWithoutACharacterTypeNothing()
-    {
-        var engine = Game.Start();
-        Game.Settle(engine);
-        Click(engine, W / 2, 2 * H / 5);
-        Click(engine, W / 2, 2 * H / 3);
-        Click(engine, W / 2, H / 4 + 15);
-        foreach (var key in new[] { Keys.NumPad1, Keys.NumPad2, Keys.Decimal, Keys.NumPad7, Keys.Delete, Keys.Left, Keys.ShiftKey, Keys.D3 })
-            Game.Press(key);
-        Assert.Contains($"text {W / 2 - 100} {H / 4 - 5} 12.73\n", Game.Render(engine).Replace("\r", ""));
         Game.Stop(engine);
     }
 
