@@ -1,5 +1,5 @@
 // Stand-in for the Borland Delphi for .NET runtime (Borland.Delphi.*, Borland.Vcl.*): the attributes, class
-// references (ClassFactoryBase/TObjectHelper), the System unit (random, maths, Text files), TThread, TList,
+// references (TClass/TObjectHelper), the System unit (random, maths, Text files), TThread, TList,
 // SysUtils and Windows routines that src/ calls, done over the .NET framework; plus empty VCL types src names.
 using System;
 using System.Collections.Generic;
@@ -25,37 +25,37 @@ namespace Borland.Delphi
     public sealed class HWNDAttribute : Attribute { }
 
     // A Delphi class reference ("class of X"): stands for InstanceType. A metaclass nested in its class stands for that class.
-    public class ClassFactoryBase
+    public class TClass
     {
         public readonly Type InstanceType;
-        public ClassFactoryBase(Type type = null) { InstanceType = type ?? GetType().DeclaringType; }
+        public TClass(Type type = null) { InstanceType = type ?? GetType().DeclaringType; }
     }
 
     public static class TObjectHelper
     {
         const BindingFlags All = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static | BindingFlags.IgnoreCase;
-        static readonly Dictionary<Type, ClassFactoryBase> refs = new Dictionary<Type, ClassFactoryBase>();
+        static readonly Dictionary<Type, TClass> refs = new Dictionary<Type, TClass>();
 
-        static ClassFactoryBase Of(Type t)
+        static TClass Of(Type t)
         {
             if (t == null) return null;
             lock (refs)
             {
                 if (refs.TryGetValue(t, out var c)) return c;
-                var meta = t.GetNestedTypes(All).FirstOrDefault(n => n.IsSubclassOf(typeof(ClassFactoryBase)));
-                return refs[t] = meta != null ? (ClassFactoryBase)Activator.CreateInstance(meta, true) : new ClassFactoryBase(t);
+                var meta = t.GetNestedTypes(All).FirstOrDefault(n => n.IsSubclassOf(typeof(TClass)));
+                return refs[t] = meta != null ? (TClass)Activator.CreateInstance(meta, true) : new TClass(t);
             }
         }
 
         public static void Free(object o) => (o as IDisposable)?.Dispose();
-        public static ClassFactoryBase ClassType(object o) => Of(o.GetType());
-        public static string ClassName(ClassFactoryBase c) => c.InstanceType.Name;
-        public static bool ClassNameIs(ClassFactoryBase c, string name) => string.Equals(c.InstanceType.Name, name, StringComparison.OrdinalIgnoreCase);
-        public static ClassFactoryBase ClassParent(ClassFactoryBase c) => Of(c.InstanceType.BaseType);
-        public static Type ClassInfo(ClassFactoryBase c) => c.InstanceType;
-        public static bool InheritsFrom(ClassFactoryBase c, ClassFactoryBase parent) => parent != null && parent.InstanceType.IsAssignableFrom(c.InstanceType);
-        public static MemberInfo MethodAddress(ClassFactoryBase c, string name) => c.InstanceType.GetMember(name, MemberTypes.Method, All).FirstOrDefault();
-        public static string MethodName(ClassFactoryBase c, MemberInfo code) => code != null && code.DeclaringType.IsAssignableFrom(c.InstanceType) ? code.Name : "";
+        public static TClass ClassType(object o) => Of(o.GetType());
+        public static string ClassName(TClass c) => c.InstanceType.Name;
+        public static bool ClassNameIs(TClass c, string name) => string.Equals(c.InstanceType.Name, name, StringComparison.OrdinalIgnoreCase);
+        public static TClass ClassParent(TClass c) => Of(c.InstanceType.BaseType);
+        public static Type ClassInfo(TClass c) => c.InstanceType;
+        public static bool InheritsFrom(TClass c, TClass parent) => parent != null && parent.InstanceType.IsAssignableFrom(c.InstanceType);
+        public static MemberInfo MethodAddress(TClass c, string name) => c.InstanceType.GetMember(name, MemberTypes.Method, All).FirstOrDefault();
+        public static string MethodName(TClass c, MemberInfo code) => code != null && code.DeclaringType.IsAssignableFrom(c.InstanceType) ? code.Name : "";
         public static object FieldAddress(object o, string name) => o.GetType().GetField(name, All)?.GetValue(o);
 
         // No message-method table in this program: every message goes to DefaultHandler, if the class has one.

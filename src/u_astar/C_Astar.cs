@@ -9,7 +9,7 @@ namespace u_astar
 	[TUnitName("u_astar")]
 	public partial class C_Astar
 	{
-		public class PathfinderFactory : ClassFactoryBase { }
+		public class C_AstarClass : TClass { }
 		internal int[][] map_astar;
 		internal T_case[] open;
 		internal T_case[] closed;
@@ -568,51 +568,51 @@ namespace u_astar
 			TObjectHelper.Free(this);
 		}
 
-		public ClassFactoryBase ClassType()
+		public TClass ClassType()
 		{
 			return TObjectHelper.ClassType(this);
 		}
 
 		[TMethod(4u)]
-		public static string ClassName(C_Astar.PathfinderFactory Self)
+		public static string ClassName(C_Astar.C_AstarClass Self)
 		{
-			return TObjectHelper.ClassName((ClassFactoryBase)Self);
+			return TObjectHelper.ClassName((TClass)Self);
 		}
 
 		[TMethod(4u)]
-		public static bool ClassNameIs(C_Astar.PathfinderFactory Self, [In] string Name)
+		public static bool ClassNameIs(C_Astar.C_AstarClass Self, [In] string Name)
 		{
-			return TObjectHelper.ClassNameIs((ClassFactoryBase)Self, Name);
+			return TObjectHelper.ClassNameIs((TClass)Self, Name);
 		}
 
 		[TMethod(4u)]
-		public static ClassFactoryBase ClassParent(C_Astar.PathfinderFactory Self)
+		public static TClass ClassParent(C_Astar.C_AstarClass Self)
 		{
-			return TObjectHelper.ClassParent((ClassFactoryBase)Self);
+			return TObjectHelper.ClassParent((TClass)Self);
 		}
 
 		[TMethod(4u)]
-		public static Type ClassInfo(C_Astar.PathfinderFactory Self)
+		public static Type ClassInfo(C_Astar.C_AstarClass Self)
 		{
-			return TObjectHelper.ClassInfo((ClassFactoryBase)Self);
+			return TObjectHelper.ClassInfo((TClass)Self);
 		}
 
 		[TMethod(4u)]
-		public static bool InheritsFrom(C_Astar.PathfinderFactory Self, ClassFactoryBase AClass)
+		public static bool InheritsFrom(C_Astar.C_AstarClass Self, TClass AClass)
 		{
-			return TObjectHelper.InheritsFrom((ClassFactoryBase)Self, AClass);
+			return TObjectHelper.InheritsFrom((TClass)Self, AClass);
 		}
 
 		[TMethod(4u)]
-		public static System.Reflection.MemberInfo MethodAddress(C_Astar.PathfinderFactory Self, [In] string AName)
+		public static System.Reflection.MemberInfo MethodAddress(C_Astar.C_AstarClass Self, [In] string AName)
 		{
-			return TObjectHelper.MethodAddress((ClassFactoryBase)Self, AName);
+			return TObjectHelper.MethodAddress((TClass)Self, AName);
 		}
 
 		[TMethod(4u)]
-		public static string MethodName(C_Astar.PathfinderFactory Self, System.Reflection.MemberInfo ACode)
+		public static string MethodName(C_Astar.C_AstarClass Self, System.Reflection.MemberInfo ACode)
 		{
-			return TObjectHelper.MethodName((ClassFactoryBase)Self, ACode);
+			return TObjectHelper.MethodName((TClass)Self, ACode);
 		}
 
 		public object FieldAddress([In] string AName)

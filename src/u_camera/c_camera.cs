@@ -16,7 +16,7 @@ using u_engine.Units;
 
 namespace u_camera
 {
-   public class GameCameraFactory : ClassFactoryBase { }
+   public class c_cameraClass : TClass { }
    [TUnitNameAttribute("u_camera")]
    public partial class c_camera 
    {
@@ -77,35 +77,35 @@ namespace u_camera
       {
          TObjectHelper.Free(this);
       }
-      public ClassFactoryBase ClassType()
+      public TClass ClassType()
       {
          return TObjectHelper.ClassType(this);
       }
-      public static string ClassName(GameCameraFactory Self)
+      public static string ClassName(c_cameraClass Self)
       {
          return TObjectHelper.ClassName(Self);
       }
-      public static bool ClassNameIs(GameCameraFactory Self, [In]string Name)
+      public static bool ClassNameIs(c_cameraClass Self, [In]string Name)
       {
          return TObjectHelper.ClassNameIs(Self, Name);
       }
-      public static ClassFactoryBase ClassParent(GameCameraFactory Self)
+      public static TClass ClassParent(c_cameraClass Self)
       {
          return TObjectHelper.ClassParent(Self);
       }
-      public static Type ClassInfo(GameCameraFactory Self)
+      public static Type ClassInfo(c_cameraClass Self)
       {
          return TObjectHelper.ClassInfo(Self);
       }
-      public static bool InheritsFrom(GameCameraFactory Self, ClassFactoryBase AClass)
+      public static bool InheritsFrom(c_cameraClass Self, TClass AClass)
       {
          return TObjectHelper.InheritsFrom(Self, AClass);
       }
-      public static System.Reflection.MemberInfo MethodAddress(GameCameraFactory Self, [In]string AName)
+      public static System.Reflection.MemberInfo MethodAddress(c_cameraClass Self, [In]string AName)
       {
          return TObjectHelper.MethodAddress(Self, AName);
       }
-      public static string MethodName(GameCameraFactory Self, System.Reflection.MemberInfo ACode)
+      public static string MethodName(c_cameraClass Self, System.Reflection.MemberInfo ACode)
       {
          return TObjectHelper.MethodName(Self, ACode);
       }

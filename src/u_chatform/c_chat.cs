@@ -10,7 +10,7 @@ using u_font;
 
 namespace u_chatform
 {
-    public class ChatFormFactory : ClassFactoryBase { }
+    public class c_chatClass : TClass { }
     [TUnitName("u_chatform")]
     public partial class c_chat
     {
@@ -23,51 +23,51 @@ namespace u_chatform
             TObjectHelper.Free(this);
         }
 
-        [return: TAliasType(typeof(ClassFactoryBase))]
-        public ClassFactoryBase ClassType()
+        [return: TAliasType(typeof(TClass))]
+        public TClass ClassType()
         {
             return TObjectHelper.ClassType(this);
         }
 
         [TMethod(4u)]
-        public static string ClassName(ChatFormFactory Self)
+        public static string ClassName(c_chatClass Self)
         {
             return TObjectHelper.ClassName(Self);
         }
 
         [TMethod(4u)]
-        public static bool ClassNameIs(ChatFormFactory Self, [In] string Name)
+        public static bool ClassNameIs(c_chatClass Self, [In] string Name)
         {
             return TObjectHelper.ClassNameIs(Self, Name);
         }
 
         [TMethod(4u)]
-        [return: TAliasType(typeof(ClassFactoryBase))]
-        public static ClassFactoryBase ClassParent(ChatFormFactory Self)
+        [return: TAliasType(typeof(TClass))]
+        public static TClass ClassParent(c_chatClass Self)
         {
             return TObjectHelper.ClassParent(Self);
         }
 
         [TMethod(4u)]
-        public static Type ClassInfo(ChatFormFactory Self)
+        public static Type ClassInfo(c_chatClass Self)
         {
             return TObjectHelper.ClassInfo(Self);
         }
 
         [TMethod(4u)]
-        public static bool InheritsFrom(ChatFormFactory Self, ClassFactoryBase AClass)
+        public static bool InheritsFrom(c_chatClass Self, TClass AClass)
         {
             return TObjectHelper.InheritsFrom(Self, AClass);
         }
 
         [TMethod(4u)]
-        public static System.Reflection.MemberInfo MethodAddress(ChatFormFactory Self, [In] string AName)
+        public static System.Reflection.MemberInfo MethodAddress(c_chatClass Self, [In] string AName)
         {
             return TObjectHelper.MethodAddress(Self, AName);
         }
 
         [TMethod(4u)]
-        public static string MethodName(ChatFormFactory Self, System.Reflection.MemberInfo ACode)
+        public static string MethodName(c_chatClass Self, System.Reflection.MemberInfo ACode)
         {
             return TObjectHelper.MethodName(Self, ACode);
         }

@@ -19,7 +19,7 @@ namespace u_gamemenu {
 
 [TUnitName("u_gamemenu")]
 public partial class c_gamemenu {
-	public class GameMenuFactory : Borland.Delphi.ClassFactoryBase { }
+	public class c_gamemenuClass : Borland.Delphi.TClass { }
   internal static readonly string[] @resol = new string[] {"800 / 600", "1024 / 768", "1280 / 800", "1280 / 960", "1680 / 1050", "Maximisé"};
   internal static readonly string[] @fog_val = new string[] {"10", "15", "20", "30", "40"};
     internal bool visible;
@@ -522,35 +522,35 @@ public partial class c_gamemenu {
     public void Free() {
       Borland.Delphi.TObjectHelper.Free((object)this);
     }
-    public Borland.Delphi.ClassFactoryBase ClassType() {
+    public Borland.Delphi.TClass ClassType() {
       return Borland.Delphi.TObjectHelper.ClassType((object)this);
     }
     [Borland.Delphi.TMethodAttribute(4u)]
-    public static string ClassName(c_gamemenu.GameMenuFactory Self) {
+    public static string ClassName(c_gamemenu.c_gamemenuClass Self) {
       return Borland.Delphi.TObjectHelper.ClassName(Self);
     }
     [Borland.Delphi.TMethodAttribute(4u)]
-    public static bool ClassNameIs(c_gamemenu.GameMenuFactory Self, [System.Runtime.InteropServices.In] string Name) {
+    public static bool ClassNameIs(c_gamemenu.c_gamemenuClass Self, [System.Runtime.InteropServices.In] string Name) {
       return Borland.Delphi.TObjectHelper.ClassNameIs(Self, Name);
     }
     [Borland.Delphi.TMethodAttribute(4u)]
-    public static Borland.Delphi.ClassFactoryBase ClassParent(c_gamemenu.GameMenuFactory Self) {
+    public static Borland.Delphi.TClass ClassParent(c_gamemenu.c_gamemenuClass Self) {
       return Borland.Delphi.TObjectHelper.ClassParent(Self);
     }
     [Borland.Delphi.TMethodAttribute(4u)]
-    public static System.Type ClassInfo(c_gamemenu.GameMenuFactory Self) {
+    public static System.Type ClassInfo(c_gamemenu.c_gamemenuClass Self) {
       return Borland.Delphi.TObjectHelper.ClassInfo(Self);
     }
     [Borland.Delphi.TMethodAttribute(4u)]
-    public static bool InheritsFrom(c_gamemenu.GameMenuFactory Self, Borland.Delphi.ClassFactoryBase AClass) {
+    public static bool InheritsFrom(c_gamemenu.c_gamemenuClass Self, Borland.Delphi.TClass AClass) {
       return Borland.Delphi.TObjectHelper.InheritsFrom(Self, AClass);
     }
     [Borland.Delphi.TMethodAttribute(4u)]
-    public static System.Reflection.MemberInfo MethodAddress(c_gamemenu.GameMenuFactory Self, [System.Runtime.InteropServices.In] string AName) {
+    public static System.Reflection.MemberInfo MethodAddress(c_gamemenu.c_gamemenuClass Self, [System.Runtime.InteropServices.In] string AName) {
       return Borland.Delphi.TObjectHelper.MethodAddress(Self, AName);
     }
     [Borland.Delphi.TMethodAttribute(4u)]
-    public static string MethodName(c_gamemenu.GameMenuFactory Self, System.Reflection.MemberInfo ACode) {
+    public static string MethodName(c_gamemenu.c_gamemenuClass Self, System.Reflection.MemberInfo ACode) {
       return Borland.Delphi.TObjectHelper.MethodName(Self, ACode);
     }
     public object FieldAddress([System.Runtime.InteropServices.In] string AName) {

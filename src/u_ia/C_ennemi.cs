@@ -11,7 +11,7 @@ using Borland.Vcl;
 
 namespace u_ia
 {
-    public class EnemyFactory : ClassFactoryBase { }
+    public class C_ennemiClass : TClass { }
     [TUnitNameAttribute("u_ia")]
     public partial class C_ennemi
     {
@@ -671,42 +671,42 @@ namespace u_ia
         {
             TObjectHelper.Free(this);
         }
-        public ClassFactoryBase ClassType()
+        public TClass ClassType()
         {
             return TObjectHelper.ClassType(this);
         }
         [TMethodAttribute(4u)]
-        static public string ClassName(EnemyFactory Self)
+        static public string ClassName(C_ennemiClass Self)
         {
             return TObjectHelper.ClassName(Self);
         }
         [TMethodAttribute(4u)]
-        static public bool ClassNameIs(EnemyFactory Self, [In] string Name)
+        static public bool ClassNameIs(C_ennemiClass Self, [In] string Name)
         {
             return TObjectHelper.ClassNameIs(Self, Name);
         }
         [TMethodAttribute(4u)]
-        static public ClassFactoryBase ClassParent(EnemyFactory Self)
+        static public TClass ClassParent(C_ennemiClass Self)
         {
             return TObjectHelper.ClassParent(Self);
         }
         [TMethodAttribute(4u)]
-        static public Type ClassInfo(EnemyFactory Self)
+        static public Type ClassInfo(C_ennemiClass Self)
         {
             return TObjectHelper.ClassInfo(Self);
         }
         [TMethodAttribute(4u)]
-        static public bool InheritsFrom(EnemyFactory Self, ClassFactoryBase AClass)
+        static public bool InheritsFrom(C_ennemiClass Self, TClass AClass)
         {
             return TObjectHelper.InheritsFrom(Self, AClass);
         }
         [TMethodAttribute(4u)]
-        static public System.Reflection.MemberInfo MethodAddress(EnemyFactory Self, [In] string AName)
+        static public System.Reflection.MemberInfo MethodAddress(C_ennemiClass Self, [In] string AName)
         {
             return TObjectHelper.MethodAddress(Self, AName);
         }
         [TMethodAttribute(4u)]
-        static public string MethodName(EnemyFactory Self, System.Reflection.MemberInfo ACode)
+        static public string MethodName(C_ennemiClass Self, System.Reflection.MemberInfo ACode)
         {
             return TObjectHelper.MethodName(Self, ACode);
         }

@@ -15,7 +15,7 @@ using u_jresau;
 using Borland.Delphi.Units;
 
 namespace u_ia {
-public class EnemiesFactory : Borland.Delphi.ClassFactoryBase { }
+public class C_ennemisClass : Borland.Delphi.TClass { }
 [Borland.Delphi.TUnitNameAttribute("u_ia")]
 public partial class C_ennemis {
     
@@ -519,46 +519,46 @@ public partial class C_ennemis {
         global::Borland.Delphi.TObjectHelper.Free(this);
     }
     
-    [return: Borland.Delphi.TAliasTypeAttribute(typeof(ClassFactoryBase))]
-    public ClassFactoryBase ClassType() {
+    [return: Borland.Delphi.TAliasTypeAttribute(typeof(TClass))]
+    public TClass ClassType() {
         return global::Borland.Delphi.TObjectHelper.ClassType(this);
     }
     
     [Borland.Delphi.TMethodAttribute(4)]
-    public static string ClassName(EnemiesFactory Self) {
+    public static string ClassName(C_ennemisClass Self) {
         return global::Borland.Delphi.TObjectHelper.ClassName(Self);
     }
     
     [Borland.Delphi.TMethodAttribute(4)]
-    public static bool ClassNameIs(EnemiesFactory Self, [System.Runtime.InteropServices.In()]
+    public static bool ClassNameIs(C_ennemisClass Self, [System.Runtime.InteropServices.In()]
         string Name) {
         return global::Borland.Delphi.TObjectHelper.ClassNameIs(Self, Name);
     }
     
     [Borland.Delphi.TMethodAttribute(4)]
-    [return: Borland.Delphi.TAliasTypeAttribute(typeof(ClassFactoryBase))]
-    public static ClassFactoryBase ClassParent(EnemiesFactory Self) {
+    [return: Borland.Delphi.TAliasTypeAttribute(typeof(TClass))]
+    public static TClass ClassParent(C_ennemisClass Self) {
         return global::Borland.Delphi.TObjectHelper.ClassParent(Self);
     }
     
     [Borland.Delphi.TMethodAttribute(4)]
-    public static System.Type ClassInfo(EnemiesFactory Self) {
+    public static System.Type ClassInfo(C_ennemisClass Self) {
         return global::Borland.Delphi.TObjectHelper.ClassInfo(Self);
     }
     
     [Borland.Delphi.TMethodAttribute(4)]
-    public static bool InheritsFrom(EnemiesFactory Self, ClassFactoryBase AClass) {
+    public static bool InheritsFrom(C_ennemisClass Self, TClass AClass) {
         return global::Borland.Delphi.TObjectHelper.InheritsFrom(Self, AClass);
     }
     
     [Borland.Delphi.TMethodAttribute(4)]
-    public static System.Reflection.MemberInfo MethodAddress(EnemiesFactory Self, [System.Runtime.InteropServices.In()]
+    public static System.Reflection.MemberInfo MethodAddress(C_ennemisClass Self, [System.Runtime.InteropServices.In()]
         string AName) {
         return global::Borland.Delphi.TObjectHelper.MethodAddress(Self, AName);
     }
     
     [Borland.Delphi.TMethodAttribute(4)]
-    public static string MethodName(EnemiesFactory Self, System.Reflection.MemberInfo ACode) {
+    public static string MethodName(C_ennemisClass Self, System.Reflection.MemberInfo ACode) {
         return global::Borland.Delphi.TObjectHelper.MethodName(Self, ACode);
     }
     

@@ -9,7 +9,7 @@ using Borland.Delphi.Units;
 
 namespace u_input
 {
-   public class GameInputFactory : ClassFactoryBase { }
+   public class c_InputClass : TClass { }
    [TUnitName("u_input")]
    public partial class c_Input
    {
@@ -68,35 +68,35 @@ namespace u_input
       {
          TObjectHelper.Free(this);
       }
-      public ClassFactoryBase ClassType()
+      public TClass ClassType()
       {
          return TObjectHelper.ClassType(this);
       }
-      public static string ClassName(GameInputFactory Self)
+      public static string ClassName(c_InputClass Self)
       {
          return TObjectHelper.ClassName(Self);
       }
-      public static bool ClassNameIs(GameInputFactory Self, [In]string Name)
+      public static bool ClassNameIs(c_InputClass Self, [In]string Name)
       {
          return TObjectHelper.ClassNameIs(Self, Name);
       }
-      public static ClassFactoryBase ClassParent(GameInputFactory Self)
+      public static TClass ClassParent(c_InputClass Self)
       {
          return TObjectHelper.ClassParent(Self);
       }
-      public static Type ClassInfo(GameInputFactory Self)
+      public static Type ClassInfo(c_InputClass Self)
       {
          return TObjectHelper.ClassInfo(Self);
       }
-      public static bool InheritsFrom(GameInputFactory Self, ClassFactoryBase AClass)
+      public static bool InheritsFrom(c_InputClass Self, TClass AClass)
       {
          return TObjectHelper.InheritsFrom(Self, AClass);
       }
-      public static System.Reflection.MemberInfo MethodAddress(GameInputFactory Self, [In]string AName)
+      public static System.Reflection.MemberInfo MethodAddress(c_InputClass Self, [In]string AName)
       {
          return TObjectHelper.MethodAddress(Self, AName);
       }
-      public static string MethodName(GameInputFactory Self, System.Reflection.MemberInfo ACode)
+      public static string MethodName(c_InputClass Self, System.Reflection.MemberInfo ACode)
       {
          return TObjectHelper.MethodName(Self, ACode);
       }

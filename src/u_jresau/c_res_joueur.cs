@@ -20,7 +20,7 @@ namespace u_jresau {
     }
   }
   
-  public class PlayerClass : ClassFactoryBase { }
+  public class c_res_joueurClass : TClass { }
   [Borland.Delphi.TUnitName("u_jresau")]
   public partial class c_res_joueur {
     internal r_player[] joueur_tab;
@@ -109,45 +109,45 @@ namespace u_jresau {
       TObjectHelper.Free(this);
     }
     
-    [return: Borland.Delphi.TAliasType(typeof(ClassFactoryBase))]
-    public ClassFactoryBase ClassType() {
+    [return: Borland.Delphi.TAliasType(typeof(TClass))]
+    public TClass ClassType() {
       return TObjectHelper.ClassType(this);
     }
     
     [TMethod(0x00000004)]
-    public static string ClassName(PlayerClass Self) {
-      return TObjectHelper.ClassName(((ClassFactoryBase) (Self)));
+    public static string ClassName(c_res_joueurClass Self) {
+      return TObjectHelper.ClassName(((TClass) (Self)));
     }
     
     [TMethod(0x00000004)]
-    public static bool ClassNameIs(PlayerClass Self, [In()] string Name) {
-      return TObjectHelper.ClassNameIs(((ClassFactoryBase) (Self)), Name);
+    public static bool ClassNameIs(c_res_joueurClass Self, [In()] string Name) {
+      return TObjectHelper.ClassNameIs(((TClass) (Self)), Name);
     }
     
     [TMethod(0x00000004)]
-    [return: Borland.Delphi.TAliasType(typeof(ClassFactoryBase))]
-    public static ClassFactoryBase ClassParent(PlayerClass Self) {
-      return TObjectHelper.ClassParent(((ClassFactoryBase) (Self)));
+    [return: Borland.Delphi.TAliasType(typeof(TClass))]
+    public static TClass ClassParent(c_res_joueurClass Self) {
+      return TObjectHelper.ClassParent(((TClass) (Self)));
     }
     
     [TMethod(0x00000004)]
-    public static System.Type ClassInfo(PlayerClass Self) {
-      return TObjectHelper.ClassInfo(((ClassFactoryBase) (Self)));
+    public static System.Type ClassInfo(c_res_joueurClass Self) {
+      return TObjectHelper.ClassInfo(((TClass) (Self)));
     }
     
     [TMethod(0x00000004)]
-    public static bool InheritsFrom(PlayerClass Self, ClassFactoryBase AClass) {
-      return TObjectHelper.InheritsFrom(((ClassFactoryBase) (Self)), AClass);
+    public static bool InheritsFrom(c_res_joueurClass Self, TClass AClass) {
+      return TObjectHelper.InheritsFrom(((TClass) (Self)), AClass);
     }
     
     [TMethod(0x00000004)]
-    public static System.Reflection.MemberInfo MethodAddress(PlayerClass Self, [In()] string AName) {
-      return TObjectHelper.MethodAddress(((ClassFactoryBase) (Self)), AName);
+    public static System.Reflection.MemberInfo MethodAddress(c_res_joueurClass Self, [In()] string AName) {
+      return TObjectHelper.MethodAddress(((TClass) (Self)), AName);
     }
     
     [TMethod(0x00000004)]
-    public static string MethodName(PlayerClass Self, System.Reflection.MemberInfo ACode) {
-      return TObjectHelper.MethodName(((ClassFactoryBase) (Self)), ACode);
+    public static string MethodName(c_res_joueurClass Self, System.Reflection.MemberInfo ACode) {
+      return TObjectHelper.MethodName(((TClass) (Self)), ACode);
     }
     
     public object FieldAddress([In()] string AName) {

@@ -8,7 +8,7 @@ using System;
 
 namespace u_menu
 {
-    public class GameMenuFactory : ClassFactoryBase { }
+    public class c_menuClass : TClass { }
     [TUnitName("u_menu")]
     public partial class c_menu
     {
@@ -2253,35 +2253,35 @@ namespace u_menu
         public void Free() {
             TObjectHelper.Free(this);
         }
-        public ClassFactoryBase ClassType() {
+        public TClass ClassType() {
             return TObjectHelper.ClassType(this);
         }
         [TMethodAttribute(4u)]
-        public static string ClassName(GameMenuFactory Self) {
+        public static string ClassName(c_menuClass Self) {
             return TObjectHelper.ClassName(Self);
         }
         [TMethodAttribute(4u)]
-        public static bool ClassNameIs(GameMenuFactory Self, [In] string Name) {
+        public static bool ClassNameIs(c_menuClass Self, [In] string Name) {
             return TObjectHelper.ClassNameIs(Self, Name);
         }
         [TMethodAttribute(4u)]
-        public static ClassFactoryBase ClassParent(GameMenuFactory Self) {
+        public static TClass ClassParent(c_menuClass Self) {
             return TObjectHelper.ClassParent(Self);
         }
         [TMethodAttribute(4u)]
-        public static System.Type ClassInfo(GameMenuFactory Self) {
+        public static System.Type ClassInfo(c_menuClass Self) {
             return TObjectHelper.ClassInfo(Self);
         }
         [TMethodAttribute(4u)]
-        public static bool InheritsFrom(GameMenuFactory Self, ClassFactoryBase AClass) {
+        public static bool InheritsFrom(c_menuClass Self, TClass AClass) {
             return TObjectHelper.InheritsFrom(Self, AClass);
         }
         [TMethodAttribute(4u)]
-        public static MemberInfo MethodAddress(GameMenuFactory Self, [In] string AName) {
+        public static MemberInfo MethodAddress(c_menuClass Self, [In] string AName) {
             return TObjectHelper.MethodAddress(Self, AName);
         }
         [TMethodAttribute(4u)]
-        public static string MethodName(GameMenuFactory Self, MemberInfo ACode) {
+        public static string MethodName(c_menuClass Self, MemberInfo ACode) {
             return TObjectHelper.MethodName(Self, ACode);
         }
         public object FieldAddress([In] string AName) {

@@ -33,7 +33,7 @@ namespace u_mesh
         public int position_j;
     }
 
-    public class MeshFactory : ClassFactoryBase { }
+    public class c_meshClass : TClass { }
     [TUnitNameAttribute("u_mesh")]
     public partial class c_mesh
     {
@@ -448,51 +448,51 @@ namespace u_mesh
             TObjectHelper.Free(this);
         }
 
-        [return: TAliasTypeAttribute(typeof(ClassFactoryBase))]
-        public ClassFactoryBase ClassType()
+        [return: TAliasTypeAttribute(typeof(TClass))]
+        public TClass ClassType()
         {
             return TObjectHelper.ClassType(this);
         }
 
         [TMethodAttribute(4)]
-        public static string ClassName(MeshFactory Self)
+        public static string ClassName(c_meshClass Self)
         {
             return TObjectHelper.ClassName(Self);
         }
 
         [TMethodAttribute(4)]
-        public static bool ClassNameIs(MeshFactory Self, [In] string Name)
+        public static bool ClassNameIs(c_meshClass Self, [In] string Name)
         {
             return TObjectHelper.ClassNameIs(Self, Name);
         }
 
         [TMethodAttribute(4)]
-        [return: TAliasTypeAttribute(typeof(ClassFactoryBase))]
-        public static ClassFactoryBase ClassParent(MeshFactory Self)
+        [return: TAliasTypeAttribute(typeof(TClass))]
+        public static TClass ClassParent(c_meshClass Self)
         {
             return TObjectHelper.ClassParent(Self);
         }
 
         [TMethodAttribute(4)]
-        public static Type ClassInfo(MeshFactory Self)
+        public static Type ClassInfo(c_meshClass Self)
         {
             return TObjectHelper.ClassInfo(Self);
         }
 
         [TMethodAttribute(4)]
-        public static bool InheritsFrom(MeshFactory Self, ClassFactoryBase AClass)
+        public static bool InheritsFrom(c_meshClass Self, TClass AClass)
         {
             return TObjectHelper.InheritsFrom(Self, AClass);
         }
 
         [TMethodAttribute(4)]
-        public static System.Reflection.MemberInfo MethodAddress(MeshFactory Self,[In] string AName)
+        public static System.Reflection.MemberInfo MethodAddress(c_meshClass Self,[In] string AName)
         {
             return TObjectHelper.MethodAddress(Self, AName);
         }
 
         [TMethodAttribute(4)]
-        public static string MethodName(MeshFactory Self, System.Reflection.MemberInfo ACode)
+        public static string MethodName(c_meshClass Self, System.Reflection.MemberInfo ACode)
         {
             return TObjectHelper.MethodName(Self, ACode);
         }

@@ -12,7 +12,7 @@ namespace u_partic
   [TUnitName("u_partic")]
   public partial class TParticle : IDisposable
   {
-    public class ClassHandle : ClassFactoryBase { }
+    public class TParticleClass : TClass { }
     internal Mesh particle_mesh = default (Mesh);
     
     internal Texture particle_texture = default (Texture);
@@ -295,44 +295,44 @@ namespace u_partic
     }
     
     
-    public ClassFactoryBase ClassType()
+    public TClass ClassType()
     {
       return TObjectHelper.ClassType((object) this);
     }
     
-    public static string ClassName(TParticle.ClassHandle Self)
+    public static string ClassName(TParticle.TParticleClass Self)
     {
-      return TObjectHelper.ClassName((ClassFactoryBase) Self);
+      return TObjectHelper.ClassName((TClass) Self);
     }
     
-    public static bool ClassNameIs(TParticle.ClassHandle Self, string Name)
+    public static bool ClassNameIs(TParticle.TParticleClass Self, string Name)
     {
-      return TObjectHelper.ClassNameIs((ClassFactoryBase) Self, Name);
+      return TObjectHelper.ClassNameIs((TClass) Self, Name);
     }
     
-    public static ClassFactoryBase ClassParent(TParticle.ClassHandle Self)
+    public static TClass ClassParent(TParticle.TParticleClass Self)
     {
-      return TObjectHelper.ClassParent((ClassFactoryBase) Self);
+      return TObjectHelper.ClassParent((TClass) Self);
     }
     
-    public static System.Type ClassInfo(TParticle.ClassHandle Self)
+    public static System.Type ClassInfo(TParticle.TParticleClass Self)
     {
-      return TObjectHelper.ClassInfo((ClassFactoryBase) Self);
+      return TObjectHelper.ClassInfo((TClass) Self);
     }
     
-    public static bool InheritsFrom(TParticle.ClassHandle Self, ClassFactoryBase AClass)
+    public static bool InheritsFrom(TParticle.TParticleClass Self, TClass AClass)
     {
-      return TObjectHelper.InheritsFrom((ClassFactoryBase) Self, AClass);
+      return TObjectHelper.InheritsFrom((TClass) Self, AClass);
     }
     
-    public static System.Reflection.MemberInfo MethodAddress(TParticle.ClassHandle Self, string AName)
+    public static System.Reflection.MemberInfo MethodAddress(TParticle.TParticleClass Self, string AName)
     {
-      return TObjectHelper.MethodAddress((ClassFactoryBase) Self, AName);
+      return TObjectHelper.MethodAddress((TClass) Self, AName);
     }
 
-    public static string MethodName(TParticle.ClassHandle Self, System.Reflection.MemberInfo ACode)
+    public static string MethodName(TParticle.TParticleClass Self, System.Reflection.MemberInfo ACode)
     {
-      return TObjectHelper.MethodName((ClassFactoryBase) Self, ACode);
+      return TObjectHelper.MethodName((TClass) Self, ACode);
     }
     
     public object FieldAddress(string AName)

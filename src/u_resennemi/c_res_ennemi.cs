@@ -22,7 +22,7 @@ namespace u_resennemi {
     }
   }
   
-  public class EnemyClass : ClassFactoryBase { }
+  public class c_res_ennemiClass : TClass { }
   [Borland.Delphi.TUnitName("u_resennemi")]
   public partial class c_res_ennemi {
     internal r_ennemi[] ennemi_tab;
@@ -180,45 +180,45 @@ namespace u_resennemi {
       TObjectHelper.Free(this);
     }
     
-    [return: Borland.Delphi.TAliasType(typeof(ClassFactoryBase))]
-    public ClassFactoryBase ClassType() {
+    [return: Borland.Delphi.TAliasType(typeof(TClass))]
+    public TClass ClassType() {
       return TObjectHelper.ClassType(this);
     }
     
     [TMethod(0x00000004)]
-    public static string ClassName(EnemyClass Self) {
-      return TObjectHelper.ClassName(((ClassFactoryBase) (Self)));
+    public static string ClassName(c_res_ennemiClass Self) {
+      return TObjectHelper.ClassName(((TClass) (Self)));
     }
     
     [TMethod(0x00000004)]
-    public static bool ClassNameIs(EnemyClass Self, [In()] string Name) {
-      return TObjectHelper.ClassNameIs(((ClassFactoryBase) (Self)), Name);
+    public static bool ClassNameIs(c_res_ennemiClass Self, [In()] string Name) {
+      return TObjectHelper.ClassNameIs(((TClass) (Self)), Name);
     }
     
     [TMethod(0x00000004)]
-    [return: Borland.Delphi.TAliasType(typeof(ClassFactoryBase))]
-    public static ClassFactoryBase ClassParent(EnemyClass Self) {
-      return TObjectHelper.ClassParent(((ClassFactoryBase) (Self)));
+    [return: Borland.Delphi.TAliasType(typeof(TClass))]
+    public static TClass ClassParent(c_res_ennemiClass Self) {
+      return TObjectHelper.ClassParent(((TClass) (Self)));
     }
     
     [TMethod(0x00000004)]
-    public static System.Type ClassInfo(EnemyClass Self) {
-      return TObjectHelper.ClassInfo(((ClassFactoryBase) (Self)));
+    public static System.Type ClassInfo(c_res_ennemiClass Self) {
+      return TObjectHelper.ClassInfo(((TClass) (Self)));
     }
     
     [TMethod(0x00000004)]
-    public static bool InheritsFrom(EnemyClass Self, ClassFactoryBase AClass) {
-      return TObjectHelper.InheritsFrom(((ClassFactoryBase) (Self)), AClass);
+    public static bool InheritsFrom(c_res_ennemiClass Self, TClass AClass) {
+      return TObjectHelper.InheritsFrom(((TClass) (Self)), AClass);
     }
     
     [TMethod(0x00000004)]
-    public static System.Reflection.MemberInfo MethodAddress(EnemyClass Self, [In()] string AName) {
-      return TObjectHelper.MethodAddress(((ClassFactoryBase) (Self)), AName);
+    public static System.Reflection.MemberInfo MethodAddress(c_res_ennemiClass Self, [In()] string AName) {
+      return TObjectHelper.MethodAddress(((TClass) (Self)), AName);
     }
     
     [TMethod(0x00000004)]
-    public static string MethodName(EnemyClass Self, System.Reflection.MemberInfo ACode) {
-      return TObjectHelper.MethodName(((ClassFactoryBase) (Self)), ACode);
+    public static string MethodName(c_res_ennemiClass Self, System.Reflection.MemberInfo ACode) {
+      return TObjectHelper.MethodName(((TClass) (Self)), ACode);
     }
     
     public object FieldAddress([In()] string AName) {

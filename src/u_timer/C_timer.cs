@@ -11,7 +11,7 @@ using Borland.Vcl;
 
 namespace u_timer
 {
-    public class TimerFactory : ClassFactoryBase { }
+    public class C_timerClass : TClass { }
     [TUnitNameAttribute("u_timer")]
     public partial class C_timer
     {
@@ -41,42 +41,42 @@ namespace u_timer
         {
             TObjectHelper.Free(this);
         }
-        public ClassFactoryBase ClassType()
+        public TClass ClassType()
         {
             return TObjectHelper.ClassType(this);
         }
         [TMethodAttribute(4u)]
-        static public string ClassName(TimerFactory Self)
+        static public string ClassName(C_timerClass Self)
         {
             return TObjectHelper.ClassName(Self);
         }
         [TMethodAttribute(4u)]
-        static public bool ClassNameIs(TimerFactory Self, [In] string Name)
+        static public bool ClassNameIs(C_timerClass Self, [In] string Name)
         {
             return TObjectHelper.ClassNameIs(Self, Name);
         }
         [TMethodAttribute(4u)]
-        static public ClassFactoryBase ClassParent(TimerFactory Self)
+        static public TClass ClassParent(C_timerClass Self)
         {
             return TObjectHelper.ClassParent(Self);
         }
         [TMethodAttribute(4u)]
-        static public Type ClassInfo(TimerFactory Self)
+        static public Type ClassInfo(C_timerClass Self)
         {
             return TObjectHelper.ClassInfo(Self);
         }
         [TMethodAttribute(4u)]
-        static public bool InheritsFrom(TimerFactory Self, ClassFactoryBase AClass)
+        static public bool InheritsFrom(C_timerClass Self, TClass AClass)
         {
             return TObjectHelper.InheritsFrom(Self, AClass);
         }
         [TMethodAttribute(4u)]
-        static public System.Reflection.MemberInfo MethodAddress(TimerFactory Self, [In] string AName)
+        static public System.Reflection.MemberInfo MethodAddress(C_timerClass Self, [In] string AName)
         {
             return TObjectHelper.MethodAddress(Self, AName);
         }
         [TMethodAttribute(4u)]
-        static public string MethodName(TimerFactory Self, System.Reflection.MemberInfo ACode)
+        static public string MethodName(C_timerClass Self, System.Reflection.MemberInfo ACode)
         {
             return TObjectHelper.MethodName(Self, ACode);
         }
