@@ -103,7 +103,7 @@ namespace Borland.Delphi.Units
     {
         static global::System.Random random = new global::System.Random(0);
         [ThreadStatic] static Exception ioError;
-        [ThreadStatic] public static Exception __n27183e02080b4dd4d85181a9;
+        [ThreadStatic] public static Exception ExceptObject;
 
         public static void Randomize() => random = new global::System.Random();
         public static int Random(int range) => random.Next(range);
@@ -111,18 +111,18 @@ namespace Borland.Delphi.Units
         public static double Cos(double x) => Math.Cos(x);
         public static double Sqrt(double x) => Math.Sqrt(x);
         public static long Round(double x) => (long)Math.Round(x);
-        public static long __nc995c433d07adee8dfab3c3e(double x) => (long)x;
-        public static string __n52585a4b315c98648166f32b(char c) => c.ToString();
-        public static int __n5c13c701d68c16d38d30a747(string a, string b) => string.CompareOrdinal(a ?? "", b ?? "");
+        public static long Trunc(double x) => (long)x;
+        public static string CharToStr(char c) => c.ToString();
+        public static int CompareStr(string a, string b) => string.CompareOrdinal(a ?? "", b ?? "");
 
         // File routines record their I/O error; the check that follows each call raises it ({$I+}).
         static void Io(Action op) { try { op(); } catch (Exception e) { ioError = e; } }
-        public static void __na044272106ae1f054dd32890(ref Text f, string path) => f = new Text { path = path };
-        public static void __n35bc455062a619f2579e4bdf(Text f) => Io(() => f.reader = new StreamReader(f.path, Encoding.Default, true));
-        public static void __n7dd30df0ee08fa2fa5829c2f(Text f) => Io(() => f.writer = new StreamWriter(f.path, false, Encoding.Default));
-        public static void __nd73bff9837e11f3bfecdee3e(Text f) => Io(() => { f.reader?.Dispose(); f.writer?.Dispose(); f.reader = null; f.writer = null; });
+        public static void AssignFile(ref Text f, string path) => f = new Text { path = path };
+        public static void Reset(Text f) => Io(() => f.reader = new StreamReader(f.path, Encoding.Default, true));
+        public static void Rewrite(Text f) => Io(() => f.writer = new StreamWriter(f.path, false, Encoding.Default));
+        public static void CloseFile(Text f) => Io(() => { f.reader?.Dispose(); f.writer?.Dispose(); f.reader = null; f.writer = null; });
 
-        public static void __n59b97438b7f5db8dad1b3afd()
+        public static void IOTest()
         {
             var e = ioError;
             ioError = null;

@@ -259,8 +259,8 @@ public partial class c_gamemenu {
       }
     }
     public void onresize(int width, int height) {
-      text_fog.set_coord(checked((int)(Borland.Delphi.Units.System.__nc995c433d07adee8dfab3c3e((double)(unchecked(width / 2 - 100))))), checked((int)(Borland.Delphi.Units.System.__nc995c433d07adee8dfab3c3e((double)(unchecked(3 * height / 5 - 5))))));
-      text_resol.set_coord(checked((int)(Borland.Delphi.Units.System.__nc995c433d07adee8dfab3c3e((double)(unchecked(width / 2 - 100))))), checked((int)(Borland.Delphi.Units.System.__nc995c433d07adee8dfab3c3e((double)(unchecked(height / 5 - 5))))));
+      text_fog.set_coord(checked((int)(Borland.Delphi.Units.System.Trunc((double)(unchecked(width / 2 - 100))))), checked((int)(Borland.Delphi.Units.System.Trunc((double)(unchecked(3 * height / 5 - 5))))));
+      text_resol.set_coord(checked((int)(Borland.Delphi.Units.System.Trunc((double)(unchecked(width / 2 - 100))))), checked((int)(Borland.Delphi.Units.System.Trunc((double)(unchecked(height / 5 - 5))))));
       continuer.change_resolution(width, height, width / 2 - 137, height / 5 - 15);
       option.change_resolution(width, height, width / 2 - 137, 2 * height / 5 - 15);
       menu.change_resolution(width, height, width / 2 - 137, 3 * height / 5 - 15);

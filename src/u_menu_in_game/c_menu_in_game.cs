@@ -274,11 +274,11 @@ namespace u_menu_in_game
 			int num = 0;
 			int x = GetPanelX(InventoryMenu.Index);
 			text_or.set_coord(x + 15, 364);
-			while (num < tab.Length && DelphiSystem.__n5c13c701d68c16d38d30a747(tab[num]._type, "Argent") != 0)
+			while (num < tab.Length && DelphiSystem.CompareStr(tab[num]._type, "Argent") != 0)
 			{
 				num++;
 			}
-			if (num < tab.Length && DelphiSystem.__n5c13c701d68c16d38d30a747(tab[num]._type, "Argent") == 0)
+			if (num < tab.Length && DelphiSystem.CompareStr(tab[num]._type, "Argent") == 0)
 			{
 				text_or.change_text("Euros :  " + SysUtils.IntToStr(tab[num].quantite));
 				text_or.text_render();
@@ -568,17 +568,17 @@ namespace u_menu_in_game
 		{
 			int num = GetPanelX(EquipMenu.Index);
 			t_coor result = default(t_coor);
-			if (DelphiSystem.__n5c13c701d68c16d38d30a747(_type, "Carte graphique") == 0)
+			if (DelphiSystem.CompareStr(_type, "Carte graphique") == 0)
 			{
 				result.x = num + 1;
 				result.y = 176;
 			}
-			else if (DelphiSystem.__n5c13c701d68c16d38d30a747(_type, "Disque dur") == 0)
+			else if (DelphiSystem.CompareStr(_type, "Disque dur") == 0)
 			{
 				result.x = num + 94;
 				result.y = 176;
 			}
-			else if (DelphiSystem.__n5c13c701d68c16d38d30a747(_type, "Ram") == 0)
+			else if (DelphiSystem.CompareStr(_type, "Ram") == 0)
 			{
 				if (empla == 'd')
 				{
@@ -591,7 +591,7 @@ namespace u_menu_in_game
 					result.y = 146;
 				}
 			}
-			else if (DelphiSystem.__n5c13c701d68c16d38d30a747(_type, "Processeur") == 0)
+			else if (DelphiSystem.CompareStr(_type, "Processeur") == 0)
 			{
 				if (empla == 'd')
 				{
@@ -604,7 +604,7 @@ namespace u_menu_in_game
 					result.y = 146;
 				}
 			}
-			else if (DelphiSystem.__n5c13c701d68c16d38d30a747(_type, "Armes") == 0)
+			else if (DelphiSystem.CompareStr(_type, "Armes") == 0)
 			{
 				if (empla == 'd')
 				{
@@ -641,7 +641,7 @@ namespace u_menu_in_game
 				num2++;
 				do
 				{
-					if (!tab[i].equip && DelphiSystem.__n5c13c701d68c16d38d30a747(tab[i]._type, "Argent") != 0 && DelphiSystem.__n5c13c701d68c16d38d30a747(tab[i].icone, "") != 0)
+					if (!tab[i].equip && DelphiSystem.CompareStr(tab[i]._type, "Argent") != 0 && DelphiSystem.CompareStr(tab[i].icone, "") != 0)
 					{
 						System.Array.Resize(ref tab_text_inv, tab_text_inv.Length + 1);
 						tab_text_inv[tab_text_inv.Length - 1].texture = TextureLoader.FromFile(dev, tab[i].icone);
@@ -659,7 +659,7 @@ namespace u_menu_in_game
 				num4++;
 				do
 				{
-					if (tab[i].equip == flag && DelphiSystem.__n5c13c701d68c16d38d30a747(tab[i]._type, "Argent") != 0 && DelphiSystem.__n5c13c701d68c16d38d30a747(tab[i].icone, "") != 0)
+					if (tab[i].equip == flag && DelphiSystem.CompareStr(tab[i]._type, "Argent") != 0 && DelphiSystem.CompareStr(tab[i].icone, "") != 0)
 					{
 						System.Array.Resize(ref tab_text_equip, tab_text_equip.Length + 1);
 						tab_text_equip[tab_text_equip.Length - 1].texture = TextureLoader.FromFile(dev, tab[i].icone);
@@ -696,7 +696,7 @@ namespace u_menu_in_game
 			pseudo.text_render();
 			HpLabel.change_text("PV :");
 			HpLabel.text_render();
-			HpValue.change_text(SysUtils.IntToStr(DelphiSystem.__nc995c433d07adee8dfab3c3e((double)(carac.Life.actuel * 100) / (double)carac.Life.stuff)) + " %");
+			HpValue.change_text(SysUtils.IntToStr(DelphiSystem.Trunc((double)(carac.Life.actuel * 100) / (double)carac.Life.stuff)) + " %");
 			HpValue.text_render();
 		}
 
@@ -709,7 +709,7 @@ namespace u_menu_in_game
 			EnemyNameText.text_render();
 			EnemyHpLabel.change_text("PV :");
 			EnemyHpLabel.text_render();
-			EnemyHpValue.change_text(SysUtils.IntToStr(DelphiSystem.__nc995c433d07adee8dfab3c3e((double)(viea * 100) / (double)viet)) + " %");
+			EnemyHpValue.change_text(SysUtils.IntToStr(DelphiSystem.Trunc((double)(viea * 100) / (double)viet)) + " %");
 			EnemyHpValue.text_render();
 		}
 
@@ -764,31 +764,31 @@ namespace u_menu_in_game
 				text_bull.set_coord(mousex + 19, mousey + 13);
 				text_bull.change_text("type: " + tab[posi]._type);
 				text_bull.text_render();
-				if (DelphiSystem.__n5c13c701d68c16d38d30a747(tab[posi]._type, "Ram") == 0)
+				if (DelphiSystem.CompareStr(tab[posi]._type, "Ram") == 0)
 				{
 					text_bull.set_coord(mousex + 19, mousey + 25);
 					text_bull.change_text("vitesse + " + SysUtils.IntToStr(tab[posi].carac1));
 					text_bull.text_render();
 				}
-				else if (DelphiSystem.__n5c13c701d68c16d38d30a747(tab[posi]._type, "Processeur") == 0)
+				else if (DelphiSystem.CompareStr(tab[posi]._type, "Processeur") == 0)
 				{
 					text_bull.set_coord(mousex + 19, mousey + 25);
 					text_bull.change_text("force + " + SysUtils.IntToStr(tab[posi].carac1));
 					text_bull.text_render();
 				}
-				else if (DelphiSystem.__n5c13c701d68c16d38d30a747(tab[posi]._type, "Carte graphique") == 0)
+				else if (DelphiSystem.CompareStr(tab[posi]._type, "Carte graphique") == 0)
 				{
 					text_bull.set_coord(mousex + 19, mousey + 25);
 					text_bull.change_text("discretion + " + SysUtils.IntToStr(tab[posi].carac1));
 					text_bull.text_render();
 				}
-				else if (DelphiSystem.__n5c13c701d68c16d38d30a747(tab[posi]._type, "Disque dur") == 0)
+				else if (DelphiSystem.CompareStr(tab[posi]._type, "Disque dur") == 0)
 				{
 					text_bull.set_coord(mousex + 19, mousey + 25);
 					text_bull.change_text(SysUtils.IntToStr(tab[posi].carac1) + " places");
 					text_bull.text_render();
 				}
-				else if (DelphiSystem.__n5c13c701d68c16d38d30a747(tab[posi]._type, "Armes") == 0)
+				else if (DelphiSystem.CompareStr(tab[posi]._type, "Armes") == 0)
 				{
 					text_bull.set_coord(mousex + 19, mousey + 25);
 					text_bull.change_text("Portee + " + SysUtils.IntToStr(tab[posi].carac1));
@@ -838,35 +838,35 @@ namespace u_menu_in_game
 					num8++;
 					do
 					{
-						if (DelphiSystem.__n5c13c701d68c16d38d30a747(tab_text_equip[num9]._type, "Ram") == 0 && tab_text_equip[num9].cpos == 'd' && mousex >= num7 + 1 && mousex <= num7 + 26 && mousey >= 146 && mousey <= 171)
+						if (DelphiSystem.CompareStr(tab_text_equip[num9]._type, "Ram") == 0 && tab_text_equip[num9].cpos == 'd' && mousex >= num7 + 1 && mousex <= num7 + 26 && mousey >= 146 && mousey <= 171)
 						{
 							num = tab_text_equip[num9].pos_con;
 						}
-						else if (DelphiSystem.__n5c13c701d68c16d38d30a747(tab_text_equip[num9]._type, "Ram") == 0 && tab_text_equip[num9].cpos == 'g' && mousex >= num7 + 94 && mousex <= num7 + 119 && mousey >= 146 && mousey <= 171)
+						else if (DelphiSystem.CompareStr(tab_text_equip[num9]._type, "Ram") == 0 && tab_text_equip[num9].cpos == 'g' && mousex >= num7 + 94 && mousex <= num7 + 119 && mousey >= 146 && mousey <= 171)
 						{
 							num = tab_text_equip[num9].pos_con;
 						}
-						else if (DelphiSystem.__n5c13c701d68c16d38d30a747(tab_text_equip[num9]._type, "Processeur") == 0 && tab_text_equip[num9].cpos == 'd' && mousex >= num7 + 32 && mousex <= num7 + 57 && mousey >= 146 && mousey <= 171)
+						else if (DelphiSystem.CompareStr(tab_text_equip[num9]._type, "Processeur") == 0 && tab_text_equip[num9].cpos == 'd' && mousex >= num7 + 32 && mousex <= num7 + 57 && mousey >= 146 && mousey <= 171)
 						{
 							num = tab_text_equip[num9].pos_con;
 						}
-						else if (DelphiSystem.__n5c13c701d68c16d38d30a747(tab_text_equip[num9]._type, "Processeur") == 0 && tab_text_equip[num9].cpos == 'g' && mousex >= num7 + 63 && mousex <= num7 + 88 && mousey >= 146 && mousey <= 171)
+						else if (DelphiSystem.CompareStr(tab_text_equip[num9]._type, "Processeur") == 0 && tab_text_equip[num9].cpos == 'g' && mousex >= num7 + 63 && mousex <= num7 + 88 && mousey >= 146 && mousey <= 171)
 						{
 							num = tab_text_equip[num9].pos_con;
 						}
-						else if (DelphiSystem.__n5c13c701d68c16d38d30a747(tab_text_equip[num9]._type, "Carte graphique") == 0 && tab_text_equip[num9].cpos == 'd' && mousex >= num7 + 1 && mousex <= num7 + 26 && mousey >= 176 && mousey <= 201)
+						else if (DelphiSystem.CompareStr(tab_text_equip[num9]._type, "Carte graphique") == 0 && tab_text_equip[num9].cpos == 'd' && mousex >= num7 + 1 && mousex <= num7 + 26 && mousey >= 176 && mousey <= 201)
 						{
 							num = tab_text_equip[num9].pos_con;
 						}
-						else if (DelphiSystem.__n5c13c701d68c16d38d30a747(tab_text_equip[num9]._type, "Disque dur") == 0 && tab_text_equip[num9].cpos == 'd' && mousex >= num7 + 94 && mousex <= num7 + 119 && mousey >= 176 && mousey <= 201)
+						else if (DelphiSystem.CompareStr(tab_text_equip[num9]._type, "Disque dur") == 0 && tab_text_equip[num9].cpos == 'd' && mousex >= num7 + 94 && mousex <= num7 + 119 && mousey >= 176 && mousey <= 201)
 						{
 							num = tab_text_equip[num9].pos_con;
 						}
-						else if (DelphiSystem.__n5c13c701d68c16d38d30a747(tab_text_equip[num9]._type, "Armes") == 0 && tab_text_equip[num9].cpos == 'd' && mousex >= num7 + 32 && mousex <= num7 + 57 && mousey >= 355 && mousey <= 380)
+						else if (DelphiSystem.CompareStr(tab_text_equip[num9]._type, "Armes") == 0 && tab_text_equip[num9].cpos == 'd' && mousex >= num7 + 32 && mousex <= num7 + 57 && mousey >= 355 && mousey <= 380)
 						{
 							num = tab_text_equip[num9].pos_con;
 						}
-						else if (DelphiSystem.__n5c13c701d68c16d38d30a747(tab_text_equip[num9]._type, "Armes") == 0 && tab_text_equip[num9].cpos == 'g' && mousex >= num7 + 63 && mousex <= num7 + 88 && mousey >= 355 && mousey <= 380)
+						else if (DelphiSystem.CompareStr(tab_text_equip[num9]._type, "Armes") == 0 && tab_text_equip[num9].cpos == 'g' && mousex >= num7 + 63 && mousex <= num7 + 88 && mousey >= 355 && mousey <= 380)
 						{
 							num = tab_text_equip[num9].pos_con;
 						}

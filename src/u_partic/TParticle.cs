@@ -77,9 +77,9 @@ namespace u_partic
         else
         {
           
-          if ((t_tab_part[n_part].IsTargeting) && Borland.Delphi.Units.System.__nc995c433d07adee8dfab3c3e(
+          if ((t_tab_part[n_part].IsTargeting) && Borland.Delphi.Units.System.Trunc(
             (double)((t_tab_part[n_part].PosX) - (t_tab_part[n_part].TargetX))) == 0L && 
-                       Borland.Delphi.Units.System.__nc995c433d07adee8dfab3c3e((double)((t_tab_part[n_part].PosY) - (t_tab_part[n_part].TargetY))) == 0L)
+                       Borland.Delphi.Units.System.Trunc((double)((t_tab_part[n_part].PosY) - (t_tab_part[n_part].TargetY))) == 0L)
           {
             this.t_tab_part[n_part].delta_x = (float)((double)(Borland.Delphi.Units.System.Random(600) - 300) / 100000d);
             this.t_tab_part[n_part].delta_y = (float)((double)(Borland.Delphi.Units.System.Random(600) - 300) / 100000d);
@@ -133,9 +133,9 @@ namespace u_partic
         else
         {
           
-          if ((t_tab_part_enne[n_part].IsTargeting) && Borland.Delphi.Units.System.__nc995c433d07adee8dfab3c3e(
+          if ((t_tab_part_enne[n_part].IsTargeting) && Borland.Delphi.Units.System.Trunc(
             (double)((t_tab_part_enne[n_part].PosX) - (t_tab_part_enne[n_part].TargetX))) == 0L && 
-                         Borland.Delphi.Units.System.__nc995c433d07adee8dfab3c3e((double)((t_tab_part_enne[n_part].PosY) - (t_tab_part_enne[n_part].TargetY))) == 0L)
+                         Borland.Delphi.Units.System.Trunc((double)((t_tab_part_enne[n_part].PosY) - (t_tab_part_enne[n_part].TargetY))) == 0L)
           {
             this.t_tab_part_enne[n_part].delta_x = (float)((double)(Borland.Delphi.Units.System.Random(600) - 300) / 100000d);
             this.t_tab_part_enne[n_part].delta_y = (float)((double)(Borland.Delphi.Units.System.Random(600) - 300) / 100000d);

@@ -66,7 +66,7 @@ namespace u_briveria.Units
             int a = 1;
             while (a <= (script?.Length ?? 0) && script[a - 1] != 60) // '<'
             {
-                dialog.Name += Borland.Delphi.Units.System.__n52585a4b315c98648166f32b(script[a - 1]);
+                dialog.Name += Borland.Delphi.Units.System.CharToStr(script[a - 1]);
                 a++;
             }
             int b;
@@ -79,10 +79,10 @@ namespace u_briveria.Units
                 dialog.tabdial[b].numquest = d;
                 while (script[a - 1] != 62) // '>'
                 {
-                    dialog.tabdial[b].balise_ouvre += Borland.Delphi.Units.System.__n52585a4b315c98648166f32b(script[a - 1]);
+                    dialog.tabdial[b].balise_ouvre += Borland.Delphi.Units.System.CharToStr(script[a - 1]);
                     a++;
                 }
-                dialog.tabdial[b].balise_ouvre += Borland.Delphi.Units.System.__n52585a4b315c98648166f32b(script[a - 1]);
+                dialog.tabdial[b].balise_ouvre += Borland.Delphi.Units.System.CharToStr(script[a - 1]);
                 a++;
                 c = 0;
                 d++;
@@ -96,13 +96,13 @@ namespace u_briveria.Units
                         dialog.tabdial[b].numquest = d;
                         while (script[a - 1] != 62) // '>'
                         {
-                            dialog.tabdial[b].balise_ouvre += Borland.Delphi.Units.System.__n52585a4b315c98648166f32b(script[a - 1]);
+                            dialog.tabdial[b].balise_ouvre += Borland.Delphi.Units.System.CharToStr(script[a - 1]);
                             a++;
                         }
-                        dialog.tabdial[b].balise_ouvre += Borland.Delphi.Units.System.__n52585a4b315c98648166f32b(script[a - 1]);
+                        dialog.tabdial[b].balise_ouvre += Borland.Delphi.Units.System.CharToStr(script[a - 1]);
                         a++;
                     }
-                    else if ((script[a - 1] == 60) && (script[a + 1 - 1] == 'r') && ((dialog.tabdial[b].balise_ouvre[1] == 'r') || Borland.Delphi.Units.System.__n5c13c701d68c16d38d30a747(dialog.tabdial[b].balise_ferme, "</quest>") == 0))
+                    else if ((script[a - 1] == 60) && (script[a + 1 - 1] == 'r') && ((dialog.tabdial[b].balise_ouvre[1] == 'r') || Borland.Delphi.Units.System.CompareStr(dialog.tabdial[b].balise_ferme, "</quest>") == 0))
                     {
                         c++;
                         b = c;
@@ -111,10 +111,10 @@ namespace u_briveria.Units
                         dialog.tabdial[b].numquest = d;
                         while (script[a - 1] != 62) // '>'
                         {
-                            dialog.tabdial[b].balise_ouvre += Borland.Delphi.Units.System.__n52585a4b315c98648166f32b(script[a - 1]);
+                            dialog.tabdial[b].balise_ouvre += Borland.Delphi.Units.System.CharToStr(script[a - 1]);
                             a++;
                         }
-                        dialog.tabdial[b].balise_ouvre += Borland.Delphi.Units.System.__n52585a4b315c98648166f32b(script[a - 1]);
+                        dialog.tabdial[b].balise_ouvre += Borland.Delphi.Units.System.CharToStr(script[a - 1]);
                         a++;
                     }
                     else if ((script[a - 1] == 60) && script[a + 1 - 1] != 47 && script[a + 1 - 1] != 'e') // '<', '/'
@@ -126,17 +126,17 @@ namespace u_briveria.Units
                         dialog.tabdial[b].numquest = d;
                         while (script[a - 1] != 62) // '>'
                         {
-                            dialog.tabdial[b].balise_ouvre += Borland.Delphi.Units.System.__n52585a4b315c98648166f32b(script[a - 1]);
+                            dialog.tabdial[b].balise_ouvre += Borland.Delphi.Units.System.CharToStr(script[a - 1]);
                             a++;
                         }
-                        dialog.tabdial[b].balise_ouvre += Borland.Delphi.Units.System.__n52585a4b315c98648166f32b(script[a - 1]);
+                        dialog.tabdial[b].balise_ouvre += Borland.Delphi.Units.System.CharToStr(script[a - 1]);
                         a++;
                     }
                     else if (script[a - 1] != 60 && script[a - 1] != 62) // '<', '>'
                     {
                         while (script[a - 1] != 60) // '<'
                         {
-                            dialog.tabdial[b].dial += Borland.Delphi.Units.System.__n52585a4b315c98648166f32b(script[a - 1]);
+                            dialog.tabdial[b].dial += Borland.Delphi.Units.System.CharToStr(script[a - 1]);
                             a++;
                         }
                     }
@@ -144,10 +144,10 @@ namespace u_briveria.Units
                     {
                         while (script[a - 1] != 62) // '>'
                         {
-                            dialog.tabdial[b].balise_exit += Borland.Delphi.Units.System.__n52585a4b315c98648166f32b(script[a - 1]);
+                            dialog.tabdial[b].balise_exit += Borland.Delphi.Units.System.CharToStr(script[a - 1]);
                             a++;
                         }
-                        dialog.tabdial[b].balise_exit += Borland.Delphi.Units.System.__n52585a4b315c98648166f32b(script[a - 1]);
+                        dialog.tabdial[b].balise_exit += Borland.Delphi.Units.System.CharToStr(script[a - 1]);
                         a++;
                     }
                     else if ((script[a - 1] == 60) && script[a + 1 - 1] == 47 && script[a + 2 - 1] == 'r') // '<', '/'
@@ -156,23 +156,23 @@ namespace u_briveria.Units
                         {
                             while (script[a - 1] != 62) // '>'
                             {
-                                dialog.tabdial[b].balise_ferme += Borland.Delphi.Units.System.__n52585a4b315c98648166f32b(script[a - 1]);
+                                dialog.tabdial[b].balise_ferme += Borland.Delphi.Units.System.CharToStr(script[a - 1]);
                                 a++;
                             }
-                            dialog.tabdial[b].balise_ferme += Borland.Delphi.Units.System.__n52585a4b315c98648166f32b(script[a - 1]);
+                            dialog.tabdial[b].balise_ferme += Borland.Delphi.Units.System.CharToStr(script[a - 1]);
                             a++;
                         }
                         else
                         {
                             if ((script[a - 1] == 60) && script[a + 1 - 1] == 47 && d >= 1L) // '<', '/'
                             {
-                                d = Borland.Delphi.Units.System.__nc995c433d07adee8dfab3c3e((double)d / 10d);
+                                d = Borland.Delphi.Units.System.Trunc((double)d / 10d);
                                 while (script[a - 1] != 62) // '>'
                                 {
-                                    dialog.tabdial[b].balise_ferme += Borland.Delphi.Units.System.__n52585a4b315c98648166f32b(script[a - 1]);
+                                    dialog.tabdial[b].balise_ferme += Borland.Delphi.Units.System.CharToStr(script[a - 1]);
                                     a++;
                                 }
-                                dialog.tabdial[b].balise_ferme += Borland.Delphi.Units.System.__n52585a4b315c98648166f32b(script[a - 1]);
+                                dialog.tabdial[b].balise_ferme += Borland.Delphi.Units.System.CharToStr(script[a - 1]);
                                 a++;
                                 while (dialog.tabdial[b].numquest != d)
                                 {
@@ -185,13 +185,13 @@ namespace u_briveria.Units
                     {
                         if ((script[a - 1] == 60) && script[a + 1 - 1] == 47 && d >= 1L) // '<', '/'
                         {
-                            d = Borland.Delphi.Units.System.__nc995c433d07adee8dfab3c3e((double)d / 10d);
+                            d = Borland.Delphi.Units.System.Trunc((double)d / 10d);
                             while (script[a - 1] != 62) // '>'
                             {
-                                dialog.tabdial[b].balise_ferme += Borland.Delphi.Units.System.__n52585a4b315c98648166f32b(script[a - 1]);
+                                dialog.tabdial[b].balise_ferme += Borland.Delphi.Units.System.CharToStr(script[a - 1]);
                                 a++;
                             }
-                            dialog.tabdial[b].balise_ferme += Borland.Delphi.Units.System.__n52585a4b315c98648166f32b(script[a - 1]);
+                            dialog.tabdial[b].balise_ferme += Borland.Delphi.Units.System.CharToStr(script[a - 1]);
                             a++;
                             while (dialog.tabdial[b].numquest != d)
                             {
@@ -228,7 +228,7 @@ namespace u_briveria.Units
             {
                 do
                 {
-                    if (Borland.Delphi.Units.System.__n5c13c701d68c16d38d30a747(dialog.tabdial[a].balise_ouvre, "<quest>") == 0)
+                    if (Borland.Delphi.Units.System.CompareStr(dialog.tabdial[a].balise_ouvre, "<quest>") == 0)
                     {
                         if (a == 0)
                         {
@@ -241,7 +241,7 @@ namespace u_briveria.Units
                             c = a;
                             b = true;
                             f = f + dialog.Name + " dit:" + dialog.tabdial[a].dial;
-                            if (Borland.Delphi.Units.System.__n5c13c701d68c16d38d30a747(dialog.tabdial[c].balise_exit, "<exit>") == 0)
+                            if (Borland.Delphi.Units.System.CompareStr(dialog.tabdial[c].balise_exit, "<exit>") == 0)
                             {
                                 break;
                             }
@@ -255,7 +255,7 @@ namespace u_briveria.Units
                     }
                     else
                     {
-                        if (Borland.Delphi.Units.System.__n5c13c701d68c16d38d30a747(dialog.tabdial[a].balise_ouvre, "<rep>") == 0)
+                        if (Borland.Delphi.Units.System.CompareStr(dialog.tabdial[a].balise_ouvre, "<rep>") == 0)
                         {
                             if (b)
                             {
@@ -285,11 +285,11 @@ namespace u_briveria.Units
                             {
                                 b = true;
                                 c = a;
-                                if (Borland.Delphi.Units.System.__n5c13c701d68c16d38d30a747(dialog.tabdial[c].balise_exit, "<exit>") == 0)
+                                if (Borland.Delphi.Units.System.CompareStr(dialog.tabdial[c].balise_exit, "<exit>") == 0)
                                 {
                                     break;
                                 }
-                                if (Borland.Delphi.Units.System.__n5c13c701d68c16d38d30a747(dialog.tabdial[c].dial, "Accepter") == 0)
+                                if (Borland.Delphi.Units.System.CompareStr(dialog.tabdial[c].dial, "Accepter") == 0)
                                 {
                                     f += "Accepter";
                                     quetelance = true;
@@ -306,10 +306,10 @@ namespace u_briveria.Units
                         }
                         else
                         {
-                            if (Borland.Delphi.Units.System.__n5c13c701d68c16d38d30a747(dialog.tabdial[a].balise_ouvre, "<givobj>") == 0)
+                            if (Borland.Delphi.Units.System.CompareStr(dialog.tabdial[a].balise_ouvre, "<givobj>") == 0)
                             {
                                 c = a;
-                                if (Borland.Delphi.Units.System.__n5c13c701d68c16d38d30a747(dialog.tabdial[c].dial, " ") == 0)
+                                if (Borland.Delphi.Units.System.CompareStr(dialog.tabdial[c].dial, " ") == 0)
                                 {
                                     f = dialog.Name + " dit : resquilleur je te parle plus na";
                                     break;
@@ -322,8 +322,8 @@ namespace u_briveria.Units
                                         h = 3L;
                                         while (h <= (dialog.tabdial[c].dial?.Length ?? 0))
                                         {
-                                            f += Borland.Delphi.Units.System.__n52585a4b315c98648166f32b(dialog.tabdial[c].dial[(int)h - 1]);
-                                            i += Borland.Delphi.Units.System.__n52585a4b315c98648166f32b(dialog.tabdial[c].dial[(int)h - 1]);
+                                            f += Borland.Delphi.Units.System.CharToStr(dialog.tabdial[c].dial[(int)h - 1]);
+                                            i += Borland.Delphi.Units.System.CharToStr(dialog.tabdial[c].dial[(int)h - 1]);
                                             h++;
                                         }
                                         f = f + " pièces d'or" + "\n";
@@ -334,7 +334,7 @@ namespace u_briveria.Units
                                     }
                                     else
                                     {
-                                        if (Borland.Delphi.Units.System.__n5c13c701d68c16d38d30a747(dialog.tabdial[c].balise_exit, "<exit>") == 0)
+                                        if (Borland.Delphi.Units.System.CompareStr(dialog.tabdial[c].balise_exit, "<exit>") == 0)
                                         {
                                             break;
                                         }
@@ -349,10 +349,10 @@ namespace u_briveria.Units
                             }
                             else
                             {
-                                if (Borland.Delphi.Units.System.__n5c13c701d68c16d38d30a747(dialog.tabdial[a].balise_ouvre, "<obj>") == 0)
+                                if (Borland.Delphi.Units.System.CompareStr(dialog.tabdial[a].balise_ouvre, "<obj>") == 0)
                                 {
                                     c = a;
-                                    if (Borland.Delphi.Units.System.__n5c13c701d68c16d38d30a747(dialog.tabdial[c].dial, " ") == 0)
+                                    if (Borland.Delphi.Units.System.CompareStr(dialog.tabdial[c].dial, " ") == 0)
                                     {
                                         f = "objet déjà donné";
                                         break;
@@ -367,12 +367,12 @@ namespace u_briveria.Units
                                                 h = 3L;
                                                 while (h <= (dialog.tabdial[c].dial?.Length ?? 0))
                                                 {
-                                                    f += Borland.Delphi.Units.System.__n52585a4b315c98648166f32b(dialog.tabdial[c].dial[(int)h - 1]);
+                                                    f += Borland.Delphi.Units.System.CharToStr(dialog.tabdial[c].dial[(int)h - 1]);
                                                     h++;
                                                 }
                                                 f += " pièces d'or";
                                                 dialog.tabdial[c].dial = " ";
-                                                if (Borland.Delphi.Units.System.__n5c13c701d68c16d38d30a747(dialog.tabdial[c].balise_exit, "<exit>") == 0)
+                                                if (Borland.Delphi.Units.System.CompareStr(dialog.tabdial[c].balise_exit, "<exit>") == 0)
                                                 {
                                                     break;
                                                 }
@@ -394,15 +394,15 @@ namespace u_briveria.Units
                                                 {
                                                     u_engine.Units.u_engine.myplayer.carac.Experience.actuel -= u_engine.Units.u_engine.myplayer.carac.Experience.stuff;
                                                     u_engine.Units.u_engine.myplayer.carac.niveau.actuel += 1;
-                                                    u_engine.Units.u_engine.myplayer.carac.Experience.stuff = (int)Borland.Delphi.Units.System.__nc995c433d07adee8dfab3c3e(1.5 * u_engine.Units.u_engine.myplayer.carac.Experience.stuff);
+                                                    u_engine.Units.u_engine.myplayer.carac.Experience.stuff = (int)Borland.Delphi.Units.System.Trunc(1.5 * u_engine.Units.u_engine.myplayer.carac.Experience.stuff);
                                                     u_engine.Units.u_engine.myplayer.particle.add_part_lvlup(100, u_engine.Units.u_engine.myplayer.get_x(), u_engine.Units.u_engine.myplayer.get_y(), u_engine.Units.u_engine.myplayer.get_x(), u_engine.Units.u_engine.myplayer.get_y());
-                                                    u_engine.Units.u_engine.myplayer.carac.Life.actuel = (int)(Borland.Delphi.Units.System.__nc995c433d07adee8dfab3c3e(u_engine.Units.u_engine.myplayer.carac.Life.stuff * 1.3) - u_engine.Units.u_engine.myplayer.carac.Life.stuff + u_engine.Units.u_engine.myplayer.carac.Life.actuel);
-                                                    u_engine.Units.u_engine.myplayer.carac.Life.stuff = (int)Borland.Delphi.Units.System.__nc995c433d07adee8dfab3c3e(u_engine.Units.u_engine.myplayer.carac.Life.stuff * 1.3);
+                                                    u_engine.Units.u_engine.myplayer.carac.Life.actuel = (int)(Borland.Delphi.Units.System.Trunc(u_engine.Units.u_engine.myplayer.carac.Life.stuff * 1.3) - u_engine.Units.u_engine.myplayer.carac.Life.stuff + u_engine.Units.u_engine.myplayer.carac.Life.actuel);
+                                                    u_engine.Units.u_engine.myplayer.carac.Life.stuff = (int)Borland.Delphi.Units.System.Trunc(u_engine.Units.u_engine.myplayer.carac.Life.stuff * 1.3);
                                                 }
                                                 q_or_not = false;
                                                 u_engine.Units.u_engine.mymesh.TileGrid[u_engine.Units.u_engine.myplayer.etage][NpcX][NpcY].script = "<quest>vous avez deja fait cette quete</quest>";
                                                 dialog.tabdial[c].dial = " ";
-                                                if (Borland.Delphi.Units.System.__n5c13c701d68c16d38d30a747(dialog.tabdial[c].balise_exit, "<exit>") == 0)
+                                                if (Borland.Delphi.Units.System.CompareStr(dialog.tabdial[c].balise_exit, "<exit>") == 0)
                                                 {
                                                     break;
                                                 }
@@ -436,7 +436,7 @@ namespace u_briveria.Units
                                                 l = dialog.tabdial[a].dial?.Length ?? 0;
                                                 for (g = c; g <= l; g++)
                                                 {
-                                                    TypedWord += Borland.Delphi.Units.System.__n52585a4b315c98648166f32b(dialog.tabdial[a].dial[g - 1]);
+                                                    TypedWord += Borland.Delphi.Units.System.CharToStr(dialog.tabdial[a].dial[g - 1]);
                                                 }
                                                 type_mission = dialog.tabdial[a].dial[0];
                                                 inhit = true;

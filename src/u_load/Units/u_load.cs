@@ -51,33 +51,33 @@ namespace u_load.Units
 
         private static bool Same(string left, string right)
         {
-            return DelphiSystem.__n5c13c701d68c16d38d30a747(left, right) == 0;
+            return DelphiSystem.CompareStr(left, right) == 0;
         }
 
         private static string ReadLine(Text f)
         {
             string line = f.ReadWideString();
             f.ReadLn();
-            DelphiSystem.__n59b97438b7f5db8dad1b3afd();
+            DelphiSystem.IOTest();
             return line;
         }
 
         private static void WriteLine(Text f, string value)
         {
             f.WriteWideString(value, 0).WriteLn();
-            DelphiSystem.__n59b97438b7f5db8dad1b3afd();
+            DelphiSystem.IOTest();
         }
 
         private static void WriteLine(Text f, int value)
         {
             f.WriteInteger(value, 0).WriteLn();
-            DelphiSystem.__n59b97438b7f5db8dad1b3afd();
+            DelphiSystem.IOTest();
         }
 
         private static void WriteLine(Text f, char value)
         {
             f.WriteWideChar(value, 0).WriteLn();
-            DelphiSystem.__n59b97438b7f5db8dad1b3afd();
+            DelphiSystem.IOTest();
         }
 
         public static bool load_map(ref objet_map[][][] map, ref int taillex, ref int tailley, ref int nbretage, ref int nbrobj, ref int dep_etage, ref int dep_x, ref int dep_y, string path, char game_type)
@@ -88,9 +88,9 @@ namespace u_load.Units
             bool result;
             try
             {
-                DelphiSystem.__na044272106ae1f054dd32890(ref f, path);
-                DelphiSystem.__n35bc455062a619f2579e4bdf(f);
-                DelphiSystem.__n59b97438b7f5db8dad1b3afd();
+                DelphiSystem.AssignFile(ref f, path);
+                DelphiSystem.Reset(f);
+                DelphiSystem.IOTest();
                 taillex = SysUtils.StrToInt(ReadLine(f));
                 tailley = SysUtils.StrToInt(ReadLine(f));
                 nbretage = SysUtils.StrToInt(ReadLine(f));
@@ -200,17 +200,17 @@ namespace u_load.Units
             }
             catch (System.Exception ex)
             {
-                DelphiSystem.__n27183e02080b4dd4d85181a9 = ex;
+                DelphiSystem.ExceptObject = ex;
                 result = false;
                 TextOutput.Output.WriteWideString("i : ", 0).WriteInteger(i, 0).WriteLn();
-                DelphiSystem.__n59b97438b7f5db8dad1b3afd();
+                DelphiSystem.IOTest();
                 TextOutput.Output.WriteWideString("j : ", 0).WriteInteger(j, 0).WriteLn();
-                DelphiSystem.__n59b97438b7f5db8dad1b3afd();
-                DelphiSystem.__n27183e02080b4dd4d85181a9 = null;
+                DelphiSystem.IOTest();
+                DelphiSystem.ExceptObject = null;
             }
             finally
             {
-                DelphiSystem.__nd73bff9837e11f3bfecdee3e(f);
+                DelphiSystem.CloseFile(f);
             }
             return result;
         }
@@ -415,9 +415,9 @@ namespace u_load.Units
             Text f = default(Text);
             string line;
             u_player.c_player player = Engine.myplayer;
-            DelphiSystem.__na044272106ae1f054dd32890(ref f, player.map_name);
-            DelphiSystem.__n35bc455062a619f2579e4bdf(f);
-            DelphiSystem.__n59b97438b7f5db8dad1b3afd();
+            DelphiSystem.AssignFile(ref f, player.map_name);
+            DelphiSystem.Reset(f);
+            DelphiSystem.IOTest();
             ReadLine(f);
             ReadLine(f);
             ReadLine(f);
@@ -511,8 +511,8 @@ namespace u_load.Units
                     }
                 }
             }
-            DelphiSystem.__nd73bff9837e11f3bfecdee3e(f);
-            DelphiSystem.__n59b97438b7f5db8dad1b3afd();
+            DelphiSystem.CloseFile(f);
+            DelphiSystem.IOTest();
             t_map[Engine.mymesh.dep_eta().etage][Engine.mymesh.dep_eta().X][Engine.mymesh.dep_eta().Y]._type = "none";
             t_map[Engine.mymesh.dep_eta().etage][Engine.mymesh.dep_eta().X][Engine.mymesh.dep_eta().Y].Name = "none";
             t_map[player.etage][player.get_x()][player.get_y()]._type = "Depart";
@@ -521,9 +521,9 @@ namespace u_load.Units
             t_map[player.etage][player.get_x()][player.get_y()].x = 0;
             t_map[player.etage][player.get_x()][player.get_y()].y = 0;
             t_map[player.etage][player.get_x()][player.get_y()].ObjectNumber = t_map[Engine.mymesh.dep_eta().etage][Engine.mymesh.dep_eta().X][Engine.mymesh.dep_eta().Y].ObjectNumber;
-            DelphiSystem.__na044272106ae1f054dd32890(ref f, string.Concat(f_name, ".map"));
-            DelphiSystem.__n7dd30df0ee08fa2fa5829c2f(f);
-            DelphiSystem.__n59b97438b7f5db8dad1b3afd();
+            DelphiSystem.AssignFile(ref f, string.Concat(f_name, ".map"));
+            DelphiSystem.Rewrite(f);
+            DelphiSystem.IOTest();
             WriteLine(f, SysUtils.IntToStr(Engine.mymesh.taillex));
             WriteLine(f, SysUtils.IntToStr(Engine.mymesh.tailley));
             WriteLine(f, SysUtils.IntToStr(Engine.mymesh.nbretage));
@@ -606,11 +606,11 @@ namespace u_load.Units
                     }
                 }
             }
-            DelphiSystem.__nd73bff9837e11f3bfecdee3e(f);
-            DelphiSystem.__n59b97438b7f5db8dad1b3afd();
-            DelphiSystem.__na044272106ae1f054dd32890(ref f, string.Concat(f_name, ".cladpute"));
-            DelphiSystem.__n7dd30df0ee08fa2fa5829c2f(f);
-            DelphiSystem.__n59b97438b7f5db8dad1b3afd();
+            DelphiSystem.CloseFile(f);
+            DelphiSystem.IOTest();
+            DelphiSystem.AssignFile(ref f, string.Concat(f_name, ".cladpute"));
+            DelphiSystem.Rewrite(f);
+            DelphiSystem.IOTest();
             WriteLine(f, SysUtils.IntToStr(player.carac.niveau.init));
             WriteLine(f, SysUtils.IntToStr(player.carac.niveau.stuff));
             WriteLine(f, SysUtils.IntToStr(player.carac.niveau.actuel));
@@ -666,8 +666,8 @@ namespace u_load.Units
                 WriteLine(f, player.tab_contenu[i].icone);
                 WriteLine(f, player.tab_contenu[i].GraphicCode);
             }
-            DelphiSystem.__nd73bff9837e11f3bfecdee3e(f);
-            DelphiSystem.__n59b97438b7f5db8dad1b3afd();
+            DelphiSystem.CloseFile(f);
+            DelphiSystem.IOTest();
         }
 
         public static void load_save(string f_name)
@@ -675,9 +675,9 @@ namespace u_load.Units
             Text f = default(Text);
             string line;
             u_player.c_player player = Engine.myplayer;
-            DelphiSystem.__na044272106ae1f054dd32890(ref f, string.Concat(f_name, ".cladpute"));
-            DelphiSystem.__n35bc455062a619f2579e4bdf(f);
-            DelphiSystem.__n59b97438b7f5db8dad1b3afd();
+            DelphiSystem.AssignFile(ref f, string.Concat(f_name, ".cladpute"));
+            DelphiSystem.Reset(f);
+            DelphiSystem.IOTest();
             player.carac.niveau.init = SysUtils.StrToInt(ReadLine(f));
             player.carac.niveau.stuff = SysUtils.StrToInt(ReadLine(f));
             player.carac.niveau.actuel = SysUtils.StrToInt(ReadLine(f));
@@ -738,8 +738,8 @@ namespace u_load.Units
                     player.tab_contenu[index].GraphicCode = line[0];
                 }
             }
-            DelphiSystem.__nd73bff9837e11f3bfecdee3e(f);
-            DelphiSystem.__n59b97438b7f5db8dad1b3afd();
+            DelphiSystem.CloseFile(f);
+            DelphiSystem.IOTest();
         }
 
         public static void Initialize()
