@@ -7,14 +7,14 @@ namespace u_astar.Units
         
         static u_astar()
         {
-            ReservedHookC();
+            Initialize();
         }
         
-        public static void ReservedHookC()
+        public static void Initialize()
         {
         }
         
-        private sealed class PathFields
+        private sealed class UnitTypes
         {
             private T_case T_case;
             

@@ -22,7 +22,7 @@ namespace u_briveria.Units
         
         static u_briveria()
         {
-            ReservedHookA();
+            Initialize();
         }
         
         public static string affichage(string s, ref bool myplay)
@@ -479,11 +479,11 @@ namespace u_briveria.Units
             return "";
         }
         
-        public static void ReservedHookA()
+        public static void Initialize()
         {
         }
         
-        private sealed class DialogueFields
+        private sealed class UnitTypes
         {
             private Tdiag Tdiag;
             

@@ -10,13 +10,13 @@ namespace u_elvaza.Units
 	public sealed class u_elvaza
 	{
 		static u_elvaza() {
-			InitializeElvaza();
+			Initialize();
 		}
 		
-		public static void InitializeElvaza() {
+		public static void Initialize() {
 		}
 		
-		private sealed class ElvazaData
+		private sealed class UnitTypes
 		{
 			private t_coor_sprite_t t_coor_sprite_t ;
 			private t_coor_sprite_t[] t_tab_coor_sprite ;

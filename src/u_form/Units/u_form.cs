@@ -17,13 +17,13 @@ namespace u_form.Units
 	public sealed class u_form
 	{
 		static u_form() {
-			InitializeForm();
+			Initialize();
 		}
 		
-		public static void InitializeForm() {
+		public static void Initialize() {
 		}
 		
-		private sealed class FormData
+		private sealed class UnitTypes
 		{
 			private c_form c_form ;
 		}

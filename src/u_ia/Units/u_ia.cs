@@ -1,17 +1,17 @@
 namespace u_ia.Units
 {
-    public sealed class EnemyAi
+    public sealed class u_ia
     {
-        static EnemyAi()
+        static u_ia()
         {
-            ReservedHookE();
+            Initialize();
         }
         
-        public static void ReservedHookE()
+        public static void Initialize()
         {
         }
         
-        private sealed class AiFields
+        private sealed class UnitTypes
         {
             private Selection sel;
             

@@ -4,14 +4,14 @@ namespace u_jresau.Units
     {
         static u_jresau()
         {
-            ReservedHookD();
+            Initialize();
         }
         
-        public static void ReservedHookD()
+        public static void Initialize()
         {
         }
         
-        private sealed class ResourceFields
+        private sealed class UnitTypes
         {
             private r_player r_player;
             

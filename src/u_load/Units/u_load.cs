@@ -9,7 +9,7 @@ namespace u_load.Units
 {
     public sealed class u_load
     {
-        private class Holders
+        private class UnitTypes
         {
             private t_contenu t_contenu;
             private t_contenu[] t_tab_cont;

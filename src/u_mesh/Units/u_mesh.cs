@@ -4,14 +4,14 @@ namespace u_mesh.Units
     {
         static u_mesh()
         {
-            ReservedHookB();
+            Initialize();
         }
         
-        public static void ReservedHookB()
+        public static void Initialize()
         {
         }
         
-        private sealed class MeshFields
+        private sealed class UnitTypes
         {
             private t_statut t_statut;
             

@@ -4,14 +4,14 @@ namespace u_resennemi.Units
     {
         static u_resennemi()
         {
-            ReservedHookF();
+            Initialize();
         }
         
-        public static void ReservedHookF()
+        public static void Initialize()
         {
         }
         
-        private sealed class EnemyResourceFields
+        private sealed class UnitTypes
         {
             private r_ennemi r_ennemi;
             

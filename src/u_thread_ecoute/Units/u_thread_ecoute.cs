@@ -4,14 +4,14 @@ namespace u_thread_ecoute.Units
     {
         static u_thread_ecoute()
         {
-            ReservedHookG();
+            Initialize();
         }
         
-        public static void ReservedHookG()
+        public static void Initialize()
         {
         }
         
-        private sealed class ListenFields
+        private sealed class UnitTypes
         {
             private ecoute ecoute;
         }
