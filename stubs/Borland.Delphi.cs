@@ -176,7 +176,7 @@ namespace Borland.Vcl
     public class TDockZone { }
     public class TDragObject { }
     public class TStringList { }
-    public class bv { }
+    public class TMenuItem { }
     public interface IDesignerNotify { }
     public struct TMessage { }
     public struct TPoint { }

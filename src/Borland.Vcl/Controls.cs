@@ -593,7 +593,7 @@ namespace Borland.Vcl
 	[StructLayout(LayoutKind.Auto)]
 	internal struct ShortCutInfo
 	{
-		public bv ShortCutItem ;
+		public TMenuItem ShortCutItem ;
 		public TShortCut ShortCut ;
 	}
 	
