@@ -1,12 +1,5 @@
 using System;
-using System.Drawing;
-using System.Windows.Forms;
-using Microsoft.DirectX.DirectInput;
-using Borland.Vcl;
-using System.Runtime.InteropServices.ComTypes;
-using System.Resources;
 using Borland.Delphi;
-using System.Drawing.Printing;
 
 namespace Borland.Vcl
 {
