@@ -276,7 +276,7 @@ namespace u_server {
 		public void connectserver(int port_, string nick_, string map_name) {
 			try {
 				this.f_name = map_name;
-				this.server = new IdTCPServer.TIdTCPServer((System.ComponentModel.Component)(null));
+				this.server = new IdTCPServer.TIdTCPServer(null);
 				this.server.DefaultPort = port_;
 				this.server.OnExecute = new IdCustomTCPServer.TIdServerThreadEvent(this.ServerExecute);
 				this.server.OnDisconnect = new IdCustomTCPServer.TIdServerThreadEvent(this.ServerDisconnect);
@@ -293,7 +293,7 @@ namespace u_server {
 
 		
 		public void connectclient(int port_, string host_, string nick_) {
-			this.client = new IdTCPClient.TIdTCPClient((System.ComponentModel.Component)(null));
+			this.client = new IdTCPClient.TIdTCPClient(null);
 			this.client.Host = host_;
 			this.client.Port = port_;
 			this.client.Connect();
