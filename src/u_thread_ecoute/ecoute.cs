@@ -32,93 +32,93 @@ namespace u_thread_ecoute
             {
                 while (!Terminated)
                 {
-                    string a = client.IOHandler.ReadLn();
-                    if (!string.IsNullOrEmpty(a) || Terminated)
+                    string command = client.IOHandler.ReadLn();
+                    if (!string.IsNullOrEmpty(command) || Terminated)
                     {
-                        if (a == "#msg")
+                        if (command == "#msg")
                         {
-                            string s = client.IOHandler.ReadLn();
-                            u_engine.Units.u_engine.myplayer.mychat.add_text(s);
+                            string message = client.IOHandler.ReadLn();
+                            u_engine.Units.u_engine.myplayer.mychat.add_text(message);
                         }
-                        else if (a == "#newposjoueur")
+                        else if (command == "#newposjoueur")
                         {
-                            int s = SysUtils.StrToInt(client.IOHandler.ReadLn());
-                            int num = SysUtils.StrToInt(client.IOHandler.ReadLn());
-                            int num2 = SysUtils.StrToInt(client.IOHandler.ReadLn());
-                            int num3 = SysUtils.StrToInt(client.IOHandler.ReadLn());
-                            int num4 = SysUtils.StrToInt(client.IOHandler.ReadLn());
-                            int num5 = SysUtils.StrToInt(client.IOHandler.ReadLn());
-                            u_engine.Units.u_engine.myplayer.myreseau.change_pos(s, num, num2, num3, num4, num5);
+                            int last_x = SysUtils.StrToInt(client.IOHandler.ReadLn());
+                            int last_y = SysUtils.StrToInt(client.IOHandler.ReadLn());
+                            int last_z = SysUtils.StrToInt(client.IOHandler.ReadLn());
+                            int new_x = SysUtils.StrToInt(client.IOHandler.ReadLn());
+                            int new_y = SysUtils.StrToInt(client.IOHandler.ReadLn());
+                            int new_z = SysUtils.StrToInt(client.IOHandler.ReadLn());
+                            u_engine.Units.u_engine.myplayer.myreseau.change_pos(last_x, last_y, last_z, new_x, new_y, new_z);
                         }
-                        else if (a == "#newclient")
+                        else if (command == "#newclient")
                         {
-                            string s = client.IOHandler.ReadLn();
-                            int num = SysUtils.StrToInt(client.IOHandler.ReadLn());
-                            int num2 = SysUtils.StrToInt(client.IOHandler.ReadLn());
-                            int num3 = SysUtils.StrToInt(client.IOHandler.ReadLn());
-                            u_engine.Units.u_engine.myplayer.myreseau.add_player(num, num2, num3, s);
+                            string name = client.IOHandler.ReadLn();
+                            int x = SysUtils.StrToInt(client.IOHandler.ReadLn());
+                            int y = SysUtils.StrToInt(client.IOHandler.ReadLn());
+                            int z = SysUtils.StrToInt(client.IOHandler.ReadLn());
+                            u_engine.Units.u_engine.myplayer.myreseau.add_player(x, y, z, name);
                         }
-                        else if (a == "#delclient")
+                        else if (command == "#delclient")
                         {
-                            string s = client.IOHandler.ReadLn();
-                            u_engine.Units.u_engine.myplayer.myreseau.del_player_name(s);
+                            string name = client.IOHandler.ReadLn();
+                            u_engine.Units.u_engine.myplayer.myreseau.del_player_name(name);
                         }
-                        else if (a == "#ennmove")
+                        else if (command == "#ennmove")
                         {
-                            int num = SysUtils.StrToInt(client.IOHandler.ReadLn());
-                            int num2 = SysUtils.StrToInt(client.IOHandler.ReadLn());
-                            int num3 = SysUtils.StrToInt(client.IOHandler.ReadLn());
-                            int s = SysUtils.StrToInt(client.IOHandler.ReadLn());
-                            int num4 = SysUtils.StrToInt(client.IOHandler.ReadLn());
-                            int num5 = SysUtils.StrToInt(client.IOHandler.ReadLn());
-                            u_engine.Units.u_engine.myplayer.myreseauennemis.change_ennemi_pos(num, num2, num3, s, num4, num5);
+                            int last_x = SysUtils.StrToInt(client.IOHandler.ReadLn());
+                            int last_y = SysUtils.StrToInt(client.IOHandler.ReadLn());
+                            int last_z = SysUtils.StrToInt(client.IOHandler.ReadLn());
+                            int new_x = SysUtils.StrToInt(client.IOHandler.ReadLn());
+                            int new_y = SysUtils.StrToInt(client.IOHandler.ReadLn());
+                            int new_z = SysUtils.StrToInt(client.IOHandler.ReadLn());
+                            u_engine.Units.u_engine.myplayer.myreseauennemis.change_ennemi_pos(last_x, last_y, last_z, new_x, new_y, new_z);
                         }
-                        else if (a == "#enndelpos")
+                        else if (command == "#enndelpos")
                         {
-                            int num = SysUtils.StrToInt(client.IOHandler.ReadLn());
-                            int num2 = SysUtils.StrToInt(client.IOHandler.ReadLn());
-                            int num3 = SysUtils.StrToInt(client.IOHandler.ReadLn());
-                            u_engine.Units.u_engine.myplayer.myreseauennemis.del_ennemi_pos(num, num2, num3);
+                            int x = SysUtils.StrToInt(client.IOHandler.ReadLn());
+                            int y = SysUtils.StrToInt(client.IOHandler.ReadLn());
+                            int z = SysUtils.StrToInt(client.IOHandler.ReadLn());
+                            u_engine.Units.u_engine.myplayer.myreseauennemis.del_ennemi_pos(x, y, z);
                         }
-                        else if (a == "#hitjoueur")
+                        else if (command == "#hitjoueur")
                         {
-                            int s = SysUtils.StrToInt(client.IOHandler.ReadLn());
-                            int num = SysUtils.StrToInt(client.IOHandler.ReadLn());
-                            int num2 = SysUtils.StrToInt(client.IOHandler.ReadLn());
-                            int num3 = SysUtils.StrToInt(client.IOHandler.ReadLn());
-                            int num4 = SysUtils.StrToInt(client.IOHandler.ReadLn());
-                            int num5 = SysUtils.StrToInt(client.IOHandler.ReadLn());
-                            int num6 = SysUtils.StrToInt(client.IOHandler.ReadLn());
-                            if (num3 == u_engine.Units.u_engine.myplayer.get_x() && num4 == u_engine.Units.u_engine.myplayer.get_y() && num5 == u_engine.Units.u_engine.myplayer.etage)
+                            int from_x = SysUtils.StrToInt(client.IOHandler.ReadLn());
+                            int from_y = SysUtils.StrToInt(client.IOHandler.ReadLn());
+                            int from_z = SysUtils.StrToInt(client.IOHandler.ReadLn());
+                            int x = SysUtils.StrToInt(client.IOHandler.ReadLn());
+                            int y = SysUtils.StrToInt(client.IOHandler.ReadLn());
+                            int z = SysUtils.StrToInt(client.IOHandler.ReadLn());
+                            int deg = SysUtils.StrToInt(client.IOHandler.ReadLn());
+                            if (x == u_engine.Units.u_engine.myplayer.get_x() && y == u_engine.Units.u_engine.myplayer.get_y() && z == u_engine.Units.u_engine.myplayer.etage)
                             {
-                                u_engine.Units.u_engine.myplayer.carac.Life.actuel -= num6;
+                                u_engine.Units.u_engine.myplayer.carac.Life.actuel -= deg;
                             }
-                            u_engine.Units.u_engine.myplayer.particle.add_part_player(100, s, num, num3, num4);
+                            u_engine.Units.u_engine.myplayer.particle.add_part_player(100, from_x, from_y, x, y);
                         }
-                        else if (a == "#addobj")
+                        else if (command == "#addobj")
                         {
-                            int num5 = SysUtils.StrToInt(client.IOHandler.ReadLn());
-                            int num6 = SysUtils.StrToInt(client.IOHandler.ReadLn());
-                            int num4 = SysUtils.StrToInt(client.IOHandler.ReadLn());
+                            int x = SysUtils.StrToInt(client.IOHandler.ReadLn());
+                            int y = SysUtils.StrToInt(client.IOHandler.ReadLn());
+                            int z = SysUtils.StrToInt(client.IOHandler.ReadLn());
                             string s = client.IOHandler.ReadLn();
                             string s2 = client.IOHandler.ReadLn();
                             string s3 = client.IOHandler.ReadLn();
                             string s4 = client.IOHandler.ReadLn();
                             string s5 = client.IOHandler.ReadLn();
                         }
-                        else if (a == "#delobj")
+                        else if (command == "#delobj")
                         {
-                            int num4 = SysUtils.StrToInt(client.IOHandler.ReadLn());
-                            int num6 = SysUtils.StrToInt(client.IOHandler.ReadLn());
-                            int num5 = SysUtils.StrToInt(client.IOHandler.ReadLn());
+                            int x = SysUtils.StrToInt(client.IOHandler.ReadLn());
+                            int y = SysUtils.StrToInt(client.IOHandler.ReadLn());
+                            int z = SysUtils.StrToInt(client.IOHandler.ReadLn());
                         }
-                        else if (a == "#newennemi")
+                        else if (command == "#newennemi")
                         {
-                            int num3 = SysUtils.StrToInt(client.IOHandler.ReadLn());
-                            int num4 = SysUtils.StrToInt(client.IOHandler.ReadLn());
-                            int num5 = SysUtils.StrToInt(client.IOHandler.ReadLn());
-                            string s = client.IOHandler.ReadLn();
-                            u_engine.Units.u_engine.myplayer.myreseauennemis.add_ennemi(num3, num4, num5, s);
+                            int x = SysUtils.StrToInt(client.IOHandler.ReadLn());
+                            int y = SysUtils.StrToInt(client.IOHandler.ReadLn());
+                            int z = SysUtils.StrToInt(client.IOHandler.ReadLn());
+                            string kind = client.IOHandler.ReadLn();
+                            u_engine.Units.u_engine.myplayer.myreseauennemis.add_ennemi(x, y, z, kind);
                         }
                     }
                 }
