@@ -282,22 +282,21 @@ namespace u_chatform
             int num = 1;
             int num2 = 1;
             string text2;
-            string substring = msg_;
             text2 = "";
             string text = "";
-            while (num2 <= (substring?.Length ?? 0))
+            while (num2 <= (msg_?.Length ?? 0))
             {
                 text2 = "";
                 text = "";
-                if (substring[num2 - 1] == '\n' || num2 == substring.Length)
+                if (msg_[num2 - 1] == '\n' || num2 == msg_.Length)
                 {
-                    if (substring[num2 - 1] == '\n')
+                    if (msg_[num2 - 1] == '\n')
                     {
-                        text2 = substring.Substring(num - 1, num2 - num);
+                        text2 = msg_.Substring(num - 1, num2 - num);
                     }
                     else
                     {
-                        text2 = substring.Substring(num - 1, num2 - num + 1);
+                        text2 = msg_.Substring(num - 1, num2 - num + 1);
                         num2++;
                     }
 
