@@ -279,28 +279,28 @@ namespace u_chatform
         public void add_text(string msg_)
         {
             int i;
-            int num = 1;
-            int num2 = 1;
-            string text2;
-            text2 = "";
+            int line_start = 1;
+            int position = 1;
+            string line;
+            line = "";
             string text = "";
-            while (num2 <= (msg_?.Length ?? 0))
+            while (position <= (msg_?.Length ?? 0))
             {
-                text2 = "";
+                line = "";
                 text = "";
-                if (msg_[num2 - 1] == '\n' || num2 == msg_.Length)
+                if (msg_[position - 1] == '\n' || position == msg_.Length)
                 {
-                    if (msg_[num2 - 1] == '\n')
+                    if (msg_[position - 1] == '\n')
                     {
-                        text2 = msg_.Substring(num - 1, num2 - num);
+                        line = msg_.Substring(line_start - 1, position - line_start);
                     }
                     else
                     {
-                        text2 = msg_.Substring(num - 1, num2 - num + 1);
-                        num2++;
+                        line = msg_.Substring(line_start - 1, position - line_start + 1);
+                        position++;
                     }
 
-                    num = num2 + 1;
+                    line_start = position + 1;
                     i = 1;
                     do
                     {
@@ -308,14 +308,14 @@ namespace u_chatform
                         chat_line[i - 1].change_text(text);
                     }
                     while (++i != 8);
-                    if (text2.Length > 33)
+                    if (line.Length > 33)
                     {
                         for (i = 33; i > 0; i--)
                         {
-                            if (text2[i - 1] == ' ')
+                            if (line[i - 1] == ' ')
                             {
-                                num = num - 1 - text2.Length + i;
-                                num2 = num - 1;
+                                line_start = line_start - 1 - line.Length + i;
+                                position = line_start - 1;
                                 break;
                             }
                         }
@@ -323,33 +323,33 @@ namespace u_chatform
                         if (i == 0)
                         {
                             i = 33;
-                            num = num - 1 - text2.Length + i;
-                            num2 = num - 1;
+                            line_start = line_start - 1 - line.Length + i;
+                            position = line_start - 1;
                         }
 
-                        text2 = text2.Substring(0, i);
+                        line = line.Substring(0, i);
                     }
 
-                    chat_line[7].change_text(text2);
+                    chat_line[7].change_text(line);
                 }
 
-                num2++;
+                position++;
             }
             if (u_engine.Units.u_engine.myplayer.game_type == 'o' && this.wait == true)
             {
-                if (text2 == "continuer")
+                if (line == "continuer")
                 {
                     this.wait = false;
                     return;
                 }
-                else if (text2 == "arreter")
+                else if (line == "arreter")
                 {
                     u_briveria.Units.u_briveria.dialoge.tabdial = null;
                     return;
                 }
                 else
                 {
-                    this.textrec = text2;
+                    this.textrec = line;
                     return;
                 }
             }
