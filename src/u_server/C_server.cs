@@ -90,7 +90,7 @@ namespace u_server {
 				this.locked = true;
 				Borland.Vcl.Units.SysUtils.Sleep(100);
 			
-				if (this.is_client(nickname)) {
+				if (this.is_new_client(nickname)) {
 					u_engine.Units.u_engine.myplayer.mychat.add_text("client ajouté!");
 				}
 				else {
@@ -245,7 +245,7 @@ namespace u_server {
 		}
 
 		
-		internal bool is_client(string nick) {
+		internal bool is_new_client(string nick) {
 			int count = (this.client_list != null ? this.client_list.Length : 0);
 			int index = 0;
 			
