@@ -233,7 +233,7 @@ namespace u_engine
 
                             if (u_engine.myplayer.game_type == 'o')
                             {
-                                u_engine.mysenar.affi_alli_selec(u_engine.myform._width, u_engine.myform._height, u_engine.myplayer.selection_pos.exist, u_engine.myplayer.selection_pos.t);
+                                u_engine.mysenar.affi_alli_selec(u_engine.myform._width, u_engine.myform._height, u_engine.myplayer.selection_pos.exist, u_engine.myplayer.selection_pos.EnemyKind);
                                 if (u_briveria.Units.u_briveria.quetelance && u_briveria.Units.u_briveria.inhit)
                                 {
                                     u_engine.mysenar.quete_inhit();
@@ -350,19 +350,19 @@ namespace u_engine
 
         public void affiche_car_en()
         {
-            if (string.CompareOrdinal(u_engine.myplayer.selection_pos.t, "Kamikaze") == 0 && u_engine.myplayer.selection_pos.exist)
+            if (string.CompareOrdinal(u_engine.myplayer.selection_pos.EnemyKind, "Kamikaze") == 0 && u_engine.myplayer.selection_pos.exist)
             {
                 u_ia.C_ennemi[] tenne = u_engine.myennemis.recu_tab(2);
 
                 u_engine.mymenu_in_game.affi_enne_selec(u_engine.myform.Width, u_engine.myform.Height, u_engine.myplayer.selection_pos.exist, tenne[u_engine.myplayer.selection_pos.posj].Life.total, tenne[u_engine.myplayer.selection_pos.posj].Life.actuel, "Kamikaze");
             }
-            if (string.CompareOrdinal(u_engine.myplayer.selection_pos.t, "Espion") == 0 && u_engine.myplayer.selection_pos.exist)
+            if (string.CompareOrdinal(u_engine.myplayer.selection_pos.EnemyKind, "Espion") == 0 && u_engine.myplayer.selection_pos.exist)
             {
                 u_ia.C_ennemi[] tenne = u_engine.myennemis.recu_tab(1);
 
                 u_engine.mymenu_in_game.affi_enne_selec(u_engine.myform.Width, u_engine.myform.Height, u_engine.myplayer.selection_pos.exist, tenne[u_engine.myplayer.selection_pos.posj].Life.total, tenne[u_engine.myplayer.selection_pos.posj].Life.actuel,"Cypher");
             }
-            if (string.CompareOrdinal(u_engine.myplayer.selection_pos.t, "Ennemi dynamique") == 0 && u_engine.myplayer.selection_pos.exist)
+            if (string.CompareOrdinal(u_engine.myplayer.selection_pos.EnemyKind, "Ennemi dynamique") == 0 && u_engine.myplayer.selection_pos.exist)
             {
                 u_ia.C_ennemi[] tenne = u_engine.myennemis.recu_tab(3);
 

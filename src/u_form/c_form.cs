@@ -140,7 +140,7 @@ namespace u_form {
 				if (input.KeyState [Microsoft.DirectX.DirectInput.Key.X]) {
 					if (u_engine.Units.u_engine.myplayer.game_type != (byte)'c') {
 					if (u_engine.Units.u_engine.myplayer.selection_pos.exist && u_engine.Units.u_engine.myplayer.attaque.test ()) {
-						if (System.String.CompareOrdinal (u_engine.Units.u_engine.myplayer.selection_pos.t, "Espion") == 0) {
+						if (System.String.CompareOrdinal (u_engine.Units.u_engine.myplayer.selection_pos.EnemyKind, "Espion") == 0) {
 							var tabtmp = u_engine.Units.u_engine.myennemis.recu_tab (1);
 							u_engine.Units.u_engine.myplayer.AttackEnemy (ref u_engine.Units.u_engine.mymesh.map1, ref u_engine.Units.u_engine.mymesh.map2, ref tabtmp);
 							if (!u_engine.Units.u_engine.myplayer.selection_pos.exist) {
@@ -152,7 +152,7 @@ namespace u_form {
 							while (!test) {
 								test = u_engine.Units.u_engine.myennemis.copy_tab (tabtmp, 1);
 							}
-						} else if (System.String.CompareOrdinal (u_engine.Units.u_engine.myplayer.selection_pos.t, "Kamikaze") == 0) {
+						} else if (System.String.CompareOrdinal (u_engine.Units.u_engine.myplayer.selection_pos.EnemyKind, "Kamikaze") == 0) {
 					var tabtmp = u_engine.Units.u_engine.myennemis.recu_tab (2);
 							u_engine.Units.u_engine.myplayer.AttackEnemy (ref u_engine.Units.u_engine.mymesh.map1, ref u_engine.Units.u_engine.mymesh.map2, ref tabtmp);
 							if (!u_engine.Units.u_engine.myplayer.selection_pos.exist && System.String.CompareOrdinal (u_engine.Units.u_engine.mysenar.mission, "Kamikaze") == 0) {
@@ -162,7 +162,7 @@ namespace u_form {
 							while (!test) {
 								test = u_engine.Units.u_engine.myennemis.copy_tab (tabtmp, 2);
 							}
-						} else if (System.String.CompareOrdinal (u_engine.Units.u_engine.myplayer.selection_pos.t, "Ennemi dynamique") == 0) {
+						} else if (System.String.CompareOrdinal (u_engine.Units.u_engine.myplayer.selection_pos.EnemyKind, "Ennemi dynamique") == 0) {
 					var tabtmp = u_engine.Units.u_engine.myennemis.recu_tab (3);
 							u_engine.Units.u_engine.myplayer.AttackEnemy (ref u_engine.Units.u_engine.mymesh.map1, ref u_engine.Units.u_engine.mymesh.map2, ref tabtmp);
 							if (!u_engine.Units.u_engine.myplayer.selection_pos.exist) {

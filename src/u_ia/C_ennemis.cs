@@ -596,7 +596,5 @@ public struct Selection {
     public bool exist;
     
     public string EnemyKind;
-    
-    public string t => EnemyKind;
 }
 }
