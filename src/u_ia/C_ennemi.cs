@@ -49,7 +49,7 @@ namespace u_ia
             Result = false;
             if (this.thread.is_finished())
             {
-                this.bouge.Arm((uint)30000);
+                this.bouge.Arm(30000);
                 if (this.timer.ConsumeExpired())
                 {
                     move = this.thread.fred.retourne_ck(this.emplacement.x, this.emplacement.y, etge, ref mapobj);
@@ -70,7 +70,7 @@ namespace u_ia
                     if ((this.thread.fred.chemin != null?this.thread.fred.chemin.Length:0) == 0)
                     {
                         this.thread.finish();
-                        this.timer.Arm((uint)5000);
+                        this.timer.Arm(5000);
                     }
                 }
             }
@@ -80,7 +80,7 @@ namespace u_ia
                 {
                     this.thread.SetParameters(this.emplacement.x, this.emplacement.y, this.Waypoint.x, this.Waypoint.y, etge, tx, ty, ma);
                     this.thread.Execute();
-                    this.timer.Arm((uint)100);
+                    this.timer.Arm(100);
                 }
                 else
                 {
@@ -131,7 +131,7 @@ namespace u_ia
                     rand_y = Borland.Delphi.Units.System.Random(mapobj[etge][rand_x] != null?mapobj[etge][rand_x].Length:0);
                     this.thread.SetParameters(this.emplacement.x, this.emplacement.y, rand_x, rand_y, etge, tx, ty, ma);
                     this.thread.Execute();
-                    this.timer.Arm((uint)100);
+                    this.timer.Arm(100);
                     this.frequence = (int)Borland.Vcl.Units.Windows.GetCurrentTime();
                 }
             }
@@ -158,24 +158,24 @@ namespace u_ia
                         ma[this.petg][this.posi].tab_etage[this.SlotColumn].x = this.emplacement.x;
                         ma[this.petg][this.posi].tab_etage[this.SlotColumn].y = this.emplacement.y;
                         mapobj[etge][this.emplacement.x][this.emplacement.y] = ma[this.petg][this.posi].objet;
-                        this.bouge.Arm((uint)5000);
+                        this.bouge.Arm(5000);
                     }
                     if ((this.thread.fred.chemin != null?this.thread.fred.chemin.Length:0) == 0)
                     {
                         this.thread.finish();
-                        this.bouge.Arm((uint)5000);
+                        this.bouge.Arm(5000);
                     }
                 }
             }
             if (kam || this.Spotted)
             {
-                if (5 > Borland.Delphi.Units.System.Sqrt((double)(((joueurx - this.emplacement.x)*(joueurx - this.emplacement.x)) + ((joueury - this.emplacement.y)*(joueury - this.emplacement.y))))  &&  this.attaque.ConsumeExpired())
+                if (5 > Borland.Delphi.Units.System.Sqrt(((joueurx - this.emplacement.x)*(joueurx - this.emplacement.x)) + ((joueury - this.emplacement.y)*(joueury - this.emplacement.y)))  &&  this.attaque.ConsumeExpired())
                 {
                     this.particle.add_part_player(100, this.emplacement.x, this.emplacement.y, joueurx, joueury);
                     u_engine.Units.u_engine.myplayer.suicide(10, this.emplacement.x, this.emplacement.y, joueurx, joueury);
-                    this.attaque.Arm((uint)4000);
+                    this.attaque.Arm(4000);
                     this.thread.finish();
-                    this.bouge.Arm((uint)5000);
+                    this.bouge.Arm(5000);
                 }
                 else
                 {
@@ -190,7 +190,7 @@ namespace u_ia
                 {
                     this.thread.SetParameters(this.emplacement.x, this.emplacement.y, this.Waypoint.x, this.Waypoint.y, etge, tx, ty, ma);
                     this.thread.Execute();
-                    this.timer.Arm((uint)200);
+                    this.timer.Arm(200);
                 }
                 else
                 {
@@ -203,7 +203,7 @@ namespace u_ia
                             if ((joueurx >= this.emplacement.x - this.tlargeur/2)  &&  (joueurx <= this.emplacement.x + this.tlargeur/2)  &&  (joueury <= this.emplacement.y)  &&  (joueury >= this.emplacement.y - this.tlongueur))
                             {
                                 this.Spotted = true;
-                                this.bouge.Arm((uint)5000);
+                                this.bouge.Arm(5000);
                             }
                             break;
                         }
@@ -212,7 +212,7 @@ namespace u_ia
                             if ((joueury >= this.emplacement.y - this.tlargeur/2)  &&  (joueury <= this.emplacement.y + this.tlargeur/2)  &&  (joueurx <= this.emplacement.x)  &&  (joueurx >= this.emplacement.x - this.tlongueur))
                             {
                                 this.Spotted = true;
-                                this.bouge.Arm((uint)5000);
+                                this.bouge.Arm(5000);
                             }
                             break;
                         }
@@ -221,7 +221,7 @@ namespace u_ia
                             if ((joueurx >= this.emplacement.x - this.tlargeur/2)  &&  (joueurx <= this.emplacement.x + this.tlargeur/2)  &&  (joueury >= this.emplacement.y)  &&  (joueury <= this.emplacement.y + this.tlongueur))
                             {
                                 this.Spotted = true;
-                                this.bouge.Arm((uint)5000);
+                                this.bouge.Arm(5000);
                             }
                             break;
                         }
@@ -230,7 +230,7 @@ namespace u_ia
                             if ((joueury >= this.emplacement.y - this.tlargeur/2)  &&  (joueury <= this.emplacement.y + this.tlargeur/2)  &&  (joueurx >= this.emplacement.x)  &&  (joueurx <= this.emplacement.x + this.tlongueur))
                             {
                                 this.Spotted = true;
-                                this.bouge.Arm((uint)5000);
+                                this.bouge.Arm(5000);
                             }
                             break;
                         }
@@ -262,7 +262,7 @@ namespace u_ia
                     if ((this.thread.fred.chemin != null?this.thread.fred.chemin.Length:0) == 0)
                     {
                         this.thread.finish();
-                        this.timer.Arm((uint)5000);
+                        this.timer.Arm(5000);
                     }
                 }
             }
@@ -274,13 +274,13 @@ namespace u_ia
                     {
                         this.particle.add_part_player(100, this.emplacement.x, this.emplacement.y, joueurs[this.id_kres].PosX, joueurs[this.id_kres].PosY);
                         u_engine.Units.u_engine.myplayer.suicide(10, this.emplacement.x, this.emplacement.y, joueurs[this.id_kres].PosX, joueurs[this.id_kres].PosY);
-                        this.attaque.Arm((uint)2000);
+                        this.attaque.Arm(2000);
                     }
                     else
                     {
                         this.thread.SetParameters(this.emplacement.x, this.emplacement.y, joueurs[this.id_kres].PosX, joueurs[this.id_kres].PosY, etge, tx, ty, ma);
                         this.thread.Execute();
-                        this.timer.Arm((uint)200);
+                        this.timer.Arm(200);
                         this.frequence = (int)Borland.Vcl.Units.Windows.GetCurrentTime();
                     }
                 }
@@ -290,7 +290,7 @@ namespace u_ia
                     {
                         this.thread.SetParameters(this.emplacement.x, this.emplacement.y, this.Waypoint.x, this.Waypoint.y, etge, tx, ty, ma);
                         this.thread.Execute();
-                        this.timer.Arm((uint)200);
+                        this.timer.Arm(200);
                         this.frequence = (int)Borland.Vcl.Units.Windows.GetCurrentTime();
                     }
                     else
@@ -414,7 +414,7 @@ namespace u_ia
                     if ((this.thread.fred.chemin != null?this.thread.fred.chemin.Length:0) == 0)
                     {
                         this.thread.finish();
-                        this.timer.Arm((uint)5000);
+                        this.timer.Arm(5000);
                     }
                 }
             }
@@ -426,7 +426,7 @@ namespace u_ia
                     {
                         this.particle.add_part_player(100, this.emplacement.x, this.emplacement.y, joueurs[this.id_kres].PosX, joueurs[this.id_kres].PosY);
                         u_engine.Units.u_engine.myplayer.suicide(10, this.emplacement.x, this.emplacement.y, joueurs[this.id_kres].PosX, joueurs[this.id_kres].PosY);
-                        this.attaque.Arm((uint)2000);
+                        this.attaque.Arm(2000);
                     }
                 }
                 else
@@ -437,7 +437,7 @@ namespace u_ia
                         rand_y = Borland.Delphi.Units.System.Random(ty);
                         this.thread.SetParameters(this.emplacement.x, this.emplacement.y, rand_x, rand_y, etge, tx, ty, ma);
                         this.thread.Execute();
-                        this.timer.Arm((uint)200);
+                        this.timer.Arm(200);
                         this.frequence = (int)Borland.Vcl.Units.Windows.GetCurrentTime();
                     }
                 }
@@ -455,7 +455,7 @@ namespace u_ia
             Result.Seen = false;
             if (this.thread.is_finished())
             {
-                this.bouge.Arm((uint)30000);
+                this.bouge.Arm(30000);
                 if (this.timer.ConsumeExpired())
                 {
                     move = this.thread.fred.retourne_ck(this.emplacement.x, this.emplacement.y, etge, ref mapobj);
@@ -473,7 +473,7 @@ namespace u_ia
                     if ((this.thread.fred.chemin != null?this.thread.fred.chemin.Length:0) == 0)
                     {
                         this.thread.finish();
-                        this.timer.Arm((uint)5000);
+                        this.timer.Arm(5000);
                     }
                 }
             }
@@ -483,7 +483,7 @@ namespace u_ia
                 {
                     this.thread.SetParameters(this.emplacement.x, this.emplacement.y, this.Waypoint.x, this.Waypoint.y, etge, tx, ty, ma);
                     this.thread.Execute();
-                    this.timer.Arm((uint)100);
+                    this.timer.Arm(100);
                 }
                 else
                 {
@@ -543,7 +543,7 @@ namespace u_ia
                     rand_y = Borland.Delphi.Units.System.Random(ty);
                     this.thread.SetParameters(this.emplacement.x, this.emplacement.y, rand_x, rand_y, etge, tx, ty, ma);
                     this.thread.Execute();
-                    this.timer.Arm((uint)100);
+                    this.timer.Arm(100);
                     this.frequence = (int)Borland.Vcl.Units.Windows.GetCurrentTime();
                 }
             }
@@ -612,7 +612,7 @@ namespace u_ia
                     if ((this.thread.fred.chemin != null?this.thread.fred.chemin.Length:0) == 0)
                     {
                         this.thread.finish();
-                        this.timer.Arm((uint)5000);
+                        this.timer.Arm(5000);
                     }
                 }
             }
@@ -633,7 +633,7 @@ namespace u_ia
                             rand_y = Borland.Delphi.Units.System.Random(ty);
                             this.thread.SetParameters(this.emplacement.x, this.emplacement.y, rand_x, rand_y, etge, tx, ty, ma);
                             this.thread.Execute();
-                            this.timer.Arm((uint)200);
+                            this.timer.Arm(200);
                         }
                     }
                 }
@@ -645,7 +645,7 @@ namespace u_ia
                         rand_y = Borland.Delphi.Units.System.Random(ty);
                         this.thread.SetParameters(this.emplacement.x, this.emplacement.y, rand_x, rand_y, etge, tx, ty, ma);
                         this.thread.Execute();
-                        this.timer.Arm((uint)200);
+                        this.timer.Arm(200);
                     }
                 }
             }
@@ -660,7 +660,7 @@ namespace u_ia
             rand_y = Borland.Delphi.Units.System.Random(u_engine.Units.u_engine.mymesh.tailley);
             this.thread.SetParameters(this.emplacement.x, this.emplacement.y, rand_x, rand_y, this.petg, u_engine.Units.u_engine.mymesh.taillex, u_engine.Units.u_engine.mymesh.tailley, u_engine.Units.u_engine.mymesh.map2);
             this.thread.Execute();
-            this.timer.Arm((uint)100);
+            this.timer.Arm(100);
         }
 
         public void attak(int x, int y)

@@ -187,38 +187,38 @@ namespace u_resennemi {
     
     [TMethod(0x00000004)]
     public static string ClassName(c_res_ennemiClass Self) {
-      return TObjectHelper.ClassName(((TClass) (Self)));
+      return TObjectHelper.ClassName(Self);
     }
     
     [TMethod(0x00000004)]
     public static bool ClassNameIs(c_res_ennemiClass Self, [In()] string Name) {
-      return TObjectHelper.ClassNameIs(((TClass) (Self)), Name);
+      return TObjectHelper.ClassNameIs(Self, Name);
     }
     
     [TMethod(0x00000004)]
     [return: Borland.Delphi.TAliasType(typeof(TClass))]
     public static TClass ClassParent(c_res_ennemiClass Self) {
-      return TObjectHelper.ClassParent(((TClass) (Self)));
+      return TObjectHelper.ClassParent(Self);
     }
     
     [TMethod(0x00000004)]
     public static System.Type ClassInfo(c_res_ennemiClass Self) {
-      return TObjectHelper.ClassInfo(((TClass) (Self)));
+      return TObjectHelper.ClassInfo(Self);
     }
     
     [TMethod(0x00000004)]
     public static bool InheritsFrom(c_res_ennemiClass Self, TClass AClass) {
-      return TObjectHelper.InheritsFrom(((TClass) (Self)), AClass);
+      return TObjectHelper.InheritsFrom(Self, AClass);
     }
     
     [TMethod(0x00000004)]
     public static System.Reflection.MemberInfo MethodAddress(c_res_ennemiClass Self, [In()] string AName) {
-      return TObjectHelper.MethodAddress(((TClass) (Self)), AName);
+      return TObjectHelper.MethodAddress(Self, AName);
     }
     
     [TMethod(0x00000004)]
     public static string MethodName(c_res_ennemiClass Self, System.Reflection.MemberInfo ACode) {
-      return TObjectHelper.MethodName(((TClass) (Self)), ACode);
+      return TObjectHelper.MethodName(Self, ACode);
     }
     
     public object FieldAddress([In()] string AName) {
