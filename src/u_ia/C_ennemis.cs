@@ -211,9 +211,8 @@ public partial class C_ennemis {
         SpiesReady = true;
         KamikazesReady = false;
         if ((kamikazes != null ? kamikazes.Length : 0) > 0) {
-            int h = 0;
             int temp_2 = (kamikazes != null ? kamikazes.Length : 0) - 1;
-            for (i = h; i <= temp_2; i++) {
+            for (i = 0; i <= temp_2; i++) {
                 kamikazes[i].traitement_k(etge, taillemx, taillemy, joueurx, joueury, ref mapobj, ref ma, false);
                 kamikazes[i].particle.Render_player(u_engine.Units.u_engine.myform._3D_device);
             }
@@ -223,9 +222,8 @@ public partial class C_ennemis {
         KamikazesReady = true;
         WarriorsReady = false;
         if ((warriors != null ? warriors.Length : 0) > 0) {
-            int o = 0;
             int temp_3 = (warriors != null ? warriors.Length : 0) - 1;
-            for (int g = o; g <= temp_3; g++) {
+            for (int g = 0; g <= temp_3; g++) {
                 if ((warriors[g].peur >= 0) && (warriors[g].peur < 4)) {
                     warriors[g].traitement_w(etge, taillemx, taillemy, joueurx, joueury, ref mapobj, ref ma);
                 }
@@ -296,9 +294,8 @@ public partial class C_ennemis {
         SpiesReady = true;
         KamikazesReady = false;
         if ((kamikazes != null ? kamikazes.Length : 0) > 0) {
-            int m = 0;
             int temp_2 = (kamikazes != null ? kamikazes.Length : 0) - 1;
-            for (n = m; n <= temp_2; n = n + 1) {
+            for (n = 0; n <= temp_2; n = n + 1) {
                 kamikazes[n].traitement_kres(etge, tx, ty, -1, -1, joueurs, ref mapobj, ref ma, requipe);
                 kamikazes[n].particle.Render_player(u_engine.Units.u_engine.myform._3D_device);
             }
@@ -308,9 +305,8 @@ public partial class C_ennemis {
         KamikazesReady = true;
         WarriorsReady = false;
         if ((warriors != null ? warriors.Length : 0) > 0) {
-            int p = 0;
             int temp_3 = (warriors != null ? warriors.Length : 0) - 1;
-            for (i = p; i <= temp_3; i = i + 1) {
+            for (i = 0; i <= temp_3; i = i + 1) {
                 if ((warriors[i].peur >= 0) && (warriors[i].peur < 4)) {
                     warriors[i].traitement_wres(etge, tx, ty, joueurs, ref mapobj, ref ma);
                 }
@@ -482,18 +478,16 @@ public partial class C_ennemis {
     }
     
     public void dispose() {
-        int i = 0;
         int temp = (cyphers != null ? cyphers.Length : 0) - 1;
-        for (int a = i; a <= temp; a++) {
+        for (int a = 0; a <= temp; a++) {
             cyphers[a].timer.Free();
             cyphers[a].bouge.Free();
             cyphers[a].thread.Terminate();
             cyphers[a].thread.Free();
         }
         
-        int m = 0;
         int temp_2 = (kamikazes != null ? kamikazes.Length : 0) - 1;
-        for (int a = m; a <= temp_2; a++) {
+        for (int a = 0; a <= temp_2; a++) {
             kamikazes[a].timer.Free();
             kamikazes[a].attaque.Free();
             kamikazes[a].bouge.Free();
@@ -502,9 +496,8 @@ public partial class C_ennemis {
             kamikazes[a].particle.Free();
         }
         
-        int p = 0;
         int temp_3 = (warriors != null ? warriors.Length : 0) - 1;
-        for (int a = p; a <= temp_3; a++) {
+        for (int a = 0; a <= temp_3; a++) {
             warriors[a].timer.Free();
             warriors[a].attaque.Free();
             warriors[a].bouge.Free();
