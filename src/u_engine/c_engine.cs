@@ -279,15 +279,15 @@ namespace u_engine
                 {
                     u_engine.myform.Device3D.SetTexture(0, u_engine.mymesh.tab_mesh[i].texture);
                     u_engine.myform.Device3D.Material = u_engine.mymesh.tab_mesh[i].materials;
-                    if (string.CompareOrdinal(u_engine.mymesh.map2[u_engine.myplayer.etage][i].objet.nom, "none") == 0 || string.CompareOrdinal(u_engine.mymesh.map2[u_engine.myplayer.etage][i].objet.nom, "Mur Rouge") == 0)
+                    if (string.CompareOrdinal(u_engine.mymesh.map2[u_engine.myplayer.etage][i].objet.Name, "none") == 0 || string.CompareOrdinal(u_engine.mymesh.map2[u_engine.myplayer.etage][i].objet.Name, "Mur Rouge") == 0)
                     {
                         u_engine.myform.Device3D.Transform.World = Matrix.Translation((float)u_engine.mymesh.map2[u_engine.myplayer.etage][i].tab_etage[j].x, 0, (float)u_engine.mymesh.map2[u_engine.myplayer.etage][i].tab_etage[j].y);
                     }
-                    else if (string.CompareOrdinal(u_engine.mymesh.map2[u_engine.myplayer.etage][i].objet.nom, "Titou") == 0)
+                    else if (string.CompareOrdinal(u_engine.mymesh.map2[u_engine.myplayer.etage][i].objet.Name, "Titou") == 0)
                     {
                         u_engine.myform.Device3D.Transform.World = Matrix.RotationX((-1.5707963267948966f)) * Matrix.Translation((float)u_engine.mymesh.map2[u_engine.myplayer.etage][i].tab_etage[j].x, 0,  (float)u_engine.mymesh.map2[u_engine.myplayer.etage][i].tab_etage[j].y);
                     }
-                    else if (string.CompareOrdinal(u_engine.mymesh.map2[u_engine.myplayer.etage][i].objet.nom, "depart") == 0)
+                    else if (string.CompareOrdinal(u_engine.mymesh.map2[u_engine.myplayer.etage][i].objet.Name, "depart") == 0)
                     {
                         u_engine.myform.Device3D.Transform.World = Matrix.Translation((float)u_engine.mymesh.map2[u_engine.myplayer.etage][i].tab_etage[j].x, 0, (float)u_engine.mymesh.map2[u_engine.myplayer.etage][i].tab_etage[j].y);
                     }

@@ -40,7 +40,6 @@ namespace u_load
     public string mesh;
     public string _type;
     public string Name;
-    public string nom => Name;
     public int ObjectNumber;
     public int taille;
     public int capacite;
