@@ -56,7 +56,7 @@ namespace u_elvaza
 			this.tab_coor_sprite[0].cont.carac1 = 10;
 			this.tab_coor_sprite[0].cont.equip = false;
 			this.tab_coor_sprite[0].cont.icone = "briveria menu\\icone\\arme2.png";
-			this.tab_coor_sprite[0].cont.GraphicCode = 'd';
+			this.tab_coor_sprite[0].cont.cpos = 'd';
 			this.tab_coor_sprite[0].cont.carac2 = 8;
 			this.tab_coor_sprite[0].cont.quantite = 1;
 			this.tab_coor_sprite[0].X = 25;
@@ -70,7 +70,7 @@ namespace u_elvaza
 			this.tab_coor_sprite[1].cont.carac1 = 12;
 			this.tab_coor_sprite[1].cont.equip = false;
 			this.tab_coor_sprite[1].cont.icone = "briveria menu\\icone\\g2.png";
-			this.tab_coor_sprite[1].cont.GraphicCode = 'd';
+			this.tab_coor_sprite[1].cont.cpos = 'd';
 			this.tab_coor_sprite[1].cont.quantite = 1;
 			this.tab_coor_sprite[1].X = 25;
 			this.tab_coor_sprite[1].Y = height / 3 + 30;
@@ -83,7 +83,7 @@ namespace u_elvaza
 			this.tab_coor_sprite[2].cont.carac1 = 10;
 			this.tab_coor_sprite[2].cont.equip = false;
 			this.tab_coor_sprite[2].cont.icone = "briveria menu\\icone\\dd200.png";
-			this.tab_coor_sprite[2].cont.GraphicCode = 'd';
+			this.tab_coor_sprite[2].cont.cpos = 'd';
 			this.tab_coor_sprite[2].cont.quantite = 1;
 			this.tab_coor_sprite[2].X = 25;
 			this.tab_coor_sprite[2].Y = height / 3 + 54;
@@ -96,7 +96,7 @@ namespace u_elvaza
 			this.tab_coor_sprite[3].cont.carac1 = 12;
 			this.tab_coor_sprite[3].cont.equip = false;
 			this.tab_coor_sprite[3].cont.icone = "briveria menu\\icone\\intel2.png";
-			this.tab_coor_sprite[3].cont.GraphicCode = 'd';
+			this.tab_coor_sprite[3].cont.cpos = 'd';
 			this.tab_coor_sprite[3].X = 25;
 			this.tab_coor_sprite[3].Y = height / 3 + 78;
 			this.tab_coor_sprite[3].euro = 150;

@@ -21,7 +21,7 @@ namespace u_load
     public Boolean equip;
     public string mesh;
     public string icone;
-    public char GraphicCode;
+    public char cpos;
   }
 
   [Borland.Delphi.TUnitName("u_load")]

@@ -663,7 +663,7 @@ namespace u_menu_in_game
 					{
 						System.Array.Resize(ref tab_text_equip, tab_text_equip.Length + 1);
 						tab_text_equip[tab_text_equip.Length - 1].texture = TextureLoader.FromFile(dev, tab[i].icone);
-						tab_text_equip[tab_text_equip.Length - 1].cpos = tab[i].GraphicCode;
+						tab_text_equip[tab_text_equip.Length - 1].cpos = tab[i].cpos;
 						tab_text_equip[tab_text_equip.Length - 1]._type = tab[i]._type;
 						tab_text_equip[tab_text_equip.Length - 1].pos_con = i;
 					}

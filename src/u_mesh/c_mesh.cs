@@ -238,7 +238,7 @@ namespace u_mesh
                 cont.Name = ObjectGrid[z][stat.objet_i].objet.Name;
                 cont._type = ObjectGrid[z][stat.objet_i].objet._type;
                 cont.equip = false;
-                cont.GraphicCode = 'd';
+                cont.cpos = 'd';
 
                 i = 0;
                 while (((i <= (tab_cont == null ? 0 : tab_cont.Length) - 1) && ((cont._type != "Argent") && ((cont._type != tab_cont[i]._type) || (cont.Name != tab_cont[i].Name)))))

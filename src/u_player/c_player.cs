@@ -392,28 +392,28 @@ namespace u_player {
             this.tab_contenu[1].carac1 = 4;
             this.tab_contenu[1].quantite = 1;
             this.tab_contenu[1].equip = true;
-            this.tab_contenu[1].GraphicCode = 'd';
+            this.tab_contenu[1].cpos = 'd';
             this.tab_contenu[2].Name = "Amd turion";
             this.tab_contenu[2]._type = "Processeur";
             this.tab_contenu[2].icone = "briveria menu\\icone\\amd1.png";
             this.tab_contenu[2].carac1 = 5;
             this.tab_contenu[2].quantite = 1;
             this.tab_contenu[2].equip = true;
-            this.tab_contenu[2].GraphicCode = 'd';
+            this.tab_contenu[2].cpos = 'd';
             this.tab_contenu[3].Name = "Maxtor 10";
             this.tab_contenu[3]._type = "Disque dur";
             this.tab_contenu[3].icone = "briveria menu\\icone\\dd100.png";
             this.tab_contenu[3].carac1 = 6;
             this.tab_contenu[3].quantite = 1;
             this.tab_contenu[3].equip = true;
-            this.tab_contenu[3].GraphicCode = 'd';
+            this.tab_contenu[3].cpos = 'd';
             this.tab_contenu[4].Name = "FX 4200";
             this.tab_contenu[4]._type = "Carte graphique";
             this.tab_contenu[4].icone = "briveria menu\\icone\\g1.png";
             this.tab_contenu[4].carac1 = 5;
             this.tab_contenu[4].quantite = 1;
             this.tab_contenu[4].equip = true;
-            this.tab_contenu[4].GraphicCode = 'd';
+            this.tab_contenu[4].cpos = 'd';
             this.tab_contenu[5].Name = "Gourdin";
             this.tab_contenu[5]._type = "Armes";
             this.tab_contenu[5].icone = "briveria menu\\icone\\arme1.png";
@@ -421,7 +421,7 @@ namespace u_player {
             this.tab_contenu[5].carac2 = 10;
             this.tab_contenu[5].quantite = 1;
             this.tab_contenu[5].equip = true;
-            this.tab_contenu[5].GraphicCode = 'd';
+            this.tab_contenu[5].cpos = 'd';
             this.tab_contenu[6].Name = "Ram256";
             this.tab_contenu[6]._type = "Ram";
             this.tab_contenu[6].icone = "briveria menu\\icone\\ram 256.png";
@@ -588,7 +588,7 @@ namespace u_player {
             }
 
             this.tab_contenu[posi].equip = false;
-            this.tab_contenu[posi].GraphicCode = ' ';
+            this.tab_contenu[posi].cpos = ' ';
         }
         
         public virtual void InitParticles(Microsoft.DirectX.Direct3D.Device dev) {

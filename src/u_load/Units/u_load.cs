@@ -664,7 +664,7 @@ namespace u_load.Units
                 WriteLine(f, SysUtils.BoolToStr(player.tab_contenu[i].equip, false));
                 WriteLine(f, player.tab_contenu[i].mesh);
                 WriteLine(f, player.tab_contenu[i].icone);
-                WriteLine(f, player.tab_contenu[i].GraphicCode);
+                WriteLine(f, player.tab_contenu[i].cpos);
             }
             DelphiSystem.CloseFile(f);
             DelphiSystem.IOTest();
@@ -735,7 +735,7 @@ namespace u_load.Units
                 line = ReadLine(f);
                 if (!Same(line, ""))
                 {
-                    player.tab_contenu[index].GraphicCode = line[0];
+                    player.tab_contenu[index].cpos = line[0];
                 }
             }
             DelphiSystem.CloseFile(f);
