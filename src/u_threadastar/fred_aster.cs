@@ -16,10 +16,10 @@ namespace u_threadastar
     internal int arrx;
     internal int arry;
     internal int etage;
-    internal int TargetX;
-    internal int TargetY;
+    internal int tx;
+    internal int ty;
     internal t_object[][] map;
-    internal T_Move[] Moves;
+    internal T_Move[] ka;
     internal Boolean kamikaze;
     public C_Astar fred;
     public override void Execute()
@@ -27,11 +27,11 @@ namespace u_threadastar
       finished = false;
       if (kamikaze == true)
       {
-        finished = fred.init_sg_k(depx, depy, arrx, arry, etage, TargetX, TargetY, map, Moves);
+        finished = fred.init_sg_k(depx, depy, arrx, arry, etage, tx, ty, map, ka);
       }
       else
       {
-        fred.init_sg(depx, depy, arrx, arry, etage, TargetX, TargetY, map);
+        fred.init_sg(depx, depy, arrx, arry, etage, tx, ty, map);
         finished = true;
       }
     }
@@ -50,8 +50,8 @@ namespace u_threadastar
       arrx = _arrx;
       arry = _arry;
       etage = _etage;
-      TargetX = _tx;
-      TargetY = _ty;
+      tx = _tx;
+      ty = _ty;
       map = _map;
     }
 
@@ -62,10 +62,10 @@ namespace u_threadastar
       arrx = _arrx;
       arry = _arry;
       etage = _etage;
-      TargetX = _tx;
-      TargetY = _ty;
+      tx = _tx;
+      ty = _ty;
       map = _map;
-      Moves = _ka;
+      ka = _ka;
       kamikaze = true;
     }
 
