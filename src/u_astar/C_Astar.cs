@@ -429,7 +429,7 @@ namespace u_astar
 		public int pythagore(int x, int y, int z, int t)
 		{
 			int Result;
-			Result = ((int)(Borland.Delphi.Units.System.Sqrt((double)((x-z)*(x-z)+(y-t)*(y-t)))));
+			Result = ((int)(Borland.Delphi.Units.System.Sqrt((x-z)*(x-z)+(y-t)*(y-t))));
 			return Result;
 		}
 
@@ -576,43 +576,43 @@ namespace u_astar
 		[TMethod(4u)]
 		public static string ClassName(C_Astar.C_AstarClass Self)
 		{
-			return TObjectHelper.ClassName((TClass)Self);
+			return TObjectHelper.ClassName(Self);
 		}
 
 		[TMethod(4u)]
 		public static bool ClassNameIs(C_Astar.C_AstarClass Self, [In] string Name)
 		{
-			return TObjectHelper.ClassNameIs((TClass)Self, Name);
+			return TObjectHelper.ClassNameIs(Self, Name);
 		}
 
 		[TMethod(4u)]
 		public static TClass ClassParent(C_Astar.C_AstarClass Self)
 		{
-			return TObjectHelper.ClassParent((TClass)Self);
+			return TObjectHelper.ClassParent(Self);
 		}
 
 		[TMethod(4u)]
 		public static Type ClassInfo(C_Astar.C_AstarClass Self)
 		{
-			return TObjectHelper.ClassInfo((TClass)Self);
+			return TObjectHelper.ClassInfo(Self);
 		}
 
 		[TMethod(4u)]
 		public static bool InheritsFrom(C_Astar.C_AstarClass Self, TClass AClass)
 		{
-			return TObjectHelper.InheritsFrom((TClass)Self, AClass);
+			return TObjectHelper.InheritsFrom(Self, AClass);
 		}
 
 		[TMethod(4u)]
 		public static System.Reflection.MemberInfo MethodAddress(C_Astar.C_AstarClass Self, [In] string AName)
 		{
-			return TObjectHelper.MethodAddress((TClass)Self, AName);
+			return TObjectHelper.MethodAddress(Self, AName);
 		}
 
 		[TMethod(4u)]
 		public static string MethodName(C_Astar.C_AstarClass Self, System.Reflection.MemberInfo ACode)
 		{
-			return TObjectHelper.MethodName((TClass)Self, ACode);
+			return TObjectHelper.MethodName(Self, ACode);
 		}
 
 		public object FieldAddress([In] string AName)
