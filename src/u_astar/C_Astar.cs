@@ -26,9 +26,8 @@ namespace u_astar
 			int i;
 			int min;
 			min = 0;
-			i = (((liste)!=null)?liste.Length:0)-1+0;
-			int last = i;
-			for (int index = 0; index <= last; index++) {
+			i = (((liste)!=null)?liste.Length:0)-1;
+			for (int index = 0; index <= i; index++) {
 				if (liste[index].FCost < liste[min].FCost) min = index;
 			}
 			Result = min;
@@ -451,10 +450,7 @@ namespace u_astar
 			now.X = start.X;
 			now.Y = start.Y;
 			while (go!=0) {
-				{
-					int best = this.plus_petit(this.open);
-					this.now = this.open[best];
-				}
+				this.now = this.open[this.plus_petit(this.open)];
 				if ((now.X==goal.X) && (now.Y==goal.Y)) {
 					go = 0;
 				} else {
@@ -473,10 +469,7 @@ namespace u_astar
 				while ((now.X!=start.X) || (now.Y!=start.Y)) {
 					temp.X = now.ParentX;
 					temp.Y = now.ParentY;
-					{
-						int rank = this.present(closed, temp);
-						now = this.closed[rank];
-					}
+					now = this.closed[this.present(closed, temp)];
 					supprimer_rang(ref closed, this.present(closed, temp));
 					this.inserer(ref chemin, now);
 				}
@@ -553,14 +546,8 @@ namespace u_astar
 		{
 			diagonale = new bool[4];
 			System.Array.Resize(ref chemin, 1);
-			{
-				u_mesh.tdepart departX = u_engine.Units.u_engine.mymesh.dep_eta();
-				chemin[0].X = departX.X;
-			}
-			{
-				u_mesh.tdepart departY = u_engine.Units.u_engine.mymesh.dep_eta();
-				chemin[0].Y = departY.Y;
-			}
+			chemin[0].X = u_engine.Units.u_engine.mymesh.dep_eta().X;
+			chemin[0].Y = u_engine.Units.u_engine.mymesh.dep_eta().Y;
 		}
 
 		public void Free()

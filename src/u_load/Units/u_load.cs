@@ -719,9 +719,7 @@ namespace u_load.Units
             player.carac.taille.actuel = SysUtils.StrToInt(ReadLine(f));
             player.carac.taille.emplacement_libre = SysUtils.StrToInt(ReadLine(f));
             int count = SysUtils.StrToInt(ReadLine(f));
-            t_contenu[] inventory = player.tab_contenu;
-            SetLength(ref inventory, count);
-            player.tab_contenu = inventory;
+            SetLength(ref player.tab_contenu, count);
             for (int index = 0; index <= count - 1; index++)
             {
                 player.tab_contenu[index].Name = ReadLine(f);
