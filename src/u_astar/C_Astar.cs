@@ -26,9 +26,8 @@ namespace u_astar
 			int i;
 			int min;
 			min = 0;
-			i = (((liste)!=null)?liste.Length:0)-1+0;
-			int last = i;
-			for (int index = 0; index <= last; index++) {
+			i = (((liste)!=null)?liste.Length:0)-1;
+			for (int index = 0; index <= i; index++) {
 				if (liste[index].FCost < liste[min].FCost) min = index;
 			}
 			Result = min;
@@ -429,7 +428,7 @@ namespace u_astar
 		public int pythagore(int x, int y, int z, int t)
 		{
 			int Result;
-			Result = ((int)(Borland.Delphi.Units.System.Sqrt((double)((x-z)*(x-z)+(y-t)*(y-t)))));
+			Result = ((int)(Borland.Delphi.Units.System.Sqrt((x-z)*(x-z)+(y-t)*(y-t))));
 			return Result;
 		}
 
@@ -451,10 +450,7 @@ namespace u_astar
 			now.X = start.X;
 			now.Y = start.Y;
 			while (go!=0) {
-				{
-					int best = this.plus_petit(this.open);
-					this.now = this.open[best];
-				}
+				this.now = this.open[this.plus_petit(this.open)];
 				if ((now.X==goal.X) && (now.Y==goal.Y)) {
 					go = 0;
 				} else {
@@ -473,10 +469,7 @@ namespace u_astar
 				while ((now.X!=start.X) || (now.Y!=start.Y)) {
 					temp.X = now.ParentX;
 					temp.Y = now.ParentY;
-					{
-						int rank = this.present(closed, temp);
-						now = this.closed[rank];
-					}
+					now = this.closed[this.present(closed, temp)];
 					supprimer_rang(ref closed, this.present(closed, temp));
 					this.inserer(ref chemin, now);
 				}
@@ -553,14 +546,8 @@ namespace u_astar
 		{
 			diagonale = new bool[4];
 			System.Array.Resize(ref chemin, 1);
-			{
-				u_mesh.tdepart departX = u_engine.Units.u_engine.mymesh.dep_eta();
-				chemin[0].X = departX.X;
-			}
-			{
-				u_mesh.tdepart departY = u_engine.Units.u_engine.mymesh.dep_eta();
-				chemin[0].Y = departY.Y;
-			}
+			chemin[0].X = u_engine.Units.u_engine.mymesh.dep_eta().X;
+			chemin[0].Y = u_engine.Units.u_engine.mymesh.dep_eta().Y;
 		}
 
 		public void Free()
@@ -576,43 +563,43 @@ namespace u_astar
 		[TMethod(4u)]
 		public static string ClassName(C_Astar.C_AstarClass Self)
 		{
-			return TObjectHelper.ClassName((TClass)Self);
+			return TObjectHelper.ClassName(Self);
 		}
 
 		[TMethod(4u)]
 		public static bool ClassNameIs(C_Astar.C_AstarClass Self, [In] string Name)
 		{
-			return TObjectHelper.ClassNameIs((TClass)Self, Name);
+			return TObjectHelper.ClassNameIs(Self, Name);
 		}
 
 		[TMethod(4u)]
 		public static TClass ClassParent(C_Astar.C_AstarClass Self)
 		{
-			return TObjectHelper.ClassParent((TClass)Self);
+			return TObjectHelper.ClassParent(Self);
 		}
 
 		[TMethod(4u)]
 		public static Type ClassInfo(C_Astar.C_AstarClass Self)
 		{
-			return TObjectHelper.ClassInfo((TClass)Self);
+			return TObjectHelper.ClassInfo(Self);
 		}
 
 		[TMethod(4u)]
 		public static bool InheritsFrom(C_Astar.C_AstarClass Self, TClass AClass)
 		{
-			return TObjectHelper.InheritsFrom((TClass)Self, AClass);
+			return TObjectHelper.InheritsFrom(Self, AClass);
 		}
 
 		[TMethod(4u)]
 		public static System.Reflection.MemberInfo MethodAddress(C_Astar.C_AstarClass Self, [In] string AName)
 		{
-			return TObjectHelper.MethodAddress((TClass)Self, AName);
+			return TObjectHelper.MethodAddress(Self, AName);
 		}
 
 		[TMethod(4u)]
 		public static string MethodName(C_Astar.C_AstarClass Self, System.Reflection.MemberInfo ACode)
 		{
-			return TObjectHelper.MethodName((TClass)Self, ACode);
+			return TObjectHelper.MethodName(Self, ACode);
 		}
 
 		public object FieldAddress([In] string AName)

@@ -21,7 +21,7 @@ namespace u_load
     public Boolean equip;
     public string mesh;
     public string icone;
-    public char GraphicCode;
+    public char cpos;
   }
 
   [Borland.Delphi.TUnitName("u_load")]
@@ -40,7 +40,6 @@ namespace u_load
     public string mesh;
     public string _type;
     public string Name;
-    public string nom => Name;
     public int ObjectNumber;
     public int taille;
     public int capacite;

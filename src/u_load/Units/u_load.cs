@@ -664,7 +664,7 @@ namespace u_load.Units
                 WriteLine(f, SysUtils.BoolToStr(player.tab_contenu[i].equip, false));
                 WriteLine(f, player.tab_contenu[i].mesh);
                 WriteLine(f, player.tab_contenu[i].icone);
-                WriteLine(f, player.tab_contenu[i].GraphicCode);
+                WriteLine(f, player.tab_contenu[i].cpos);
             }
             DelphiSystem.CloseFile(f);
             DelphiSystem.IOTest();
@@ -719,9 +719,7 @@ namespace u_load.Units
             player.carac.taille.actuel = SysUtils.StrToInt(ReadLine(f));
             player.carac.taille.emplacement_libre = SysUtils.StrToInt(ReadLine(f));
             int count = SysUtils.StrToInt(ReadLine(f));
-            t_contenu[] inventory = player.tab_contenu;
-            SetLength(ref inventory, count);
-            player.tab_contenu = inventory;
+            SetLength(ref player.tab_contenu, count);
             for (int index = 0; index <= count - 1; index++)
             {
                 player.tab_contenu[index].Name = ReadLine(f);
@@ -735,7 +733,7 @@ namespace u_load.Units
                 line = ReadLine(f);
                 if (!Same(line, ""))
                 {
-                    player.tab_contenu[index].GraphicCode = line[0];
+                    player.tab_contenu[index].cpos = line[0];
                 }
             }
             DelphiSystem.CloseFile(f);
