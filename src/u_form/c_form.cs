@@ -139,7 +139,7 @@ namespace u_form {
 				}
 				if (input.KeyState [Microsoft.DirectX.DirectInput.Key.X]) {
 					if (u_engine.Units.u_engine.myplayer.game_type != (byte)'c') {
-					if (u_engine.Units.u_engine.myplayer.selection_pos.exist && u_engine.Units.u_engine.myplayer.attaque.test ()) {
+					if (u_engine.Units.u_engine.myplayer.selection_pos.exist && u_engine.Units.u_engine.myplayer.attaque.ConsumeExpired ()) {
 						if (System.String.CompareOrdinal (u_engine.Units.u_engine.myplayer.selection_pos.t, "Espion") == 0) {
 							var tabtmp = u_engine.Units.u_engine.myennemis.recu_tab (1);
 							u_engine.Units.u_engine.myplayer.AttackEnemy (ref u_engine.Units.u_engine.mymesh.map1, ref u_engine.Units.u_engine.mymesh.map2, ref tabtmp);
@@ -177,7 +177,7 @@ namespace u_form {
 						}
 					}
 					} else {
-						if(u_engine.Units.u_engine.myplayer.selection_pos.exist && u_engine.Units.u_engine.myplayer.attaque.test ()){
+						if(u_engine.Units.u_engine.myplayer.selection_pos.exist && u_engine.Units.u_engine.myplayer.attaque.ConsumeExpired ()){
 							var tp = u_engine.Units.u_engine.myplayer.myreseauennemis.id_to_coord (u_engine.Units.u_engine.myplayer.selection_pos.id);
 							u_engine.Units.u_engine.myplayer.clientorserveur.send_hitennemi (Borland.Vcl.Units.SysUtils.IntToStr (u_engine.Units.u_engine.myplayer.get_x ()), Borland.Vcl.Units.SysUtils.IntToStr (u_engine.Units.u_engine.myplayer.get_y ()), Borland.Vcl.Units.SysUtils.IntToStr (u_engine.Units.u_engine.myplayer.etage), Borland.Vcl.Units.SysUtils.IntToStr (tp.x), Borland.Vcl.Units.SysUtils.IntToStr (tp.y), Borland.Vcl.Units.SysUtils.IntToStr (tp.z), "20");
 						}
@@ -268,7 +268,7 @@ namespace u_form {
 										u_engine.Units.u_engine.myplayer.selection ((int)(u_engine.Units.u_engine.mymesh.plop.x), (int)(u_engine.Units.u_engine.mymesh.plop.y), u_engine.Units.u_engine.mymesh.map1[0][(int)(u_engine.Units.u_engine.mymesh.plop.x)][(int)(u_engine.Units.u_engine.mymesh.plop.y)]._type, ref u_engine.Units.u_engine.mymesh.map2);
 									} else {
 										u_engine.Units.u_engine.myplayer.calcul_astar ((int)(u_engine.Units.u_engine.mymesh.plop.x), (int)(u_engine.Units.u_engine.mymesh.plop.y));
-										u_engine.Units.u_engine.myplayer.timer.init (100);
+										u_engine.Units.u_engine.myplayer.timer.Arm (100);
 									}
 								}
 							}
@@ -300,7 +300,7 @@ namespace u_form {
 											u_engine.Units.u_engine.myplayer.prout_etage.y = (int)(u_engine.Units.u_engine.mymesh.plop.y);
 										}
 										u_engine.Units.u_engine.myplayer.calcul_astar ((int)(u_engine.Units.u_engine.mymesh.plop.x), (int)(u_engine.Units.u_engine.mymesh.plop.y));
-										u_engine.Units.u_engine.myplayer.timer.init (100);
+										u_engine.Units.u_engine.myplayer.timer.Arm (100);
 									}
 								}
 							}

@@ -35,8 +35,6 @@ namespace u_timer
             }
             return Result;
         }
-        public void init(uint lat) { Arm(lat); }
-        public bool test() { return ConsumeExpired(); }
         public void Free()
         {
             TObjectHelper.Free(this);
