@@ -281,7 +281,7 @@ namespace u_menu
                         {
                             if ( !was_played )
                             {
-                                survol.Play2();
+                                survol.Play();
                                 was_played = true;
                             }
                             SiteButton.pause();
@@ -290,7 +290,7 @@ namespace u_menu
                         {
                             if ( !was_played )
                             {
-                                survol.Play2();
+                                survol.Play();
                                 was_played = true;
                             }
                             SoloButton.pause();
@@ -299,7 +299,7 @@ namespace u_menu
                         {
                             if ( !was_played )
                             {
-                                survol.Play2();
+                                survol.Play();
                                 was_played = true;
                             }
                             MultiButton.pause();
@@ -308,7 +308,7 @@ namespace u_menu
                         {
                             if ( !was_played )
                             {
-                                survol.Play2();
+                                survol.Play();
                                 was_played = true;
                             }
                             OptionButton.pause();
@@ -317,7 +317,7 @@ namespace u_menu
                         {
                             if ( !was_played )
                             {
-                                survol.Play2();
+                                survol.Play();
                                 was_played = true;
                             }
                             QuitButton.pause();
@@ -425,7 +425,7 @@ namespace u_menu
                         {
                             if ( !was_played )
                             {
-                                survol.Play2();
+                                survol.Play();
                                 was_played = true;
                             }
                             ClientButton.pause();
@@ -434,7 +434,7 @@ namespace u_menu
                         {
                             if ( !was_played )
                             {
-                                survol.Play2();
+                                survol.Play();
                                 was_played = true;
                             }
                             ServerButton.pause();
@@ -538,7 +538,7 @@ namespace u_menu
                         {
                             if ( !was_played )
                             {
-                                survol.Play2();
+                                survol.Play();
                                 was_played = true;
                             }
                             ClientNameButton.pause();
@@ -547,7 +547,7 @@ namespace u_menu
                         {
                             if ( !was_played )
                             {
-                                survol.Play2();
+                                survol.Play();
                                 was_played = true;
                             }
                             _3pseudotext.pause();
@@ -556,7 +556,7 @@ namespace u_menu
                         {
                             if ( !was_played )
                             {
-                                survol.Play2();
+                                survol.Play();
                                 was_played = true;
                             }
                             ClientIpButton.pause();
@@ -565,7 +565,7 @@ namespace u_menu
                         {
                             if ( !was_played )
                             {
-                                survol.Play2();
+                                survol.Play();
                                 was_played = true;
                             }
                             ClientIpBar.pause();
@@ -574,7 +574,7 @@ namespace u_menu
                         {
                             if ( !was_played )
                             {
-                                survol.Play2();
+                                survol.Play();
                                 was_played = true;
                             }
                             ClientPlayButton.pause();
@@ -682,7 +682,7 @@ namespace u_menu
                         {
                             if ( !was_played )
                             {
-                                survol.Play2();
+                                survol.Play();
                                 was_played = true;
                             }
                             ServerNameButton.pause();
@@ -691,7 +691,7 @@ namespace u_menu
                         {
                             if ( !was_played )
                             {
-                                survol.Play2();
+                                survol.Play();
                                 was_played = true;
                             }
                             _4pseudotext.pause();
@@ -700,7 +700,7 @@ namespace u_menu
                         {
                             if ( !was_played )
                             {
-                                survol.Play2();
+                                survol.Play();
                                 was_played = true;
                             }
                             ServerMapButton.pause();
@@ -709,7 +709,7 @@ namespace u_menu
                         {
                             if ( !was_played )
                             {
-                                survol.Play2();
+                                survol.Play();
                                 was_played = true;
                             }
                             ServerMapBar.pause();
@@ -718,7 +718,7 @@ namespace u_menu
                         {
                             if ( !was_played )
                             {
-                                survol.Play2();
+                                survol.Play();
                                 was_played = true;
                             }
                             ServerPlayButton.pause();
@@ -842,7 +842,7 @@ namespace u_menu
                         {
                             if ( !was_played )
                             {
-                                survol.Play2();
+                                survol.Play();
                                 was_played = true;
                             }
                             SoloMapButton.pause();
@@ -851,7 +851,7 @@ namespace u_menu
                         {
                             if ( !was_played )
                             {
-                                survol.Play2();
+                                survol.Play();
                                 was_played = true;
                             }
                             SoloMapBar.pause();
@@ -860,7 +860,7 @@ namespace u_menu
                         {
                             if ( !was_played )
                             {
-                                survol.Play2();
+                                survol.Play();
                                 was_played = true;
                             }
                             SoloLoadButton.pause();
@@ -869,7 +869,7 @@ namespace u_menu
                         {
                             if ( !was_played )
                             {
-                                survol.Play2();
+                                survol.Play();
                                 was_played = true;
                             }
                             _5chargertext.pause();
@@ -878,7 +878,7 @@ namespace u_menu
                         {
                             if ( !was_played )
                             {
-                                survol.Play2();
+                                survol.Play();
                                 was_played = true;
                             }
                             SoloPlayButton.pause();
@@ -967,7 +967,7 @@ namespace u_menu
                         {
                             if ( !was_played )
                             {
-                                survol.Play2();
+                                survol.Play();
                                 was_played = true;
                             }
                             ConfirmQuitButton.pause();
@@ -976,7 +976,7 @@ namespace u_menu
                         {
                             if ( !was_played )
                             {
-                                survol.Play2();
+                                survol.Play();
                                 was_played = true;
                             }
                             YesButton.pause();
@@ -985,7 +985,7 @@ namespace u_menu
                         {
                             if ( !was_played )
                             {
-                                survol.Play2();
+                                survol.Play();
                                 was_played = true;
                             }
                             NoButton.pause();
@@ -1164,7 +1164,7 @@ namespace u_menu
                         {
                             if ( !was_played )
                             {
-                                survol.Play2();
+                                survol.Play();
                                 was_played = true;
                             }
                             _7resolution.pause();
@@ -1173,7 +1173,7 @@ namespace u_menu
                         {
                             if ( !was_played )
                             {
-                                survol.Play2();
+                                survol.Play();
                                 was_played = true;
                             }
                             _7resolutiontext.pause();
@@ -1182,7 +1182,7 @@ namespace u_menu
                         {
                             if ( !was_played )
                             {
-                                survol.Play2();
+                                survol.Play();
                                 was_played = true;
                             }
                             _7resolutiondroit.pause();
@@ -1191,7 +1191,7 @@ namespace u_menu
                         {
                             if ( !was_played )
                             {
-                                survol.Play2();
+                                survol.Play();
                                 was_played = true;
                             }
                             _7resolutiongauche.pause();
@@ -1200,7 +1200,7 @@ namespace u_menu
                         {
                             if ( !was_played )
                             {
-                                survol.Play2();
+                                survol.Play();
                                 was_played = true;
                             }
                             SoundButton.pause();
@@ -1209,7 +1209,7 @@ namespace u_menu
                         {
                             if ( !was_played )
                             {
-                                survol.Play2();
+                                survol.Play();
                                 was_played = true;
                             }
                             SoundOnButton.pause();
@@ -1218,7 +1218,7 @@ namespace u_menu
                         {
                             if ( !was_played )
                             {
-                                survol.Play2();
+                                survol.Play();
                                 was_played = true;
                             }
                             SoundOffButton.pause();
@@ -1227,7 +1227,7 @@ namespace u_menu
                         {
                             if ( !was_played )
                             {
-                                survol.Play2();
+                                survol.Play();
                                 was_played = true;
                             }
                             FogButton.pause();
@@ -1236,7 +1236,7 @@ namespace u_menu
                         {
                             if ( !was_played )
                             {
-                                survol.Play2();
+                                survol.Play();
                                 was_played = true;
                             }
                             FogBar.pause();
@@ -1245,7 +1245,7 @@ namespace u_menu
                         {
                             if ( !was_played )
                             {
-                                survol.Play2();
+                                survol.Play();
                                 was_played = true;
                             }
                             FogNextButton.pause();
@@ -1254,7 +1254,7 @@ namespace u_menu
                         {
                             if ( !was_played )
                             {
-                                survol.Play2();
+                                survol.Play();
                                 was_played = true;
                             }
                             _7foggauche.pause();
@@ -1263,7 +1263,7 @@ namespace u_menu
                         {
                             if ( !was_played )
                             {
-                                survol.Play2();
+                                survol.Play();
                                 was_played = true;
                             }
                             OkButton.pause();
@@ -1272,7 +1272,7 @@ namespace u_menu
                         {
                             if ( !was_played )
                             {
-                                survol.Play2();
+                                survol.Play();
                                 was_played = true;
                             }
                             CancelButton.pause();
@@ -1281,7 +1281,7 @@ namespace u_menu
                         {
                             if ( !was_played )
                             {
-                                survol.Play2();
+                                survol.Play();
                                 was_played = true;
                             }
                             ApplyButton.pause();
@@ -1484,7 +1484,7 @@ namespace u_menu
                         {
                             if ( !was_played )
                             {
-                                survol.Play2();
+                                survol.Play();
                                 was_played = true;
                             }
                             PlayerNextButton.pause();
@@ -1493,7 +1493,7 @@ namespace u_menu
                         {
                             if ( !was_played )
                             {
-                                survol.Play2();
+                                survol.Play();
                                 was_played = true;
                             }
                             PlayerPrevButton.pause();
@@ -1502,7 +1502,7 @@ namespace u_menu
                         {
                             if ( !was_played )
                             {
-                                survol.Play2();
+                                survol.Play();
                                 was_played = true;
                             }
                             PlayerPlayButton.pause();
@@ -1546,7 +1546,7 @@ namespace u_menu
             {
                 if ( !was_played_retour )
                 {
-                    survol.Play2();
+                    survol.Play();
                     was_played_retour = true;
                 }
                 _retour.pause();
@@ -1666,12 +1666,12 @@ namespace u_menu
                     if ( ( mouse_x > width / 2 - 107 ) && ( mouse_x < width / 2 + 107 ) && ( mouse_y > heigth / 4 ) && ( mouse_y < heigth / 4 + 30 ) )
                     {
                         focus = "client_pseudo";
-                        clik.Play2();
+                        clik.Play();
                     }
                     else if ( ( mouse_x > width / 2 - 107 ) && ( mouse_x < width / 2 + 107 ) && ( mouse_y > (2 * heigth) / 4 ) && ( mouse_y < (2 * heigth) / 4 + 30 ) )
                     {
                         focus = "client_ip";
-                        clik.Play2();
+                        clik.Play();
                     }
                     else if ( ( mouse_x > width / 2 - 137 ) && ( mouse_x < width / 2 + 137 ) && ( mouse_y > (3 * heigth) / 4 - 15 ) && ( mouse_y < (3 * heigth) / 4 + 15 ) )
                     {
@@ -1685,7 +1685,7 @@ namespace u_menu
                         ClientIpBar.set_out();
                         ClientPlayButton.faire_sortir();
                         ClientPlayButton.set_out();
-                        clik.Play2();
+                        clik.Play();
                         hide_text();
                         num_menu = 0;
                         u_engine.Units.u_engine.myform.show_cursor(false);
@@ -1705,12 +1705,12 @@ namespace u_menu
                     if ( ( mouse_x > width / 2 - 107 ) && ( mouse_x < width / 2 + 107 ) && ( mouse_y > heigth / 4 ) && ( mouse_y < heigth / 4 + 30 ) )
                     {
                         focus = "serveur_pseudo";
-                        clik.Play2();
+                        clik.Play();
                     }
                     else if ( ( mouse_x > width / 2 - 107 ) && ( mouse_x < width / 2 + 107 ) && ( mouse_y > (2 * heigth) / 4 ) && ( mouse_y < (2 * heigth) / 4 + 30 ) )
                     {
                         focus = "serveur_map";
-                        clik.Play2();
+                        clik.Play();
                     }
                     else if ( ( mouse_x > width / 2 - 137 ) && ( mouse_x < width / 2 + 137 ) && ( mouse_y > (3 * heigth) / 4 - 15 ) && ( mouse_y < (3 * heigth) / 4 + 15 ) )
                     {
@@ -1726,7 +1726,7 @@ namespace u_menu
                             ServerMapBar.set_out();
                             ServerPlayButton.faire_sortir();
                             ServerPlayButton.set_out();
-                            clik.Play2();
+                            clik.Play();
                             hide_text();
                             num_menu = 0;
                             is_actif = false;
@@ -1761,7 +1761,7 @@ namespace u_menu
                             SoloMapCheck.set_in();
                             SoloMapUncheck.set_in();
                             select_map = true;
-                            clik.Play2();
+                            clik.Play();
                         }
                     }
                     else if ( ( mouse_x > width / 2 + 290 ) && ( mouse_x < width / 2 + 312 ) && ( mouse_y > (2 * heigth) / 4 - 16 ) && ( mouse_y < (2 * heigth) / 4 + 16 ) )
@@ -1773,18 +1773,18 @@ namespace u_menu
                             SoloMapCheck.set_in();
                             SoloMapUncheck.set_in();
                             select_map = false;
-                            clik.Play2();
+                            clik.Play();
                         }
                     }
                     else if ( ( mouse_x > width / 2 - 107 ) && ( mouse_x < width / 2 + 107 ) && ( mouse_y > heigth / 4 ) && ( mouse_y < heigth / 4 + 30 ) )
                     {
                         focus = "solo_map";
-                        clik.Play2();
+                        clik.Play();
                     }
                     else if ( ( mouse_x > width / 2 - 107 ) && ( mouse_x < width / 2 + 107 ) && ( mouse_y > (2 * heigth) / 4 ) && ( mouse_y < (2 * heigth) / 4 + 30 ) )
                     {
                         focus = "solo_charger";
-                        clik.Play2();
+                        clik.Play();
                     }
                     else if ( ( mouse_x > width / 2 - 137 ) && ( mouse_x < width / 2 + 137 ) && ( mouse_y > (3 * heigth) / 4 - 15 ) && ( mouse_y < (3 * heigth) / 4 + 15 ) )
                     {
@@ -1820,7 +1820,7 @@ namespace u_menu
                             num_resol = 5;
                         }
                         text_resol.change_text(resol[num_resol]);
-                        clik.Play2();
+                        clik.Play();
                     }
                     else if ( ( mouse_x > width / 2 - 140 ) && ( mouse_x < width / 2 - 110 ) && ( mouse_y > heigth / 5 ) && ( mouse_y < heigth / 5 + 30 ) )
                     {
@@ -1830,7 +1830,7 @@ namespace u_menu
                             num_resol = 0;
                         }
                         text_resol.change_text(resol[num_resol]);
-                        clik.Play2();
+                        clik.Play();
                     }
                     else if ( ( mouse_x > width / 2 - 140 ) && ( mouse_x < width / 2 - 5 ) && ( mouse_y > (2 * heigth) / 5 ) && ( mouse_y < (2 * heigth) / 5 + 30 ) )
                     {
@@ -1851,7 +1851,7 @@ namespace u_menu
                         }
                         text_fog.change_text(fog_val[num_fog]);
                         dist_fog = SysUtils.StrToInt(fog_val[num_fog]);
-                        clik.Play2();
+                        clik.Play();
                     }
                     else if ( ( mouse_x > width / 2 - 140 ) && ( mouse_x < width / 2 - 110 ) && ( mouse_y > (3 * heigth) / 5 ) && ( mouse_y < (3 * heigth) / 5 + 30 ) )
                     {
@@ -1862,7 +1862,7 @@ namespace u_menu
                         }
                         text_fog.change_text(fog_val[num_fog]);
                         dist_fog = SysUtils.StrToInt(fog_val[num_fog]);
-                        clik.Play2();
+                        clik.Play();
                     }
                     else if ( ( mouse_x > width / 2 - 68 ) && ( mouse_x < width / 2 + 68 ) && ( mouse_y > (4 * heigth) / 5 - 50 ) && ( mouse_y < (4 * heigth) / 5 - 20 ) )
                     {
@@ -1894,13 +1894,13 @@ namespace u_menu
                                 u_engine.Units.u_engine.myform.set_max(true);
                                 break;
                         }
-                        clik.Play2();
+                        clik.Play();
                     }
                     else if ( ( mouse_x > width / 2 - 68 ) && ( mouse_x < width / 2 + 68 ) && ( mouse_y > (4 * heigth) / 5 - 15 ) && ( mouse_y < (4 * heigth) / 5 + 15 ) )
                     {
                         goto_menu = 1;
                         _7resolution.faire_sortir();
-                        clik.Play2();
+                        clik.Play();
                     }
                     else if ( ( mouse_x > width / 2 - 68 ) && ( mouse_x < width / 2 + 68 ) && ( mouse_y > (4 * heigth) / 5 + 20 ) && ( mouse_y < (4 * heigth) / 5 + 50 ) )
                     {
@@ -1930,7 +1930,7 @@ namespace u_menu
                                 u_engine.Units.u_engine.myform.set_max(true);
                                 break;
                         }
-                        clik.Play2();
+                        clik.Play();
                     }
                     break;
                 case 8:
@@ -1941,7 +1941,7 @@ namespace u_menu
                         {
                             num_player = 4;
                         }
-                        clik.Play2();
+                        clik.Play();
                     }
                     else if ( ( mouse_x > width / 2 - 137 ) && ( mouse_x < width / 2 - 107 ) && ( mouse_y > 277 ) && ( mouse_y < 307 ) )
                     {
@@ -1950,7 +1950,7 @@ namespace u_menu
                         {
                             num_player = 1;
                         }
-                        clik.Play2();
+                        clik.Play();
                     }
                     else if ( ( mouse_x > width / 2 - 137 ) && ( mouse_x < width / 2 + 137 ) && ( mouse_y > 420 ) && ( mouse_y < 450 ) )
                     {
@@ -1979,7 +1979,7 @@ namespace u_menu
                         }
                         if ( SysUtils.FileExists(filename) )
                         {
-                            clik.Play2();
+                            clik.Play();
                             TitouPlayerButton.faire_sortir();
                             TitouPlayerButton.set_out();
                             CladPlayerButton.faire_sortir();

@@ -32,7 +32,7 @@ namespace u_sound
 			Dsbuffer = new SecondaryBuffer(f_name, sound_dev);
 		}
 		
-		public void Play2()
+		public void Play()
 		{
 			if ( actif )
 			{
@@ -40,7 +40,7 @@ namespace u_sound
 			}
 		}
 		
-		public void Stop2()
+		public void Stop()
 		{
 			Dsbuffer.Stop();
 		}
