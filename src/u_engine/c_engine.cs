@@ -29,7 +29,7 @@ namespace u_engine
             mycam = new u_camera.c_camera();
             u_engine.myennemis = new u_ia.C_ennemis();
             u_engine.myform.Device3D.DeviceReset += resetdevice;
-            resetdevice((Device)u_engine.myform.Device3D, null);
+            resetdevice(u_engine.myform.Device3D, null);
 
             u_engine.myform.min = 0;
             u_engine.myform.Pitch = 0.0;
@@ -37,11 +37,11 @@ namespace u_engine
 
             ExtendedMaterial[] mtrls;
             this.m_espion = Microsoft.DirectX.Direct3D.Mesh.FromFile("meshes\\pipi", Microsoft.DirectX.Direct3D.MeshFlags.SystemMemory, u_engine.myform.Device3D, out mtrls);
-            this.t_espion = Microsoft.DirectX.Direct3D.TextureLoader.FromFile(u_engine.myform.Device3D, "meshes\\" + (string)mtrls[0].TextureFilename);
+            this.t_espion = Microsoft.DirectX.Direct3D.TextureLoader.FromFile(u_engine.myform.Device3D, "meshes\\" + mtrls[0].TextureFilename);
             this.m_kamikaze = Microsoft.DirectX.Direct3D.Mesh.FromFile("meshes\\Zobi la mouche", Microsoft.DirectX.Direct3D.MeshFlags.SystemMemory, u_engine.myform.Device3D, out mtrls);
-            this.t_kamikaze = Microsoft.DirectX.Direct3D.TextureLoader.FromFile(u_engine.myform.Device3D, "meshes\\" + (string)mtrls[0].TextureFilename);
+            this.t_kamikaze = Microsoft.DirectX.Direct3D.TextureLoader.FromFile(u_engine.myform.Device3D, "meshes\\" + mtrls[0].TextureFilename);
             this.m_warrior = Microsoft.DirectX.Direct3D.Mesh.FromFile("meshes\\caca", Microsoft.DirectX.Direct3D.MeshFlags.SystemMemory, u_engine.myform.Device3D, out mtrls);
-            this.t_warrior = Microsoft.DirectX.Direct3D.TextureLoader.FromFile(u_engine.myform.Device3D, "meshes\\" + (string)mtrls[0].TextureFilename);
+            this.t_warrior = Microsoft.DirectX.Direct3D.TextureLoader.FromFile(u_engine.myform.Device3D, "meshes\\" + mtrls[0].TextureFilename);
             this.menu_mesh = Microsoft.DirectX.Direct3D.Mesh.FromFile("sol.x", Microsoft.DirectX.Direct3D.MeshFlags.SystemMemory, u_engine.myform.Device3D);
 
             u_engine.mysenar = new u_senar.c_senar(u_engine.myform.Device3D);

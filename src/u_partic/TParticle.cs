@@ -291,58 +291,58 @@ namespace u_partic
     
     public void Free()
     {
-      TObjectHelper.Free((object) this);
+      TObjectHelper.Free(this);
     }
     
     
     public TClass ClassType()
     {
-      return TObjectHelper.ClassType((object) this);
+      return TObjectHelper.ClassType(this);
     }
     
     public static string ClassName(TParticle.TParticleClass Self)
     {
-      return TObjectHelper.ClassName((TClass) Self);
+      return TObjectHelper.ClassName(Self);
     }
     
     public static bool ClassNameIs(TParticle.TParticleClass Self, string Name)
     {
-      return TObjectHelper.ClassNameIs((TClass) Self, Name);
+      return TObjectHelper.ClassNameIs(Self, Name);
     }
     
     public static TClass ClassParent(TParticle.TParticleClass Self)
     {
-      return TObjectHelper.ClassParent((TClass) Self);
+      return TObjectHelper.ClassParent(Self);
     }
     
     public static System.Type ClassInfo(TParticle.TParticleClass Self)
     {
-      return TObjectHelper.ClassInfo((TClass) Self);
+      return TObjectHelper.ClassInfo(Self);
     }
     
     public static bool InheritsFrom(TParticle.TParticleClass Self, TClass AClass)
     {
-      return TObjectHelper.InheritsFrom((TClass) Self, AClass);
+      return TObjectHelper.InheritsFrom(Self, AClass);
     }
     
     public static System.Reflection.MemberInfo MethodAddress(TParticle.TParticleClass Self, string AName)
     {
-      return TObjectHelper.MethodAddress((TClass) Self, AName);
+      return TObjectHelper.MethodAddress(Self, AName);
     }
 
     public static string MethodName(TParticle.TParticleClass Self, System.Reflection.MemberInfo ACode)
     {
-      return TObjectHelper.MethodName((TClass) Self, ACode);
+      return TObjectHelper.MethodName(Self, ACode);
     }
     
     public object FieldAddress(string AName)
     {
-      return TObjectHelper.FieldAddress((object) this, AName);
+      return TObjectHelper.FieldAddress(this, AName);
     }
     
     public void Dispatch(ref object Message)
     {
-      TObjectHelper.Dispatch((object) this, ref Message);
+      TObjectHelper.Dispatch(this, ref Message);
     }
   }
 

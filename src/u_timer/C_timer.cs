@@ -20,7 +20,7 @@ namespace u_timer
 
         public void Arm(uint lat)
         {
-            this.temps_dep = (uint)Borland.Vcl.Units.Windows.GetCurrentTime();
+            this.temps_dep = Borland.Vcl.Units.Windows.GetCurrentTime();
             this.temps_lat = lat;
         }
 
@@ -31,7 +31,7 @@ namespace u_timer
             if (Borland.Vcl.Units.Windows.GetCurrentTime() - this.temps_dep >= this.temps_lat)
             {
                 Result = true;
-                this.temps_dep = (uint)Borland.Vcl.Units.Windows.GetCurrentTime();
+                this.temps_dep = Borland.Vcl.Units.Windows.GetCurrentTime();
             }
             return Result;
         }
