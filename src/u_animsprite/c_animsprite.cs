@@ -51,8 +51,8 @@ namespace u_animsprite
 			s_texture = TextureLoader.FromFile(dev, f_name1);
 			HomeY = posy;
 			HomeX = posx;
-			pos_x = ((float) ((( - 400))));
-			pos_y = ((float) ((( - 400))));
+			pos_x = -400;
+			pos_y = -400;
 			is_moving = false;
 			is_paused = true;
 			s_sprite = new Sprite(dev);
@@ -67,27 +67,27 @@ namespace u_animsprite
 			if ( arr_y == res_y + 400 ) arr_y = t_y + 400;
 			res_x = t_x;
 			res_y = t_y;
-			HomeX = ((float) (System.Convert.ToDouble(_newx)));
-			HomeY = ((float) (System.Convert.ToDouble(_newy)));
+			HomeX = _newx;
+			HomeY = _newy;
 			if ( est_dehors() )
 			{
-				if ( pos_x != ((float) ((( - 400)))) )
+				if ( pos_x != -400 )
 				{
-					pos_x = ((float) (System.Convert.ToDouble(((Int32) ((res_x + 400))))));
+					pos_x = res_x + 400;
 				}
-				if ( pos_y != ((float) ((( - 400)))) )
+				if ( pos_y != -400 )
 				{
-					pos_y = ((float) (System.Convert.ToDouble(((Int32) ((res_y + 400))))));
+					pos_y = res_y + 400;
 				}
 			}
 			if ( ! is_moving )
 			{
 				if ( est_dedans() )
 				{
-					arr_x = ((float) (System.Convert.ToDouble(_newx)));
-					pos_x = ((float) (System.Convert.ToDouble(_newx)));
-					arr_y = ((float) (System.Convert.ToDouble(_newy)));
-					pos_y = ((float) (System.Convert.ToDouble(_newy)));
+					arr_x = _newx;
+					pos_x = _newx;
+					arr_y = _newy;
+					pos_y = _newy;
 				}
 			}
 		}
@@ -98,31 +98,31 @@ namespace u_animsprite
 			arr_x = HomeX;
 			arr_y = HomeY;
 			is_moving = true;
-			switch (System.Convert.ToInt32(System.Convert.ToDouble(Borland.Delphi.Units.System.Random(4)) + 1))
+			switch (Borland.Delphi.Units.System.Random(4) + 1)
 			{
 				case 1:		
-					pos_x = ((float) ((( - 400))));
-					pos_y = ((float) ((( - 400))));
-					StepX = ((float) (System.Convert.ToDouble(((Double) ((arr_x + 400))) / Step)));
-					StepY = ((float) (System.Convert.ToDouble(((Double) ((arr_y + 400))) / Step)));
+					pos_x = -400;
+					pos_y = -400;
+					StepX = (float) ((Double) (arr_x + 400) / Step);
+					StepY = (float) ((Double) (arr_y + 400) / Step);
 					break;
 				case 2:		
-					pos_x = ((float) (System.Convert.ToDouble(((Int32) ((res_x + 400))))));
-					pos_y = ((float) ((( - 400))));
-					StepX = ((float) (System.Convert.ToDouble(((Double) ((( - res_x) + arr_x - 400))) / Step)));
-					StepY = ((float) (System.Convert.ToDouble(((Double) ((arr_y + 400))) / Step)));
+					pos_x = res_x + 400;
+					pos_y = -400;
+					StepX = (float) ((Double) (- res_x + arr_x - 400) / Step);
+					StepY = (float) ((Double) (arr_y + 400) / Step);
 					break;
 				case 3:		
-					pos_x = ((float) ((( - 400))));
-					pos_y = ((float) (System.Convert.ToDouble(((Int32) ((res_y + 400))))));
-					StepX = ((float) (System.Convert.ToDouble(((Double) ((arr_x + 400))) / Step)));
-					StepY = ((float) (System.Convert.ToDouble(((Double) ((( - res_y) + arr_y - 400))) / Step)));
+					pos_x = -400;
+					pos_y = res_y + 400;
+					StepX = (float) ((Double) (arr_x + 400) / Step);
+					StepY = (float) ((Double) (- res_y + arr_y - 400) / Step);
 					break;
 				case 4:		
-					pos_x = ((float) (System.Convert.ToDouble(((Int32) ((res_x + 400))))));
-					pos_y = ((float) (System.Convert.ToDouble(((Int32) ((res_y + 400))))));
-					StepX = ((float) (System.Convert.ToDouble(((Double) ((( - res_x) + arr_x - 400))) / Step)));
-					StepY = ((float) (System.Convert.ToDouble(((Double) ((( - res_y) + arr_y - 400))) / Step)));
+					pos_x = res_x + 400;
+					pos_y = res_y + 400;
+					StepX = (float) ((Double) (- res_x + arr_x - 400) / Step);
+					StepY = (float) ((Double) (- res_y + arr_y - 400) / Step);
 					break;
 			}
 		}
@@ -131,62 +131,62 @@ namespace u_animsprite
 		{
 			is_moving = true;
 			is_paused = true;
-			switch (System.Convert.ToInt32(System.Convert.ToDouble(Borland.Delphi.Units.System.Random(4)) + 1))
+			switch (Borland.Delphi.Units.System.Random(4) + 1)
 			{
 				case 1:		
-					arr_x = ((float) ((( - 400))));
-					arr_y = ((float) ((( - 400))));
-					StepX = ((float) (System.Convert.ToDouble(((Double) ((((Double) ((( - 1))))) * (pos_x + 400))) / Step)));
-					StepY = ((float) (System.Convert.ToDouble(((Double) ((((Double) ((( - 1))))) * (pos_y + 400))) / Step)));
+					arr_x = -400;
+					arr_y = -400;
+					StepX = (float) (-1.0 * (pos_x + 400) / Step);
+					StepY = (float) (-1.0 * (pos_y + 400) / Step);
 					break;
 				case 2:		
-					arr_x = ((float) (System.Convert.ToDouble(((Int32) ((res_x + 400))))));
-					arr_y = ((float) ((( - 400))));
-					StepX = ((float) (System.Convert.ToDouble(((Double) ((res_x + 400 - pos_x))) / Step)));
-					StepY = ((float) (System.Convert.ToDouble(((Double) ((((Double) ((( - 1))))) * (pos_y + 400))) / Step)));
+					arr_x = res_x + 400;
+					arr_y = -400;
+					StepX = (float) ((Double) (res_x + 400 - pos_x) / Step);
+					StepY = (float) (-1.0 * (pos_y + 400) / Step);
 					break;
 				case 3:		
-					arr_x = ((float) ((( - 400))));
-					arr_y = ((float) (System.Convert.ToDouble(((Int32) ((res_y + 400))))));
-					StepX = ((float) (System.Convert.ToDouble(((Double) ((((Double) ((( - 1))))) * (pos_x + 400))) / Step)));
-					StepY = ((float) (System.Convert.ToDouble(((Double) ((res_y + 400 - pos_y))) / Step)));
+					arr_x = -400;
+					arr_y = res_y + 400;
+					StepX = (float) (-1.0 * (pos_x + 400) / Step);
+					StepY = (float) ((Double) (res_y + 400 - pos_y) / Step);
 					break;
 				case 4:		
-					arr_x = ((float) (System.Convert.ToDouble(((Int32) ((res_x + 400))))));
-					arr_y = ((float) (System.Convert.ToDouble(((Int32) ((res_y + 400))))));
-					StepX = ((float) (System.Convert.ToDouble(((Double) ((res_x + 400 - pos_x))) / Step)));
-					StepY = ((float) (System.Convert.ToDouble(((Double) ((res_y + 400 - pos_y))) / Step)));
+					arr_x = res_x + 400;
+					arr_y = res_y + 400;
+					StepX = (float) ((Double) (res_x + 400 - pos_x) / Step);
+					StepY = (float) ((Double) (res_y + 400 - pos_y) / Step);
 					break;
 			}
 		}
 		
 		public Boolean est_dedans()
 		{
-			return !(is_moving || (((double) pos_x == (double) ((float) -400))) || (((double) pos_x == (double) ((float) (res_x + 400)))));
+			return !(is_moving || pos_x == -400 || pos_x == res_x + 400);
 		}
 		
 		public Boolean est_dehors()
 		{
-			return !(is_moving || (!(((double) pos_x == (double) ((float) -400))) && !(((double) pos_x == (double) ((float) (res_x + 400))))));
+			return !(is_moving || (!(pos_x == -400) && !(pos_x == res_x + 400)));
 		}
 		
 		public void render()
 		{
 			if ( is_moving )
 			{
-				pos_x = ((float) (System.Convert.ToDouble((pos_x + StepX))));
-				pos_y = ((float) (System.Convert.ToDouble((pos_y + StepY))));
+				pos_x = pos_x + StepX;
+				pos_y = pos_y + StepY;
 				if ( (Math.Abs(System.Convert.ToInt32(pos_x - arr_x))) < 4 )
 				{
-					pos_x = ((float) (System.Convert.ToDouble(((Double) ((arr_x))))));
-					pos_y = ((float) (System.Convert.ToDouble(((Double) ((arr_y))))));
+					pos_x = arr_x;
+					pos_y = arr_y;
 					is_moving = false;
 					is_paused = false;
 				}
 				if ( (Math.Abs(System.Convert.ToInt32(pos_y - arr_y))) < 4 )
 				{
-					pos_y = ((float) (System.Convert.ToDouble(((Double) ((arr_y))))));
-					pos_x = ((float) (System.Convert.ToDouble(((Double) ((arr_x))))));
+					pos_y = arr_y;
+					pos_x = arr_x;
 					is_moving = false;
 					is_paused = false;
 				}
@@ -195,34 +195,34 @@ namespace u_animsprite
 			{
 				if ( est_dedans() && !is_paused )
 				{
-					pos_x = ((float) (System.Convert.ToDouble((pos_x + ((Double) (Borland.Delphi.Units.System.Random(10)) - 5) / 5))));
-					pos_y = ((float) (System.Convert.ToDouble((pos_y + ((Double) (Borland.Delphi.Units.System.Random(10)) - 5) / 5))));
+					pos_x = (float) (pos_x + ((Double) (Borland.Delphi.Units.System.Random(10)) - 5) / 5);
+					pos_y = (float) (pos_y + ((Double) (Borland.Delphi.Units.System.Random(10)) - 5) / 5);
 					if ( (pos_x - arr_x) > 10 )
 					{
-						pos_x = ((float) (System.Convert.ToDouble(((Double) ((pos_x - 1))))));
+						pos_x = pos_x - 1;
 					}
 					if ( (pos_x - arr_x) < ( - 10) )
 					{
-						pos_x = ((float) (System.Convert.ToDouble(((Double) ((pos_x + 1))))));
+						pos_x = pos_x + 1;
 					}
 					if ( (pos_y - arr_y) > 10 )
 					{
-						pos_y = ((float) (System.Convert.ToDouble(((Double) ((pos_y - 1))))));
+						pos_y = pos_y - 1;
 					}
 					if ( (pos_y - arr_y) < ( - 10) )
 					{
-						pos_y = ((float) (System.Convert.ToDouble(((Double) ((pos_y + 1))))));
+						pos_y = pos_y + 1;
 					}
 				}
 			}
 			s_sprite.Begin(SpriteFlags.AlphaBlend);
 			if ( is_paused )
 			{
-				s_sprite.Draw(s_texture_sel, new Vector3(((float) (0)), ((float) (0)), ((float) (0))), new Vector3(pos_x, pos_y, ((float) (0))), (System.Drawing.Color.White).ToArgb());
+				s_sprite.Draw(s_texture_sel, new Vector3(0, 0, 0), new Vector3(pos_x, pos_y, 0), (System.Drawing.Color.White).ToArgb());
 			}
 			else
 			{
-				s_sprite.Draw(s_texture, new Vector3(((float) (0)), ((float) (0)), ((float) (0))), new Vector3(pos_x, pos_y, ((float) (0))), (System.Drawing.Color.White).ToArgb());
+				s_sprite.Draw(s_texture, new Vector3(0, 0, 0), new Vector3(pos_x, pos_y, 0), (System.Drawing.Color.White).ToArgb());
 			}
 			s_sprite.End();
 		}
@@ -247,8 +247,8 @@ namespace u_animsprite
 		public void set_out()
 		{
 			is_moving = false;
-			pos_x = ((float) ((( - 400))));
-			pos_y = ((float) ((( - 400))));
+			pos_x = -400;
+			pos_y = -400;
 		}
 		
 		public void set_in()
