@@ -30,7 +30,7 @@ namespace u_font
 		
 		public u_text(Device dev, Int32 taille, System.Drawing.Color couleur, String texte, String t_type, System.Drawing.FontStyle fontstyle_)
 		{
-			font1 = new System.Drawing.Font(t_type, (((float) (System.Convert.ToDouble(taille)))), fontstyle_);
+			font1 = new System.Drawing.Font(t_type, taille, fontstyle_);
 			text = new Microsoft.DirectX.Direct3D.Font(dev, font1);
 			visible = true;
 			text_to_write = texte;
