@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using Borland.Delphi;
 using System.Drawing.Text;
-using System.Windows.Forms;
 
 using Microsoft.DirectX;
 using Microsoft.DirectX.Direct3D;

@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using Borland.Delphi;
-using System.Windows.Forms;
 
 using Microsoft.DirectX;
 using Microsoft.DirectX.DirectSound;
