@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using Borland.Delphi;
-using System.Windows.Forms;
 
 using Microsoft.DirectX;
 using Microsoft.DirectX.DirectSound;
@@ -32,7 +31,7 @@ namespace u_sound
 			Dsbuffer = new SecondaryBuffer(f_name, sound_dev);
 		}
 		
-		public void Play2()
+		public void Play()
 		{
 			if ( actif )
 			{
@@ -40,7 +39,7 @@ namespace u_sound
 			}
 		}
 		
-		public void Stop2()
+		public void Stop()
 		{
 			Dsbuffer.Stop();
 		}

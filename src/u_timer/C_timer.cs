@@ -20,7 +20,7 @@ namespace u_timer
 
         public void Arm(uint lat)
         {
-            this.temps_dep = (uint)Borland.Vcl.Units.Windows.GetCurrentTime();
+            this.temps_dep = Borland.Vcl.Units.Windows.GetCurrentTime();
             this.temps_lat = lat;
         }
 
@@ -31,12 +31,10 @@ namespace u_timer
             if (Borland.Vcl.Units.Windows.GetCurrentTime() - this.temps_dep >= this.temps_lat)
             {
                 Result = true;
-                this.temps_dep = (uint)Borland.Vcl.Units.Windows.GetCurrentTime();
+                this.temps_dep = Borland.Vcl.Units.Windows.GetCurrentTime();
             }
             return Result;
         }
-        public void init(uint lat) { Arm(lat); }
-        public bool test() { return ConsumeExpired(); }
         public void Free()
         {
             TObjectHelper.Free(this);
