@@ -22,7 +22,6 @@ namespace u_form {
 		public bool pclick;
 		public Microsoft.DirectX.Direct3D.PresentParameters presentparam;
 		public Microsoft.DirectX.Direct3D.Device Device3D;
-		public Microsoft.DirectX.Direct3D.Device _3D_device => Device3D;
 		public int _height;
 		public int _width;
 		public bool suppr;

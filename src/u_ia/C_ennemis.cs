@@ -104,7 +104,7 @@ public partial class C_ennemis {
                     kamikazes[i].thread = new fred_aster();
                     kamikazes[i].Spotted = false;
                     kamikazes[i].porte = 5;
-                    kamikazes[i].particle = new TParticle(u_engine.Units.u_engine.myform._3D_device);
+                    kamikazes[i].particle = new TParticle(u_engine.Units.u_engine.myform.Device3D);
                 }
             }
             else if (Borland.Delphi.TObjectHelper.Equals(mapobj[etge][g].objet._type, "Ennemi dynamique")) {
@@ -133,7 +133,7 @@ public partial class C_ennemis {
                     warriors[i].thread = new fred_aster();
                     warriors[i].Spotted = false;
                     warriors[i].porte = 5;
-                    warriors[i].particle = new TParticle(u_engine.Units.u_engine.myform._3D_device);
+                    warriors[i].particle = new TParticle(u_engine.Units.u_engine.myform.Device3D);
                 }
             }
         }
@@ -215,7 +215,7 @@ public partial class C_ennemis {
             int temp_2 = (kamikazes != null ? kamikazes.Length : 0) - 1;
             for (i = h; i <= temp_2; i++) {
                 kamikazes[i].traitement_k(etge, taillemx, taillemy, joueurx, joueury, ref mapobj, ref ma, false);
-                kamikazes[i].particle.Render_player(u_engine.Units.u_engine.myform._3D_device);
+                kamikazes[i].particle.Render_player(u_engine.Units.u_engine.myform.Device3D);
             }
             
         }
@@ -236,7 +236,7 @@ public partial class C_ennemis {
                     warriors[g].traitement_w(etge, taillemx, taillemy, joueurx, joueury, ref mapobj, ref ma);
                 }
                 
-                warriors[g].particle.Render_player(u_engine.Units.u_engine.myform._3D_device);
+                warriors[g].particle.Render_player(u_engine.Units.u_engine.myform.Device3D);
             }
             
         }
@@ -300,7 +300,7 @@ public partial class C_ennemis {
             int temp_2 = (kamikazes != null ? kamikazes.Length : 0) - 1;
             for (n = m; n <= temp_2; n = n + 1) {
                 kamikazes[n].traitement_kres(etge, tx, ty, -1, -1, joueurs, ref mapobj, ref ma, requipe);
-                kamikazes[n].particle.Render_player(u_engine.Units.u_engine.myform._3D_device);
+                kamikazes[n].particle.Render_player(u_engine.Units.u_engine.myform.Device3D);
             }
             
         }
@@ -321,7 +321,7 @@ public partial class C_ennemis {
                     warriors[i].traitement_wres(etge, tx, ty, joueurs, ref mapobj, ref ma);
                 }
                 
-                warriors[i].particle.Render_ennemi(u_engine.Units.u_engine.myform._3D_device);
+                warriors[i].particle.Render_ennemi(u_engine.Units.u_engine.myform.Device3D);
             }
             
         }

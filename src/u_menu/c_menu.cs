@@ -2004,7 +2004,7 @@ namespace u_menu
                             u_engine.Units.u_engine.myelvaza = new u_elvaza.c_elvaza(test, u_engine.Units.u_engine.myform.Width, u_engine.Units.u_engine.myform.Height);
                             etage = u_engine.Units.u_engine.mymesh.dep_eta();
                             u_engine.Units.u_engine.myennemis.tableaux(etage.etage, ref u_engine.Units.u_engine.mymesh.map2);
-                            u_engine.Units.u_engine.mygamemenu = new u_gamemenu.c_gamemenu(u_engine.Units.u_engine.myform._3D_device, u_engine.Units.u_engine.myform.Height, u_engine.Units.u_engine.myform.Width);
+                            u_engine.Units.u_engine.mygamemenu = new u_gamemenu.c_gamemenu(u_engine.Units.u_engine.myform.Device3D, u_engine.Units.u_engine.myform.Height, u_engine.Units.u_engine.myform.Width);
                             u_engine.Units.u_engine.mygamemenu.onresize(u_engine.Units.u_engine.myform.Width, u_engine.Units.u_engine.myform.Height);
                             u_engine.Units.u_engine.mymenu_in_game = new u_menu_in_game.c_menu_in_game(test, u_engine.Units.u_engine.myplayer.carac, u_engine.Units.u_engine.myplayer.tab_contenu, player_name);
                             if ( !select_map )

@@ -98,7 +98,7 @@ namespace u_player {
             this.tiny_pas = new u_sound.c_sound("Sound\\pastiny.wav");
             this.tiny_hit = new u_sound.c_sound("Sound\\attaqueasus.wav");
             this.tiny_hitted = new u_sound.c_sound("Sound\\attaqueennemi.wav");
-            this.mychat = new u_chatform.c_chat(u_engine.Units.u_engine.myform._3D_device, 0, 0);
+            this.mychat = new u_chatform.c_chat(u_engine.Units.u_engine.myform.Device3D, 0, 0);
             this.map_name = host_or_map;
             this.is_loaded = false;
             this.init_obj_carac();
@@ -117,7 +117,7 @@ namespace u_player {
             this.prout_etage.monte = false;
             this.prout_etage.descend = false;
             if (this.game_type != 'c') {
-                u_engine.Units.u_engine.mymesh.loader_mesh(u_engine.Units.u_engine.myform._3D_device, this.etage);
+                u_engine.Units.u_engine.mymesh.loader_mesh(u_engine.Units.u_engine.myform.Device3D, this.etage);
             }
             this.pointsres = 0;
         }
@@ -225,7 +225,7 @@ namespace u_player {
         }
         
         public virtual void connection() {
-            this.InitParticles(u_engine.Units.u_engine.myform._3D_device);
+            this.InitParticles(u_engine.Units.u_engine.myform.Device3D);
             if (this.game_type == 's') {
                 this.clientorserveur = new u_server.C_server();
                 this.clientorserveur.connectserver(4545, this.pseudo_, this.map_name);
@@ -236,9 +236,9 @@ namespace u_player {
                 this.clientorserveur = new u_server.C_server();
                 this.clientorserveur.connectclient(4545, this.host_, this.pseudo_);
                 u_engine.Units.u_engine.mymesh = new u_mesh.c_mesh("titoujtecul.tmp", this.game_type);
-                u_engine.Units.u_engine.mymesh.loader_mesh(u_engine.Units.u_engine.myform._3D_device, u_engine.Units.u_engine.mymesh.GetStartPoint().etage);
+                u_engine.Units.u_engine.mymesh.loader_mesh(u_engine.Units.u_engine.myform.Device3D, u_engine.Units.u_engine.mymesh.GetStartPoint().etage);
                 this.myastar = new u_astar.C_Astar();
-                u_engine.Units.u_engine.mymenu_in_game = new u_menu_in_game.c_menu_in_game(u_engine.Units.u_engine.myform._3D_device, u_engine.Units.u_engine.myplayer.carac, u_engine.Units.u_engine.myplayer.tab_contenu, u_engine.Units.u_engine.mymenu.player_name);
+                u_engine.Units.u_engine.mymenu_in_game = new u_menu_in_game.c_menu_in_game(u_engine.Units.u_engine.myform.Device3D, u_engine.Units.u_engine.myplayer.carac, u_engine.Units.u_engine.myplayer.tab_contenu, u_engine.Units.u_engine.mymenu.player_name);
             }
         }
 

@@ -28,7 +28,7 @@ namespace u_senar {
 			progressText = new u_text(dev, 14, Color.Yellow, Borland.Vcl.Units.SysUtils.IntToStr(CurrentCount) + "/" + Borland.Vcl.Units.SysUtils.IntToStr(targetCount) + mission, "Comic Sans MS", FontStyle.Regular);
 			progressText.set_coord(u_engine.myform._width - 100, 50);
 			progressText.set_visible(false);
-			nameText = new u_text(u_engine.myform._3D_device, 14, Color.Black, "boullaynator", "Comic Sans MS", FontStyle.Regular);
+			nameText = new u_text(u_engine.myform.Device3D, 14, Color.Black, "boullaynator", "Comic Sans MS", FontStyle.Regular);
 			nameText.set_coord(150,u_engine.myform._height - 150);
 			progressText.set_visible(false);
 		}
