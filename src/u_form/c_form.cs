@@ -80,13 +80,13 @@ namespace u_form {
 				u_engine.Units.u_engine.myplayer.mychat.on_key (e.KeyValue);
 			} else {
 				if (input.KeyState [Microsoft.DirectX.DirectInput.Key.I]) {
-					u_engine.Units.u_engine.mymenu_in_game.menu_ouvert (ref u_engine.Units.u_engine.mymenu_in_game.tou_i, ref u_engine.Units.u_engine.mymenu_in_game.c, ref u_engine.Units.u_engine.mymenu_in_game.p);
+					u_engine.Units.u_engine.mymenu_in_game.menu_ouvert (ref u_engine.Units.u_engine.mymenu_in_game.InventoryMenu, ref u_engine.Units.u_engine.mymenu_in_game.StatsMenu, ref u_engine.Units.u_engine.mymenu_in_game.EquipMenu);
 				}
 				if (input.KeyState [Microsoft.DirectX.DirectInput.Key.C]) {
-					u_engine.Units.u_engine.mymenu_in_game.menu_ouvert (ref u_engine.Units.u_engine.mymenu_in_game.c, ref u_engine.Units.u_engine.mymenu_in_game.tou_i, ref u_engine.Units.u_engine.mymenu_in_game.p);
+					u_engine.Units.u_engine.mymenu_in_game.menu_ouvert (ref u_engine.Units.u_engine.mymenu_in_game.StatsMenu, ref u_engine.Units.u_engine.mymenu_in_game.InventoryMenu, ref u_engine.Units.u_engine.mymenu_in_game.EquipMenu);
 				}
 				if (input.KeyState [Microsoft.DirectX.DirectInput.Key.P]) {
-					u_engine.Units.u_engine.mymenu_in_game.menu_ouvert (ref u_engine.Units.u_engine.mymenu_in_game.p, ref u_engine.Units.u_engine.mymenu_in_game.c, ref u_engine.Units.u_engine.mymenu_in_game.tou_i);
+					u_engine.Units.u_engine.mymenu_in_game.menu_ouvert (ref u_engine.Units.u_engine.mymenu_in_game.EquipMenu, ref u_engine.Units.u_engine.mymenu_in_game.StatsMenu, ref u_engine.Units.u_engine.mymenu_in_game.InventoryMenu);
 				}
 				if (input.KeyState [Microsoft.DirectX.DirectInput.Key.O]) {
 					if (u_engine.Units.u_engine.myplayer.etage != min) {

@@ -132,12 +132,6 @@ namespace u_menu_in_game
 
 		public t_menu_bool_int StatsMenu;
 
-		public ref t_menu_bool_int tou_i => ref InventoryMenu;
-
-		public ref t_menu_bool_int c => ref StatsMenu;
-
-		public ref t_menu_bool_int p => ref EquipMenu;
-
 		public bool move_menu;
 
 		public void render(Device dev, t_contenu[] tab, int heigth, int width, t_carac_player carac, ref bool modif)
