@@ -22,36 +22,36 @@ namespace u_menu
         internal u_animsprite.c_animsprite ClientButton;
         internal u_animsprite.c_animsprite ServerButton;
         internal u_animsprite.c_animsprite ClientNameButton;
-        internal u_animsprite.c_animsprite _3pseudotext;
+        internal u_animsprite.c_animsprite ClientNameBar;
         internal u_animsprite.c_animsprite ClientIpButton;
         internal u_animsprite.c_animsprite ClientIpBar;
         internal u_animsprite.c_animsprite ClientPlayButton;
         internal u_animsprite.c_animsprite ServerNameButton;
-        internal u_animsprite.c_animsprite _4pseudotext;
+        internal u_animsprite.c_animsprite ServerNameBar;
         internal u_animsprite.c_animsprite ServerMapButton;
         internal u_animsprite.c_animsprite ServerMapBar;
         internal u_animsprite.c_animsprite ServerPlayButton;
         internal u_animsprite.c_animsprite SoloMapButton;
         internal u_animsprite.c_animsprite SoloMapBar;
         internal u_animsprite.c_animsprite SoloLoadButton;
-        internal u_animsprite.c_animsprite _5chargertext;
+        internal u_animsprite.c_animsprite SoloLoadBar;
         internal u_animsprite.c_animsprite SoloMapCheck;
         internal u_animsprite.c_animsprite SoloMapUncheck;
         internal u_animsprite.c_animsprite SoloPlayButton;
         internal u_animsprite.c_animsprite ConfirmQuitButton;
         internal u_animsprite.c_animsprite YesButton;
         internal u_animsprite.c_animsprite NoButton;
-        internal u_animsprite.c_animsprite _7resolution;
-        internal u_animsprite.c_animsprite _7resolutiontext;
-        internal u_animsprite.c_animsprite _7resolutiondroit;
-        internal u_animsprite.c_animsprite _7resolutiongauche;
+        internal u_animsprite.c_animsprite ResolutionButton;
+        internal u_animsprite.c_animsprite ResolutionBar;
+        internal u_animsprite.c_animsprite ResolutionNextButton;
+        internal u_animsprite.c_animsprite ResolutionPrevButton;
         internal u_animsprite.c_animsprite SoundButton;
         internal u_animsprite.c_animsprite SoundOnButton;
         internal u_animsprite.c_animsprite SoundOffButton;
         internal u_animsprite.c_animsprite FogButton;
         internal u_animsprite.c_animsprite FogBar;
         internal u_animsprite.c_animsprite FogNextButton;
-        internal u_animsprite.c_animsprite _7foggauche;
+        internal u_animsprite.c_animsprite FogPrevButton;
         internal u_animsprite.c_animsprite OkButton;
         internal u_animsprite.c_animsprite CancelButton;
         internal u_animsprite.c_animsprite ApplyButton;
@@ -155,36 +155,36 @@ namespace u_menu
             ClientButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\client.png", "briveria menu\\menu_princ\\client1.png", unchecked((float)(heigth / 3 - 15)), unchecked((float)(width / 2 - 137)));
             ServerButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\serveur.png", "briveria menu\\menu_princ\\serveur1.png", unchecked((float)(2 * heigth / 3 - 15)), unchecked((float)(width / 2 - 137)));
             ClientNameButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\pseudo.png", "briveria menu\\menu_princ\\pseudo1.png", unchecked((float)(heigth / 4 - 35)), unchecked((float)(width / 2 - 137)));
-            _3pseudotext = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\barratexte.png", "briveria menu\\menu_princ\\barratexte1.png", unchecked((float)(heigth / 4)), unchecked((float)(width / 2 - 107)));
+            ClientNameBar = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\barratexte.png", "briveria menu\\menu_princ\\barratexte1.png", unchecked((float)(heigth / 4)), unchecked((float)(width / 2 - 107)));
             ClientIpButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\ip.png", "briveria menu\\menu_princ\\ip1.png", unchecked((float)(2 * heigth / 4 - 35)), unchecked((float)(width / 2 - 137)));
             ClientIpBar = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\barratexte.png", "briveria menu\\menu_princ\\barratexte1.png", unchecked((float)(2 * heigth / 4)), unchecked((float)(width / 2 - 107)));
             ClientPlayButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\jouer.png", "briveria menu\\menu_princ\\jouer1.png", unchecked((float)(3 * heigth / 4 - 15)), unchecked((float)(width / 2 - 137)));
             ServerNameButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\pseudo.png", "briveria menu\\menu_princ\\pseudo1.png", unchecked((float)(heigth / 4 - 35)), unchecked((float)(width / 2 - 137)));
-            _4pseudotext = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\barratexte.png", "briveria menu\\menu_princ\\barratexte1.png", unchecked((float)(heigth / 4)), unchecked((float)(width / 2 - 107)));
+            ServerNameBar = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\barratexte.png", "briveria menu\\menu_princ\\barratexte1.png", unchecked((float)(heigth / 4)), unchecked((float)(width / 2 - 107)));
             ServerMapButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\choix map.png", "briveria menu\\menu_princ\\choix map1.png", unchecked((float)(2 * heigth / 4 - 35)), unchecked((float)(width / 2 - 137)));
             ServerMapBar = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\barratexte.png", "briveria menu\\menu_princ\\barratexte1.png", unchecked((float)(2 * heigth / 4)), unchecked((float)(width / 2 - 107)));
             ServerPlayButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\jouer.png", "briveria menu\\menu_princ\\jouer1.png", unchecked((float)(3 * heigth / 4 - 15)), unchecked((float)(width / 2 - 137)));
             SoloMapButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\choix map.png", "briveria menu\\menu_princ\\choix map1.png", unchecked((float)(heigth / 4 - 35)), unchecked((float)(width / 2 - 137)));
             SoloMapBar = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\barratexte.png", "briveria menu\\menu_princ\\barratexte1.png", unchecked((float)(heigth / 4)), unchecked((float)(width / 2 - 107)));
             SoloLoadButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\charger.png", "briveria menu\\menu_princ\\charger1.png", unchecked((float)(2 * heigth / 4 - 35)), unchecked((float)(width / 2 - 137)));
-            _5chargertext = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\barratexte.png", "briveria menu\\menu_princ\\barratexte1.png", unchecked((float)(2 * heigth / 4)), unchecked((float)(width / 2 - 107)));
+            SoloLoadBar = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\barratexte.png", "briveria menu\\menu_princ\\barratexte1.png", unchecked((float)(2 * heigth / 4)), unchecked((float)(width / 2 - 107)));
             SoloPlayButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\choixjoueur.png", "briveria menu\\menu_princ\\choixjoueur1.png", unchecked((float)(3 * heigth / 4 - 15)), unchecked((float)(width / 2 - 137)));
             SoloMapCheck = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\coche.png", "briveria menu\\menu_princ\\coche.png", unchecked((float)(heigth / 4 - 16)), unchecked((float)(width / 2 + 290)));
             SoloMapUncheck = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\decoche.png", "briveria menu\\menu_princ\\decoche.png", unchecked((float)(2 * heigth / 4 - 16)), unchecked((float)(width / 2 + 290)));
             ConfirmQuitButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\quitter.png", "briveria menu\\menu_princ\\quitter1.png", unchecked((float)(heigth / 3 - 15)), unchecked((float)(width / 2 - 137)));
             YesButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\oui.png", "briveria menu\\menu_princ\\oui1.png", unchecked((float)(2 * heigth / 3 - 15)), unchecked((float)(width / 2 - 140)));
             NoButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\non.png", "briveria menu\\menu_princ\\non1.png", unchecked((float)(2 * heigth / 3 - 15)), unchecked((float)(width / 2 + 5)));
-            _7resolution = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\resolution.png", "briveria menu\\menu_princ\\resolution1.png", unchecked((float)(heigth / 5 - 35)), unchecked((float)(width / 2 - 137)));
-            _7resolutiontext = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\barratexte.png", "briveria menu\\menu_princ\\barratexte1.png", unchecked((float)(heigth / 5)), unchecked((float)(width / 2 - 107)));
-            _7resolutiondroit = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\next.png", "briveria menu\\menu_princ\\next1.png", unchecked((float)(heigth / 5)), unchecked((float)(width / 2 + 110)));
-            _7resolutiongauche = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\prec.png", "briveria menu\\menu_princ\\prec1.png", unchecked((float)(heigth / 5)), unchecked((float)(width / 2 - 140)));
+            ResolutionButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\resolution.png", "briveria menu\\menu_princ\\resolution1.png", unchecked((float)(heigth / 5 - 35)), unchecked((float)(width / 2 - 137)));
+            ResolutionBar = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\barratexte.png", "briveria menu\\menu_princ\\barratexte1.png", unchecked((float)(heigth / 5)), unchecked((float)(width / 2 - 107)));
+            ResolutionNextButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\next.png", "briveria menu\\menu_princ\\next1.png", unchecked((float)(heigth / 5)), unchecked((float)(width / 2 + 110)));
+            ResolutionPrevButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\prec.png", "briveria menu\\menu_princ\\prec1.png", unchecked((float)(heigth / 5)), unchecked((float)(width / 2 - 140)));
             SoundButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\son.png", "briveria menu\\menu_princ\\son1.png", unchecked((float)(2 * heigth / 5 - 35)), unchecked((float)(width / 2 - 137)));
             SoundOnButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\oui.png", "briveria menu\\menu_princ\\oui1.png", unchecked((float)(2 * heigth / 5)), unchecked((float)(width / 2 - 140)));
             SoundOffButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\non.png", "briveria menu\\menu_princ\\non1.png", unchecked((float)(2 * heigth / 5)), unchecked((float)(width / 2 + 5)));
             FogButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\brouillard.png", "briveria menu\\menu_princ\\brouillard1.png", unchecked((float)(3 * heigth / 5 - 35)), unchecked((float)(width / 2 - 137)));
             FogBar = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\barratexte.png", "briveria menu\\menu_princ\\barratexte1.png", unchecked((float)(3 * heigth / 5)), unchecked((float)(width / 2 - 107)));
             FogNextButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\next.png", "briveria menu\\menu_princ\\next1.png", unchecked((float)(3 * heigth / 5)), unchecked((float)(width / 2 + 110)));
-            _7foggauche = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\prec.png", "briveria menu\\menu_princ\\prec1.png", unchecked((float)(3 * heigth / 5)), unchecked((float)(width / 2 - 140)));
+            FogPrevButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\prec.png", "briveria menu\\menu_princ\\prec1.png", unchecked((float)(3 * heigth / 5)), unchecked((float)(width / 2 - 140)));
             OkButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\ok.png", "briveria menu\\menu_princ\\ok1.png", unchecked((float)(4 * heigth / 5 - 50)), unchecked((float)(width / 2 - 68)));
             CancelButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\annuler.png", "briveria menu\\menu_princ\\annuler1.png", unchecked((float)(4 * heigth / 5 - 15)), unchecked((float)(width / 2 - 68)));
             ApplyButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\appliquer.png", "briveria menu\\menu_princ\\appliquer1.png", unchecked((float)(4 * heigth / 5 + 20)), unchecked((float)(width / 2 - 68)));
@@ -495,11 +495,11 @@ namespace u_menu
                         {
                             ClientNameButton.faire_venir();
                         }
-                        if ( ClientNameButton.est_dedans() && _3pseudotext.est_dehors() )
+                        if ( ClientNameButton.est_dedans() && ClientNameBar.est_dehors() )
                         {
-                            _3pseudotext.faire_venir();
+                            ClientNameBar.faire_venir();
                         }
-                        if ( _3pseudotext.est_dedans() && ClientIpButton.est_dehors() )
+                        if ( ClientNameBar.est_dedans() && ClientIpButton.est_dehors() )
                         {
                             ClientIpButton.faire_venir();
                             client_pseudo.set_coord(width / 2 - 100, heigth / 4 - 5);
@@ -515,12 +515,12 @@ namespace u_menu
                             client_ipserveur.set_coord(width / 2 - 100, (2 * heigth) / 4 - 5);
                             client_ipserveur.set_visible(true);
                         }
-                        if ( ClientNameButton.est_dehors() && _3pseudotext.est_dedans() )
+                        if ( ClientNameButton.est_dehors() && ClientNameBar.est_dedans() )
                         {
-                            _3pseudotext.faire_sortir();
+                            ClientNameBar.faire_sortir();
                             client_pseudo.set_visible(false);
                         }
-                        if ( _3pseudotext.est_dehors() && ClientIpButton.est_dedans() )
+                        if ( ClientNameBar.est_dehors() && ClientIpButton.est_dedans() )
                         {
                             ClientIpButton.faire_sortir();
                         }
@@ -550,7 +550,7 @@ namespace u_menu
                                 survol.Play2();
                                 was_played = true;
                             }
-                            _3pseudotext.pause();
+                            ClientNameBar.pause();
                         }
                         else if ( ( mouse_x > width / 2 - 137 ) && ( mouse_x < width / 2 + 137 ) && ( mouse_y > (2 * heigth) / 4 - 35 ) && ( mouse_y < (2 * heigth) / 4 + 5 ) )
                         {
@@ -583,13 +583,13 @@ namespace u_menu
                         {
                             ClientPlayButton.Play();
                             ClientNameButton.Play();
-                            _3pseudotext.Play();
+                            ClientNameBar.Play();
                             ClientIpButton.Play();
                             ClientIpBar.Play();
                             was_played = false;
                         }
                         ClientNameButton.render();
-                        _3pseudotext.render();
+                        ClientNameBar.render();
                         ClientIpButton.render();
                         ClientIpBar.render();
                         ClientPlayButton.render();
@@ -639,11 +639,11 @@ namespace u_menu
                             ServerNameButton.faire_venir();
                         }
                         is_in_menu = 4;
-                        if ( ServerNameButton.est_dedans() && _4pseudotext.est_dehors() )
+                        if ( ServerNameButton.est_dedans() && ServerNameBar.est_dehors() )
                         {
-                            _4pseudotext.faire_venir();
+                            ServerNameBar.faire_venir();
                         }
-                        if ( _4pseudotext.est_dedans() && ServerMapButton.est_dehors() )
+                        if ( ServerNameBar.est_dedans() && ServerMapButton.est_dehors() )
                         {
                             ServerMapButton.faire_venir();
                             serveur_pseudo.set_coord(width / 2 - 100, heigth / 4 - 5);
@@ -659,12 +659,12 @@ namespace u_menu
                             serveur_map.set_coord(width / 2 - 100, (2 * heigth) / 4 - 5);
                             serveur_map.set_visible(true);
                         }
-                        if ( ServerNameButton.est_dehors() && _4pseudotext.est_dedans() )
+                        if ( ServerNameButton.est_dehors() && ServerNameBar.est_dedans() )
                         {
-                            _4pseudotext.faire_sortir();
+                            ServerNameBar.faire_sortir();
                             serveur_pseudo.set_visible(false);
                         }
-                        if ( _4pseudotext.est_dehors() && ServerMapButton.est_dedans() )
+                        if ( ServerNameBar.est_dehors() && ServerMapButton.est_dedans() )
                         {
                             ServerMapButton.faire_sortir();
                         }
@@ -694,7 +694,7 @@ namespace u_menu
                                 survol.Play2();
                                 was_played = true;
                             }
-                            _4pseudotext.pause();
+                            ServerNameBar.pause();
                         }
                         else if ( ( mouse_x > width / 2 - 137 ) && ( mouse_x < width / 2 + 137 ) && ( mouse_y > (2 * heigth) / 4 - 35 ) && ( mouse_y < (2 * heigth) / 4 + 5 ) )
                         {
@@ -726,14 +726,14 @@ namespace u_menu
                         else
                         {
                             ServerNameButton.Play();
-                            _4pseudotext.Play();
+                            ServerNameBar.Play();
                             ServerMapButton.Play();
                             ServerMapBar.Play();
                             ServerPlayButton.Play();
                             was_played = false;
                         }
                         ServerNameButton.render();
-                        _4pseudotext.render();
+                        ServerNameBar.render();
                         ServerMapButton.render();
                         ServerMapBar.render();
                         ServerPlayButton.render();
@@ -797,11 +797,11 @@ namespace u_menu
                         {
                             SoloLoadButton.faire_venir();
                         }
-                        if ( SoloLoadButton.est_dedans() && _5chargertext.est_dehors() )
+                        if ( SoloLoadButton.est_dedans() && SoloLoadBar.est_dehors() )
                         {
-                            _5chargertext.faire_venir();
+                            SoloLoadBar.faire_venir();
                         }
-                        if ( _5chargertext.est_dedans() && SoloMapUncheck.est_dehors() )
+                        if ( SoloLoadBar.est_dedans() && SoloMapUncheck.est_dehors() )
                         {
                             SoloMapUncheck.faire_venir();
                             solo_charge.set_coord(width / 2 - 100, (2 * heigth) / 4 - 5);
@@ -824,12 +824,12 @@ namespace u_menu
                         {
                             SoloLoadButton.faire_sortir();
                         }
-                        if ( SoloLoadButton.est_dehors() && _5chargertext.est_dedans() )
+                        if ( SoloLoadButton.est_dehors() && SoloLoadBar.est_dedans() )
                         {
-                            _5chargertext.faire_sortir();
+                            SoloLoadBar.faire_sortir();
                             solo_charge.set_visible(false);
                         }
-                        if ( _5chargertext.est_dehors() && SoloMapUncheck.est_dedans() )
+                        if ( SoloLoadBar.est_dehors() && SoloMapUncheck.est_dedans() )
                         {
                             SoloMapUncheck.faire_sortir();
                         }
@@ -872,7 +872,7 @@ namespace u_menu
                                 survol.Play2();
                                 was_played = true;
                             }
-                            _5chargertext.pause();
+                            SoloLoadBar.pause();
                         }
                         else if ( ( mouse_x > width / 2 - 137 ) && ( mouse_x < width / 2 + 137 ) && ( mouse_y > (3 * heigth) / 4 - 15 ) && ( mouse_y < (3 * heigth) / 4 + 15 ) )
                         {
@@ -888,14 +888,14 @@ namespace u_menu
                             SoloMapButton.Play();
                             SoloMapBar.Play();
                             SoloLoadButton.Play();
-                            _5chargertext.Play();
+                            SoloLoadBar.Play();
                             SoloPlayButton.Play();
                             was_played = false;
                         }
                         SoloMapButton.render();
                         SoloMapBar.render();
                         SoloLoadButton.render();
-                        _5chargertext.render();
+                        SoloLoadBar.render();
                         SoloPlayButton.render();
                         SoloMapCheck.render();
                         SoloMapUncheck.render();
@@ -1046,24 +1046,24 @@ namespace u_menu
                         }
                         if ( is_in_menu != 7 )
                         {
-                            _7resolution.faire_venir();
+                            ResolutionButton.faire_venir();
                         }
                         is_in_menu = 7;
-                        if ( _7resolution.est_dedans() && _7resolutiontext.est_dehors() )
+                        if ( ResolutionButton.est_dedans() && ResolutionBar.est_dehors() )
                         {
-                            _7resolutiontext.faire_venir();
+                            ResolutionBar.faire_venir();
                         }
-                        if ( _7resolutiontext.est_dedans() && _7resolutiondroit.est_dehors() )
+                        if ( ResolutionBar.est_dedans() && ResolutionNextButton.est_dehors() )
                         {
-                            _7resolutiondroit.faire_venir();
+                            ResolutionNextButton.faire_venir();
                             text_resol.set_coord(width / 2 - 100, heigth / 5 - 5);
                             text_resol.set_visible(true);
                         }
-                        if ( _7resolutiondroit.est_dedans() && _7resolutiongauche.est_dehors() )
+                        if ( ResolutionNextButton.est_dedans() && ResolutionPrevButton.est_dehors() )
                         {
-                            _7resolutiongauche.faire_venir();
+                            ResolutionPrevButton.faire_venir();
                         }
-                        if ( _7resolutiongauche.est_dedans() && SoundButton.est_dehors() )
+                        if ( ResolutionPrevButton.est_dedans() && SoundButton.est_dehors() )
                         {
                             SoundButton.faire_venir();
                         }
@@ -1089,11 +1089,11 @@ namespace u_menu
                             text_fog.set_coord(width / 2 - 100, (3 * heigth) / 5 - 5);
                             text_fog.set_visible(true);
                         }
-                        if ( FogNextButton.est_dedans() && _7foggauche.est_dehors() )
+                        if ( FogNextButton.est_dedans() && FogPrevButton.est_dehors() )
                         {
-                            _7foggauche.faire_venir();
+                            FogPrevButton.faire_venir();
                         }
-                        if ( _7foggauche.est_dedans() && OkButton.est_dehors() )
+                        if ( FogPrevButton.est_dedans() && OkButton.est_dehors() )
                         {
                             OkButton.faire_venir();
                         }
@@ -1105,20 +1105,20 @@ namespace u_menu
                         {
                             ApplyButton.faire_venir();
                         }
-                        if ( _7resolution.est_dehors() && _7resolutiontext.est_dedans() )
+                        if ( ResolutionButton.est_dehors() && ResolutionBar.est_dedans() )
                         {
-                            _7resolutiontext.faire_sortir();
+                            ResolutionBar.faire_sortir();
                             text_resol.set_visible(false);
                         }
-                        if ( _7resolutiontext.est_dehors() && _7resolutiondroit.est_dedans() )
+                        if ( ResolutionBar.est_dehors() && ResolutionNextButton.est_dedans() )
                         {
-                            _7resolutiondroit.faire_sortir();
+                            ResolutionNextButton.faire_sortir();
                         }
-                        if ( _7resolutiondroit.est_dehors() && _7resolutiongauche.est_dedans() )
+                        if ( ResolutionNextButton.est_dehors() && ResolutionPrevButton.est_dedans() )
                         {
-                            _7resolutiongauche.faire_sortir();
+                            ResolutionPrevButton.faire_sortir();
                         }
-                        if ( _7resolutiongauche.est_dehors() && SoundButton.est_dedans() )
+                        if ( ResolutionPrevButton.est_dehors() && SoundButton.est_dedans() )
                         {
                             SoundButton.faire_sortir();
                         }
@@ -1143,11 +1143,11 @@ namespace u_menu
                         {
                             FogNextButton.faire_sortir();
                         }
-                        if ( FogNextButton.est_dehors() && _7foggauche.est_dedans() )
+                        if ( FogNextButton.est_dehors() && FogPrevButton.est_dedans() )
                         {
-                            _7foggauche.faire_sortir();
+                            FogPrevButton.faire_sortir();
                         }
-                        if ( _7foggauche.est_dehors() && OkButton.est_dedans() )
+                        if ( FogPrevButton.est_dehors() && OkButton.est_dedans() )
                         {
                             OkButton.faire_sortir();
                         }
@@ -1167,7 +1167,7 @@ namespace u_menu
                                 survol.Play2();
                                 was_played = true;
                             }
-                            _7resolution.pause();
+                            ResolutionButton.pause();
                         }
                         else if ( ( mouse_x > width / 2 - 107 ) && ( mouse_x < width / 2 + 107 ) && ( mouse_y > heigth / 5 ) && ( mouse_y < heigth / 5 + 30 ) )
                         {
@@ -1176,7 +1176,7 @@ namespace u_menu
                                 survol.Play2();
                                 was_played = true;
                             }
-                            _7resolutiontext.pause();
+                            ResolutionBar.pause();
                         }
                         else if ( ( mouse_x > width / 2 + 110 ) && ( mouse_x < width / 2 + 140 ) && ( mouse_y > heigth / 5 ) && ( mouse_y < heigth / 5 + 30 ) )
                         {
@@ -1185,7 +1185,7 @@ namespace u_menu
                                 survol.Play2();
                                 was_played = true;
                             }
-                            _7resolutiondroit.pause();
+                            ResolutionNextButton.pause();
                         }
                         else if ( ( mouse_x > width / 2 - 140 ) && ( mouse_x < width / 2 - 110 ) && ( mouse_y > heigth / 5 ) && ( mouse_y < heigth / 5 + 30 ) )
                         {
@@ -1194,7 +1194,7 @@ namespace u_menu
                                 survol.Play2();
                                 was_played = true;
                             }
-                            _7resolutiongauche.pause();
+                            ResolutionPrevButton.pause();
                         }
                         else if ( ( mouse_x > width / 2 - 137 ) && ( mouse_x < width / 2 + 137 ) && ( mouse_y > (2 * heigth) / 5 - 35 ) && ( mouse_y < (2 * heigth) / 5 - 5 ) )
                         {
@@ -1257,7 +1257,7 @@ namespace u_menu
                                 survol.Play2();
                                 was_played = true;
                             }
-                            _7foggauche.pause();
+                            FogPrevButton.pause();
                         }
                         else if ( ( mouse_x > width / 2 - 68 ) && ( mouse_x < width / 2 + 68 ) && ( mouse_y > (4 * heigth) / 5 - 50 ) && ( mouse_y < (4 * heigth) / 5 - 20 ) )
                         {
@@ -1288,34 +1288,34 @@ namespace u_menu
                         }
                         else
                         {
-                            _7resolution.Play();
-                            _7resolutiontext.Play();
-                            _7resolutiondroit.Play();
-                            _7resolutiongauche.Play();
+                            ResolutionButton.Play();
+                            ResolutionBar.Play();
+                            ResolutionNextButton.Play();
+                            ResolutionPrevButton.Play();
                             SoundButton.Play();
                             SoundOnButton.Play();
                             SoundOffButton.Play();
                             FogButton.Play();
                             FogBar.Play();
                             FogNextButton.Play();
-                            _7foggauche.Play();
+                            FogPrevButton.Play();
                             OkButton.Play();
                             CancelButton.Play();
                             ApplyButton.Play();
                             was_played = false;
                         }
-                        _7resolution.render();
-                        _7resolutiontext.render();
-                        _7resolutiondroit.render();
-                        _7resolutiongauche.render();
+                        ResolutionButton.render();
+                        ResolutionBar.render();
+                        ResolutionNextButton.render();
+                        ResolutionPrevButton.render();
                         SoundButton.render();
                         SoundOffButton.render();
                         SoundOnButton.render();
                         FogButton.render();
                         FogBar.render();
                         FogNextButton.render();
-                        _7foggauche.render();
-                        _7foggauche.render();
+                        FogPrevButton.render();
+                        FogPrevButton.render();
                         OkButton.render();
                         CancelButton.render();
                         ApplyButton.render();
@@ -1599,7 +1599,7 @@ namespace u_menu
                         goto_menu = 1;
                         break;
                     case 7:
-                        _7resolution.faire_sortir();
+                        ResolutionButton.faire_sortir();
                         goto_menu = 1;
                         break;
                     case 8:
@@ -1677,8 +1677,8 @@ namespace u_menu
                     {
                         ClientNameButton.faire_sortir();
                         ClientNameButton.set_out();
-                        _3pseudotext.faire_sortir();
-                        _3pseudotext.set_out();
+                        ClientNameBar.faire_sortir();
+                        ClientNameBar.set_out();
                         ClientIpButton.faire_sortir();
                         ClientIpButton.set_out();
                         ClientIpBar.faire_sortir();
@@ -1718,8 +1718,8 @@ namespace u_menu
                         {
                             ServerNameButton.faire_sortir();
                             ServerNameButton.set_out();
-                            _4pseudotext.faire_sortir();
-                            _4pseudotext.set_out();
+                            ServerNameBar.faire_sortir();
+                            ServerNameBar.set_out();
                             ServerMapButton.faire_sortir();
                             ServerMapButton.set_out();
                             ServerMapBar.faire_sortir();
@@ -1867,7 +1867,7 @@ namespace u_menu
                     else if ( ( mouse_x > width / 2 - 68 ) && ( mouse_x < width / 2 + 68 ) && ( mouse_y > (4 * heigth) / 5 - 50 ) && ( mouse_y < (4 * heigth) / 5 - 20 ) )
                     {
                         goto_menu = 1;
-                        _7resolution.faire_sortir();
+                        ResolutionButton.faire_sortir();
                         switch ( (int)num_resol )
                         {
                             case 0:
@@ -1899,7 +1899,7 @@ namespace u_menu
                     else if ( ( mouse_x > width / 2 - 68 ) && ( mouse_x < width / 2 + 68 ) && ( mouse_y > (4 * heigth) / 5 - 15 ) && ( mouse_y < (4 * heigth) / 5 + 15 ) )
                     {
                         goto_menu = 1;
-                        _7resolution.faire_sortir();
+                        ResolutionButton.faire_sortir();
                         clik.Play2();
                     }
                     else if ( ( mouse_x > width / 2 - 68 ) && ( mouse_x < width / 2 + 68 ) && ( mouse_y > (4 * heigth) / 5 + 20 ) && ( mouse_y < (4 * heigth) / 5 + 50 ) )
@@ -2128,19 +2128,19 @@ namespace u_menu
             ClientButton.change_resolution(_width, _heigth, _width / 2 - 137, _heigth / 3 - 15);
             ServerButton.change_resolution(_width, _heigth, _width / 2 - 137, (2 * _heigth) / 3 - 15);
             ClientNameButton.change_resolution(_width, _heigth, _width / 2 - 137, _heigth / 4 - 35);
-            _3pseudotext.change_resolution(_width, _heigth, _width / 2 - 107, _heigth / 4);
+            ClientNameBar.change_resolution(_width, _heigth, _width / 2 - 107, _heigth / 4);
             ClientIpButton.change_resolution(_width, _heigth, _width / 2 - 137, (2 * _heigth) / 4 - 35);
             ClientIpBar.change_resolution(_width, _heigth, _width / 2 - 107, (2 * _heigth) / 4);
             ClientPlayButton.change_resolution(_width, _heigth, _width / 2 - 137, (3 * _heigth) / 4 - 15);
             ServerNameButton.change_resolution(_width, _heigth, _width / 2 - 137, _heigth / 4 - 35);
-            _4pseudotext.change_resolution(_width, _heigth, _width / 2 - 107, _heigth / 4);
+            ServerNameBar.change_resolution(_width, _heigth, _width / 2 - 107, _heigth / 4);
             ServerMapButton.change_resolution(_width, _heigth, _width / 2 - 137, (2 * _heigth) / 4 - 35);
             ServerMapBar.change_resolution(_width, _heigth, _width / 2 - 107, (2 * _heigth) / 4);
             ServerPlayButton.change_resolution(_width, _heigth, _width / 2 - 137, (3 * _heigth) / 4 - 15);
             SoloMapButton.change_resolution(_width, _heigth, _width / 2 - 137, _heigth / 4 - 35);
             SoloMapBar.change_resolution(_width, _heigth, _width / 2 - 107, _heigth / 4);
             SoloLoadButton.change_resolution(_width, _heigth, _width / 2 - 137, (2 * _heigth) / 4 - 35);
-            _5chargertext.change_resolution(_width, _heigth, _width / 2 - 107, (2 * _heigth) / 4);
+            SoloLoadBar.change_resolution(_width, _heigth, _width / 2 - 107, (2 * _heigth) / 4);
             SoloPlayButton.change_resolution(_width, _heigth, _width / 2 - 137, (3 * _heigth) / 4 - 15);
             if ( select_map )
             {
@@ -2155,17 +2155,17 @@ namespace u_menu
             ConfirmQuitButton.change_resolution(_width, _heigth, _width / 2 - 137, _heigth / 3 - 15);
             YesButton.change_resolution(_width, _heigth, _width / 2 - 140, (2 * _heigth) / 3 - 15);
             NoButton.change_resolution(_width, _heigth, _width / 2 + 5, (2 * _heigth) / 3 - 15);
-            _7resolution.change_resolution(_width, _heigth, _width / 2 - 137, _heigth / 5 - 35);
-            _7resolutiontext.change_resolution(_width, _heigth, _width / 2 - 107, _heigth / 5);
+            ResolutionButton.change_resolution(_width, _heigth, _width / 2 - 137, _heigth / 5 - 35);
+            ResolutionBar.change_resolution(_width, _heigth, _width / 2 - 107, _heigth / 5);
             SoundButton.change_resolution(_width, _heigth, _width / 2 - 137, (2 * _heigth) / 5 - 35);
             SoundOnButton.change_resolution(_width, _heigth, _width / 2 - 140, (2 * _heigth) / 5);
             SoundOffButton.change_resolution(_width, _heigth, _width / 2 + 5, (2 * _heigth) / 5);
             FogButton.change_resolution(_width, _heigth, _width / 2 - 137, (3 * _heigth) / 5 - 35);
             FogBar.change_resolution(_width, _heigth, _width / 2 - 107, (3 * _heigth) / 5);
             FogNextButton.change_resolution(_width, _heigth, _width / 2 + 110, (3 * _heigth) / 5);
-            _7foggauche.change_resolution(_width, _heigth, _width / 2 - 140, (3 * _heigth) / 5);
-            _7resolutiondroit.change_resolution(_width, _heigth, _width / 2 + 110, _heigth / 5);
-            _7resolutiongauche.change_resolution(_width, _heigth, _width / 2 - 140, _heigth / 5);
+            FogPrevButton.change_resolution(_width, _heigth, _width / 2 - 140, (3 * _heigth) / 5);
+            ResolutionNextButton.change_resolution(_width, _heigth, _width / 2 + 110, _heigth / 5);
+            ResolutionPrevButton.change_resolution(_width, _heigth, _width / 2 - 140, _heigth / 5);
             OkButton.change_resolution(_width, _heigth, _width / 2 - 68, (4 * _heigth) / 5 - 50);
             CancelButton.change_resolution(_width, _heigth, _width / 2 - 68, (4 * _heigth) / 5 - 15);
             ApplyButton.change_resolution(_width, _heigth, _width / 2 - 68, (4 * _heigth) / 5 + 20);
@@ -2192,7 +2192,7 @@ namespace u_menu
             if ( (int)num_menu != 3 )
             {
                 ClientNameButton.set_out();
-                _3pseudotext.set_out();
+                ClientNameBar.set_out();
                 ClientIpButton.set_out();
                 ClientIpBar.set_out();
                 ClientIpBar.set_out();
@@ -2201,7 +2201,7 @@ namespace u_menu
             if ( (int)num_menu != 4 )
             {
                 ServerNameButton.set_out();
-                _4pseudotext.set_out();
+                ServerNameBar.set_out();
                 ServerMapButton.set_out();
                 ServerMapBar.set_out();
                 ServerPlayButton.set_out();
@@ -2211,7 +2211,7 @@ namespace u_menu
                 SoloMapButton.set_out();
                 SoloMapBar.set_out();
                 SoloLoadButton.set_out();
-                _5chargertext.set_out();
+                SoloLoadBar.set_out();
                 SoloPlayButton.set_out();
                 SoloMapCheck.set_out();
                 SoloMapUncheck.set_out();
@@ -2224,17 +2224,17 @@ namespace u_menu
             }
             if ( (int)num_menu != 7 )
             {
-                _7resolution.set_out();
-                _7resolutiontext.set_out();
-                _7resolutiondroit.set_out();
-                _7resolutiongauche.set_out();
+                ResolutionButton.set_out();
+                ResolutionBar.set_out();
+                ResolutionNextButton.set_out();
+                ResolutionPrevButton.set_out();
                 SoundButton.set_out();
                 SoundOnButton.set_out();
                 SoundOffButton.set_out();
                 FogButton.set_out();
                 FogBar.set_out();
                 FogNextButton.set_out();
-                _7foggauche.set_out();
+                FogPrevButton.set_out();
                 OkButton.set_out();
                 CancelButton.set_out();
                 ApplyButton.set_out();
