@@ -85,7 +85,7 @@ namespace u_menu
         internal string focus;
         internal int width;
         internal int heigth;
-        internal Microsoft.DirectX.Direct3D.Device test;
+        internal Microsoft.DirectX.Direct3D.Device device;
         internal bool was_played;
         internal bool is_actif;
         public string player_name;
@@ -142,7 +142,7 @@ namespace u_menu
         }
         public c_menu(Microsoft.DirectX.Direct3D.Device FDevice)
         {
-            test = FDevice;
+            device = FDevice;
             survol = new u_sound.c_sound("Sound\\keyb1.wav");
             clik = new u_sound.c_sound("Sound\\keyb2.wav");
             heigth = 634;
@@ -1691,10 +1691,10 @@ namespace u_menu
                         u_engine.Units.u_engine.myform.show_cursor(false);
                         is_actif = false;
                         u_engine.Units.u_engine.myplayer = new u_player.c_player('c', client_pseudo.get_text(), client_ipserveur.get_text());
-                        u_engine.Units.u_engine.myplayer.load_player(test);
+                        u_engine.Units.u_engine.myplayer.load_player(device);
                         u_engine.Units.u_engine.myplayer.connection();
-                        u_engine.Units.u_engine.mygamemenu = new u_gamemenu.c_gamemenu(test, u_engine.Units.u_engine.myform.Height, u_engine.Units.u_engine.myform.Width);
-                        u_engine.Units.u_engine.myelvaza = new u_elvaza.c_elvaza(test, u_engine.Units.u_engine.myform.Width, u_engine.Units.u_engine.myform.Height);
+                        u_engine.Units.u_engine.mygamemenu = new u_gamemenu.c_gamemenu(device, u_engine.Units.u_engine.myform.Height, u_engine.Units.u_engine.myform.Width);
+                        u_engine.Units.u_engine.myelvaza = new u_elvaza.c_elvaza(device, u_engine.Units.u_engine.myform.Width, u_engine.Units.u_engine.myform.Height);
                     }
                     else
                     {
@@ -1731,15 +1731,15 @@ namespace u_menu
                             num_menu = 0;
                             is_actif = false;
                             u_engine.Units.u_engine.myplayer = new u_player.c_player('s', serveur_pseudo.get_text(), serveur_map.get_text());
-                            u_engine.Units.u_engine.myplayer.load_player(test);
+                            u_engine.Units.u_engine.myplayer.load_player(device);
                             u_engine.Units.u_engine.myplayer.connection();
                             u_engine.Units.u_engine.myform.show_cursor(false);
-                            u_engine.Units.u_engine.myelvaza = new u_elvaza.c_elvaza(test, u_engine.Units.u_engine.myform.Width, u_engine.Units.u_engine.myform.Height);
+                            u_engine.Units.u_engine.myelvaza = new u_elvaza.c_elvaza(device, u_engine.Units.u_engine.myform.Width, u_engine.Units.u_engine.myform.Height);
                             u_engine.Units.u_engine.myennemis = new u_ia.C_ennemis();
                             etage = u_engine.Units.u_engine.mymesh.dep_eta();
                             u_engine.Units.u_engine.myennemis.tableaux(etage.etage, ref u_engine.Units.u_engine.mymesh.map2);
-                            u_engine.Units.u_engine.mymenu_in_game = new u_menu_in_game.c_menu_in_game(test, u_engine.Units.u_engine.myplayer.carac, u_engine.Units.u_engine.myplayer.tab_contenu, player_name);
-                            u_engine.Units.u_engine.mygamemenu = new u_gamemenu.c_gamemenu(test, u_engine.Units.u_engine.myform.Height, u_engine.Units.u_engine.myform.Width);
+                            u_engine.Units.u_engine.mymenu_in_game = new u_menu_in_game.c_menu_in_game(device, u_engine.Units.u_engine.myplayer.carac, u_engine.Units.u_engine.myplayer.tab_contenu, player_name);
+                            u_engine.Units.u_engine.mygamemenu = new u_gamemenu.c_gamemenu(device, u_engine.Units.u_engine.myform.Height, u_engine.Units.u_engine.myform.Width);
                         }
                         else
                         {
@@ -1998,15 +1998,15 @@ namespace u_menu
                             num_menu = 0;
                             is_actif = false;
                             u_engine.Units.u_engine.myplayer = new u_player.c_player('o', "", filename);
-                            u_engine.Units.u_engine.myplayer.particle = new u_partic.TParticle(test);
+                            u_engine.Units.u_engine.myplayer.particle = new u_partic.TParticle(device);
                             u_engine.Units.u_engine.myform.show_cursor(false);
                             u_engine.Units.u_engine.myennemis = new u_ia.C_ennemis();
-                            u_engine.Units.u_engine.myelvaza = new u_elvaza.c_elvaza(test, u_engine.Units.u_engine.myform.Width, u_engine.Units.u_engine.myform.Height);
+                            u_engine.Units.u_engine.myelvaza = new u_elvaza.c_elvaza(device, u_engine.Units.u_engine.myform.Width, u_engine.Units.u_engine.myform.Height);
                             etage = u_engine.Units.u_engine.mymesh.dep_eta();
                             u_engine.Units.u_engine.myennemis.tableaux(etage.etage, ref u_engine.Units.u_engine.mymesh.map2);
                             u_engine.Units.u_engine.mygamemenu = new u_gamemenu.c_gamemenu(u_engine.Units.u_engine.myform.Device3D, u_engine.Units.u_engine.myform.Height, u_engine.Units.u_engine.myform.Width);
                             u_engine.Units.u_engine.mygamemenu.onresize(u_engine.Units.u_engine.myform.Width, u_engine.Units.u_engine.myform.Height);
-                            u_engine.Units.u_engine.mymenu_in_game = new u_menu_in_game.c_menu_in_game(test, u_engine.Units.u_engine.myplayer.carac, u_engine.Units.u_engine.myplayer.tab_contenu, player_name);
+                            u_engine.Units.u_engine.mymenu_in_game = new u_menu_in_game.c_menu_in_game(device, u_engine.Units.u_engine.myplayer.carac, u_engine.Units.u_engine.myplayer.tab_contenu, player_name);
                             if ( !select_map )
                             {
                                 u_load.Units.u_load.load_save(solo_charge.get_text());
