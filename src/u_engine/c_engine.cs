@@ -321,7 +321,7 @@ namespace u_engine
             TObjectHelper.Free(u_engine.mygamemenu);
             if (!u_engine.mymenu.show_menu())
             {
-                u_engine.mymenu_in_game.prout();
+                u_engine.mymenu_in_game.dispose();
             }
         }
 

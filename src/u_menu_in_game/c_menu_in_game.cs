@@ -872,7 +872,7 @@ namespace u_menu_in_game
 			affi_bulle(mousex, mousey, num, tab);
 		}
 
-		public void prout()
+		public void dispose()
 		{
 			XpMinText.dispose();
 			XpActualText.dispose();
