@@ -97,9 +97,9 @@ namespace u_form {
 				}
 				if (input.KeyState [Microsoft.DirectX.DirectInput.Key.Escape] && !u_engine.Units.u_engine.mymenu.show_menu ()) {
 					if (u_engine.Units.u_engine.mygamemenu._visible ()) {
-						u_engine.Units.u_engine.mygamemenu.is_visible (false);
+						u_engine.Units.u_engine.mygamemenu.set_visible (false);
 					} else {
-						u_engine.Units.u_engine.mygamemenu.is_visible (true);
+						u_engine.Units.u_engine.mygamemenu.set_visible (true);
 					}
 				}
 				if (input.KeyState [Microsoft.DirectX.DirectInput.Key.PageDown]) {

@@ -302,7 +302,7 @@ public partial class c_gamemenu {
         apply.set_out();
       }
     }
-    public void is_visible(bool @bool) {
+    public void set_visible(bool @bool) {
       visible=@bool;
     }
     public bool _visible() {
