@@ -140,8 +140,8 @@ namespace u_menu_in_game
 			_sprite.Draw(barre_bas, new Microsoft.DirectX.Vector3(0f, 0f, 0f), new Microsoft.DirectX.Vector3((float)(width * 0 / 800), heigth - 150, 0f), System.Drawing.Color.White.ToArgb());
 			if (carac.Life.stuff > 0)
 			{
-				float num = (float)((double)(carac.Life.actuel * 100) / (double)carac.Life.stuff);
-				for (int i = 0; (float)i < num; i++)
+				float percent = (float)((double)(carac.Life.actuel * 100) / (double)carac.Life.stuff);
+				for (int i = 0; (float)i < percent; i++)
 				{
 					_sprite.Draw(b_progre, new Microsoft.DirectX.Vector3(0f, 0f, 0f), new Microsoft.DirectX.Vector3(width - 245 + i, heigth - 75, 0f), System.Drawing.Color.White.ToArgb());
 				}
@@ -265,16 +265,16 @@ namespace u_menu_in_game
 
 		public void menu_inv_argent(t_contenu[] tab)
 		{
-			int num = 0;
+			int i = 0;
 			int x = GetPanelX(InventoryMenu.Index);
 			text_or.set_coord(x + 15, 364);
-			while (num < tab.Length && DelphiSystem.CompareStr(tab[num]._type, "Argent") != 0)
+			while (i < tab.Length && DelphiSystem.CompareStr(tab[i]._type, "Argent") != 0)
 			{
-				num++;
+				i++;
 			}
-			if (num < tab.Length && DelphiSystem.CompareStr(tab[num]._type, "Argent") == 0)
+			if (i < tab.Length && DelphiSystem.CompareStr(tab[i]._type, "Argent") == 0)
 			{
-				text_or.change_text("Euros :  " + SysUtils.IntToStr(tab[num].quantite));
+				text_or.change_text("Euros :  " + SysUtils.IntToStr(tab[i].quantite));
 				text_or.text_render();
 			}
 		}
@@ -304,16 +304,16 @@ namespace u_menu_in_game
 			}
 			if (carac.Life.stuff > 0)
 			{
-				float num = (float)((double)(carac.Life.actuel * 100) / (double)carac.Life.stuff);
-				for (int i = 0; (float)i < num; i++)
+				float percent = (float)((double)(carac.Life.actuel * 100) / (double)carac.Life.stuff);
+				for (int i = 0; (float)i < percent; i++)
 				{
 					_sprite.Draw(b_progre, new Microsoft.DirectX.Vector3(0f, 0f, 0f), new Microsoft.DirectX.Vector3(posCarac + 14 + i, 174f, 0f), System.Drawing.Color.White.ToArgb());
 				}
 			}
 			if (carac.Experience.stuff > 0)
 			{
-				float num2 = (float)((double)(carac.Experience.actuel * 100) / (double)carac.Experience.stuff);
-				for (int j = 0; (float)j < num2; j++)
+				float percent = (float)((double)(carac.Experience.actuel * 100) / (double)carac.Experience.stuff);
+				for (int j = 0; (float)j < percent; j++)
 				{
 					_sprite.Draw(b_progre, new Microsoft.DirectX.Vector3(0f, 0f, 0f), new Microsoft.DirectX.Vector3(posCarac + 14 + j, 210f, 0f), System.Drawing.Color.White.ToArgb());
 				}
@@ -461,31 +461,31 @@ namespace u_menu_in_game
 
 		public void gestion_emplacement_inv(t_carac_player carac)
 		{
-			int num = 120;
+			int y = 120;
 			int i = 1;
-			int num2 = GetPanelX(InventoryMenu.Index);
-			int num3 = carac.taille.stuff;
-			if (i <= num3)
+			int panelX = GetPanelX(InventoryMenu.Index);
+			int last = carac.taille.stuff;
+			if (i <= last)
 			{
 				do
 				{
-					num += 35;
-					int num4 = num2;
-					while (i <= num3 && i % 5 > 0)
+					y += 35;
+					int x = panelX;
+					while (i <= last && i % 5 > 0)
 					{
-						_sprite.Draw(empl, new Microsoft.DirectX.Vector3(0f, 0f, 0f), new Microsoft.DirectX.Vector3(num4, num, 0f), System.Drawing.Color.White.ToArgb());
-						num4 += 31;
+						_sprite.Draw(empl, new Microsoft.DirectX.Vector3(0f, 0f, 0f), new Microsoft.DirectX.Vector3(x, y, 0f), System.Drawing.Color.White.ToArgb());
+						x += 31;
 						i++;
 					}
 					if (i != 0)
 					{
-						num3++;
+						last++;
 					}
 					i++;
 				}
-				while (i <= num3);
+				while (i <= last);
 			}
-			_sprite.Draw(trait, new Microsoft.DirectX.Vector3(0f, 0f, 0f), new Microsoft.DirectX.Vector3(num2 - 5, 355f, 0f), System.Drawing.Color.White.ToArgb());
+			_sprite.Draw(trait, new Microsoft.DirectX.Vector3(0f, 0f, 0f), new Microsoft.DirectX.Vector3(panelX - 5, 355f, 0f), System.Drawing.Color.White.ToArgb());
 		}
 
 		public void gestion_emplacement_equip()
@@ -549,39 +549,39 @@ namespace u_menu_in_game
 
 		public t_coor calcul_x_y_emplacement_inv(int pos)
 		{
-			int num = GetPanelX(InventoryMenu.Index);
-			int num2 = pos % 4;
-			int num3 = pos / 4;
-			t_coor t_coor;
-			t_coor.x = num + 31 * num2;
-			t_coor.y = 155 + num3 * 35;
-			return t_coor;
+			int panelX = GetPanelX(InventoryMenu.Index);
+			int column = pos % 4;
+			int row = pos / 4;
+			t_coor result;
+			result.x = panelX + 31 * column;
+			result.y = 155 + row * 35;
+			return result;
 		}
 
 		public t_coor calcul_x_y_emplacement_equip(string _type, char empla)
 		{
-			int num = GetPanelX(EquipMenu.Index);
+			int panelX = GetPanelX(EquipMenu.Index);
 			t_coor result = default(t_coor);
 			if (DelphiSystem.CompareStr(_type, "Carte graphique") == 0)
 			{
-				result.x = num + 1;
+				result.x = panelX + 1;
 				result.y = 176;
 			}
 			else if (DelphiSystem.CompareStr(_type, "Disque dur") == 0)
 			{
-				result.x = num + 94;
+				result.x = panelX + 94;
 				result.y = 176;
 			}
 			else if (DelphiSystem.CompareStr(_type, "Ram") == 0)
 			{
 				if (empla == 'd')
 				{
-					result.x = num + 1;
+					result.x = panelX + 1;
 					result.y = 146;
 				}
 				else
 				{
-					result.x = num + 94;
+					result.x = panelX + 94;
 					result.y = 146;
 				}
 			}
@@ -589,12 +589,12 @@ namespace u_menu_in_game
 			{
 				if (empla == 'd')
 				{
-					result.x = num + 32;
+					result.x = panelX + 32;
 					result.y = 146;
 				}
 				else
 				{
-					result.x = num + 63;
+					result.x = panelX + 63;
 					result.y = 146;
 				}
 			}
@@ -602,12 +602,12 @@ namespace u_menu_in_game
 			{
 				if (empla == 'd')
 				{
-					result.x = num + 32;
+					result.x = panelX + 32;
 					result.y = 355;
 				}
 				else
 				{
-					result.x = num + 63;
+					result.x = panelX + 63;
 					result.y = 355;
 				}
 			}
@@ -627,12 +627,11 @@ namespace u_menu_in_game
 			}
 			System.Array.Resize(ref tab_text_equip, 0);
 			System.Array.Resize(ref tab_text_inv, 0);
-			int num = 0;
-			int num2 = ((tab != null) ? tab.Length : 0) - 1;
-			int i = num;
-			if (num2 >= i)
+			int invLast = ((tab != null) ? tab.Length : 0) - 1;
+			int i = 0;
+			if (invLast >= i)
 			{
-				num2++;
+				invLast++;
 				do
 				{
 					if (!tab[i].equip && DelphiSystem.CompareStr(tab[i]._type, "Argent") != 0 && DelphiSystem.CompareStr(tab[i].icone, "") != 0)
@@ -643,14 +642,13 @@ namespace u_menu_in_game
 					}
 					i++;
 				}
-				while (num2 != i);
+				while (invLast != i);
 			}
-			int num3 = 0;
-			int num4 = ((tab != null) ? tab.Length : 0) - 1;
-			i = num3;
-			if (num4 >= i)
+			int equipLast = ((tab != null) ? tab.Length : 0) - 1;
+			i = 0;
+			if (equipLast >= i)
 			{
-				num4++;
+				equipLast++;
 				do
 				{
 					if (tab[i].equip == flag && DelphiSystem.CompareStr(tab[i]._type, "Argent") != 0 && DelphiSystem.CompareStr(tab[i].icone, "") != 0)
@@ -663,7 +661,7 @@ namespace u_menu_in_game
 					}
 					i++;
 				}
-				while (num4 != i);
+				while (equipLast != i);
 			}
 		}
 
@@ -714,8 +712,8 @@ namespace u_menu_in_game
 			_sprite.Draw(barre_vie, new Microsoft.DirectX.Vector3(0f, 0f, 0f), new Microsoft.DirectX.Vector3(159f, height - 76, 0f), System.Drawing.Color.White.ToArgb());
 			if (viet > 0)
 			{
-				float num = (float)((double)(viea * 100) / (double)viet);
-				for (int i = 0; (float)i < num; i++)
+				float percent = (float)((double)(viea * 100) / (double)viet);
+				for (int i = 0; (float)i < percent; i++)
 				{
 					_sprite.Draw(b_progre, new Microsoft.DirectX.Vector3(0f, 0f, 0f), new Microsoft.DirectX.Vector3(160 + i, height - 75, 0f), System.Drawing.Color.White.ToArgb());
 				}
@@ -796,80 +794,78 @@ namespace u_menu_in_game
 
 		public void find_param_bull(int mousex, int mousey, int width, int height, t_contenu[] tab)
 		{
-			int num = 0;
+			int selected = 0;
 			if (InventoryMenu.@bool)
 			{
-				int num2 = GetPanelX(InventoryMenu.Index);
-				int i = 0;
+				int panelX = GetPanelX(InventoryMenu.Index);
 				t_text_pos_type[] array = tab_text_inv;
-				int num3 = ((array != null) ? array.Length : 0) - 1;
-				int num4 = i;
-				if (num3 >= num4)
+				int last = ((array != null) ? array.Length : 0) - 1;
+				int i = 0;
+				if (last >= i)
 				{
-					num3++;
+					last++;
 					do
 					{
-						int num5 = num4 % 4;
-						int num6 = num4 / 4;
-						if (mousex >= num2 + num5 * 31 && mousex <= num2 + 21 + num5 * 31 && mousey >= 155 + num6 * 35 && mousey <= 180 + num6 * 35)
+						int column = i % 4;
+						int row = i / 4;
+						if (mousex >= panelX + column * 31 && mousex <= panelX + 21 + column * 31 && mousey >= 155 + row * 35 && mousey <= 180 + row * 35)
 						{
-							num = tab_text_inv[num4].pos_con;
+							selected = tab_text_inv[i].pos_con;
 						}
-						num4++;
+						i++;
 					}
-					while (num3 != num4);
+					while (last != i);
 				}
 			}
 			if (EquipMenu.@bool)
 			{
-				int num7 = GetPanelX(EquipMenu.Index);
-				int j = 0;
+				int panelX = GetPanelX(EquipMenu.Index);
 				t_text_pos_type[] array2 = tab_text_equip;
-				int num8 = ((array2 != null) ? array2.Length : 0) - 1;
-				int num9 = j;
-				if (num8 >= num9)
+				int last = ((array2 != null) ? array2.Length : 0) - 1;
+				int i = 0;
+				if (last >= i)
 				{
-					num8++;
+					last++;
 					do
 					{
-						if (DelphiSystem.CompareStr(tab_text_equip[num9]._type, "Ram") == 0 && tab_text_equip[num9].cpos == 'd' && mousex >= num7 + 1 && mousex <= num7 + 26 && mousey >= 146 && mousey <= 171)
+						if (DelphiSystem.CompareStr(tab_text_equip[i]._type, "Ram") == 0 && tab_text_equip[i].cpos == 'd' && mousex >= panelX + 1 && mousex <= panelX + 26 && mousey >= 146 && mousey <= 171)
 						{
-							num = tab_text_equip[num9].pos_con;
+							selected = tab_text_equip[i].pos_con;
 						}
-						else if (DelphiSystem.CompareStr(tab_text_equip[num9]._type, "Ram") == 0 && tab_text_equip[num9].cpos == 'g' && mousex >= num7 + 94 && mousex <= num7 + 119 && mousey >= 146 && mousey <= 171)
+						else if (DelphiSystem.CompareStr(tab_text_equip[i]._type, "Ram") == 0 && tab_text_equip[i].cpos == 'g' && mousex >= panelX + 94 && mousex <= panelX + 119 && mousey >= 146 && mousey <= 171)
 						{
-							num = tab_text_equip[num9].pos_con;
+							selected = tab_text_equip[i].pos_con;
 						}
-						else if (DelphiSystem.CompareStr(tab_text_equip[num9]._type, "Processeur") == 0 && tab_text_equip[num9].cpos == 'd' && mousex >= num7 + 32 && mousex <= num7 + 57 && mousey >= 146 && mousey <= 171)
+						else if (DelphiSystem.CompareStr(tab_text_equip[i]._type, "Processeur") == 0 && tab_text_equip[i].cpos == 'd' && mousex >= panelX + 32 && mousex <= panelX + 57 && mousey >= 146 && mousey <= 171)
 						{
-							num = tab_text_equip[num9].pos_con;
+							selected = tab_text_equip[i].pos_con;
 						}
-						else if (DelphiSystem.CompareStr(tab_text_equip[num9]._type, "Processeur") == 0 && tab_text_equip[num9].cpos == 'g' && mousex >= num7 + 63 && mousex <= num7 + 88 && mousey >= 146 && mousey <= 171)
+						else if (DelphiSystem.CompareStr(tab_text_equip[i]._type, "Processeur") == 0 && tab_text_equip[i].cpos == 'g' && mousex >= panelX + 63 && mousex <= panelX + 88 && mousey >= 146 && mousey <= 171)
 						{
-							num = tab_text_equip[num9].pos_con;
+							selected = tab_text_equip[i].pos_con;
 						}
-						else if (DelphiSystem.CompareStr(tab_text_equip[num9]._type, "Carte graphique") == 0 && tab_text_equip[num9].cpos == 'd' && mousex >= num7 + 1 && mousex <= num7 + 26 && mousey >= 176 && mousey <= 201)
+						else if (DelphiSystem.CompareStr(tab_text_equip[i]._type, "Carte graphique") == 0 && tab_text_equip[i].cpos == 'd' && mousex >= panelX + 1 && mousex <= panelX + 26 && mousey >= 176 && mousey <= 201)
 						{
-							num = tab_text_equip[num9].pos_con;
+							selected = tab_text_equip[i].pos_con;
 						}
-						else if (DelphiSystem.CompareStr(tab_text_equip[num9]._type, "Disque dur") == 0 && tab_text_equip[num9].cpos == 'd' && mousex >= num7 + 94 && mousex <= num7 + 119 && mousey >= 176 && mousey <= 201)
+						else if (DelphiSystem.CompareStr(tab_text_equip[i]._type, "Disque dur") == 0 && tab_text_equip[i].cpos == 'd' && mousex >= panelX + 94 && mousex <= panelX + 119 && mousey >= 176 && mousey <= 201)
 						{
-							num = tab_text_equip[num9].pos_con;
+							selected = tab_text_equip[i].pos_con;
 						}
-						else if (DelphiSystem.CompareStr(tab_text_equip[num9]._type, "Armes") == 0 && tab_text_equip[num9].cpos == 'd' && mousex >= num7 + 32 && mousex <= num7 + 57 && mousey >= 355 && mousey <= 380)
+						else if (DelphiSystem.CompareStr(tab_text_equip[i]._type, "Armes") == 0 && tab_text_equip[i].cpos == 'd' && mousex >= panelX + 32 && mousex <= panelX + 57 && mousey >= 355 && mousey <= 380)
 						{
-							num = tab_text_equip[num9].pos_con;
+							selected = tab_text_equip[i].pos_con;
 						}
-						else if (DelphiSystem.CompareStr(tab_text_equip[num9]._type, "Armes") == 0 && tab_text_equip[num9].cpos == 'g' && mousex >= num7 + 63 && mousex <= num7 + 88 && mousey >= 355 && mousey <= 380)
+						else if (DelphiSystem.CompareStr(tab_text_equip[i]._type, "Armes") == 0 && tab_text_equip[i].cpos == 'g' && mousex >= panelX + 63 && mousex <= panelX + 88 && mousey >= 355 && mousey <= 380)
 						{
-							num = tab_text_equip[num9].pos_con;
+							selected = tab_text_equip[i].pos_con;
 						}
-						num9++;
+						i++;
 					}
-					while (num8 != num9);
+					while (last != i);
 				}
 			}
-			affi_bulle(mousex, mousey, num, tab);
+			affi_bulle(mousex, mousey, selected, tab);
 		}
 
 		public void dispose()
