@@ -148,7 +148,7 @@ namespace u_menu_in_game
 			}
 			_sprite.Draw(barre_vie, new Microsoft.DirectX.Vector3(0f, 0f, 0f), new Microsoft.DirectX.Vector3(width - 246, heigth - 76, 0f), System.Drawing.Color.White.ToArgb());
 			_sprite.Draw(photo, new Microsoft.DirectX.Vector3(0f, 0f, 0f), new Microsoft.DirectX.Vector3(width - 125, heigth - 150, 0f), System.Drawing.Color.White.ToArgb());
-			if (InventoryMenu.@bool)
+			if (InventoryMenu.ouvert)
 			{
 				if (modif)
 				{
@@ -167,7 +167,7 @@ namespace u_menu_in_game
 				gestion_emplacement_inv(carac);
 				dess_emplace_inv();
 			}
-			if (StatsMenu.@bool)
+			if (StatsMenu.ouvert)
 			{
 				switch (StatsMenu.Index)
 				{
@@ -181,7 +181,7 @@ namespace u_menu_in_game
 				dess_barre_carac();
 				barre_carac(carac);
 			}
-			if (EquipMenu.@bool)
+			if (EquipMenu.ouvert)
 			{
 				switch (EquipMenu.Index)
 				{
@@ -251,9 +251,9 @@ namespace u_menu_in_game
 			pseudo = new u_font.u_text(dev, 12, System.Drawing.Color.Black, "", "Comic Sans MS", FontStyle.Bold);
 			EnemyNameText = new u_font.u_text(dev, 12, System.Drawing.Color.Black, "", "Comic Sans MS", FontStyle.Bold);
 			text_bull = new u_font.u_text(dev, 8, System.Drawing.Color.Black, "", "Comic Sans MS", FontStyle.Regular);
-			InventoryMenu.@bool = false;
-			EquipMenu.@bool = false;
-			StatsMenu.@bool = false;
+			InventoryMenu.ouvert = false;
+			EquipMenu.ouvert = false;
+			StatsMenu.ouvert = false;
 			InventoryMenu.Index = 0;
 			EquipMenu.Index = 0;
 			StatsMenu.Index = 0;
@@ -320,47 +320,47 @@ namespace u_menu_in_game
 			}
 		}
 
-		public void menu_ouvert(ref t_menu_bool_int _i, ref t_menu_bool_int _p, ref t_menu_bool_int _c)
+		public void menu_ouvert(ref t_menu_bool_int menu, ref t_menu_bool_int autre1, ref t_menu_bool_int autre2)
 		{
 			bool flag = true;
-			if (!_i.@bool)
+			if (!menu.ouvert)
 			{
-				if (_c.Index == 2)
+				if (autre2.Index == 2)
 				{
-					_c.Index = 0;
-					_c.@bool = false;
+					autre2.Index = 0;
+					autre2.ouvert = false;
 				}
-				else if (_p.Index == 2)
+				else if (autre1.Index == 2)
 				{
-					_p.Index = 0;
-					_p.@bool = false;
+					autre1.Index = 0;
+					autre1.ouvert = false;
 				}
-				if (_c.Index == 1)
+				if (autre2.Index == 1)
 				{
-					_c.Index = 2;
+					autre2.Index = 2;
 				}
-				else if (_p.Index == 1)
+				else if (autre1.Index == 1)
 				{
-					_p.Index = 2;
+					autre1.Index = 2;
 				}
-				_i.Index = 1;
-				_i.@bool = true;
+				menu.Index = 1;
+				menu.ouvert = true;
 			}
-			else if (_i.@bool == flag)
+			else if (menu.ouvert == flag)
 			{
-				if (_i.Index == 1)
+				if (menu.Index == 1)
 				{
-					if (_c.Index == 2)
+					if (autre2.Index == 2)
 					{
-						_c.Index = 1;
+						autre2.Index = 1;
 					}
-					else if (_p.Index == 2)
+					else if (autre1.Index == 2)
 					{
-						_p.Index = 1;
+						autre1.Index = 1;
 					}
 				}
-				_i.@bool = false;
-				_i.Index = 0;
+				menu.ouvert = false;
+				menu.Index = 0;
 			}
 		}
 
@@ -667,12 +667,12 @@ namespace u_menu_in_game
 
 		public void affiche_text_carac(int width, int height, t_contenu[] tab, t_carac_player carac, string name)
 		{
-			if (StatsMenu.@bool)
+			if (StatsMenu.ouvert)
 			{
 				set_car_x_y();
 				text_menu_carac(carac);
 			}
-			if (InventoryMenu.@bool)
+			if (InventoryMenu.ouvert)
 			{
 				menu_inv_argent(tab);
 			}
@@ -795,7 +795,7 @@ namespace u_menu_in_game
 		public void find_param_bull(int mousex, int mousey, int width, int height, t_contenu[] tab)
 		{
 			int selected = 0;
-			if (InventoryMenu.@bool)
+			if (InventoryMenu.ouvert)
 			{
 				int panelX = GetPanelX(InventoryMenu.Index);
 				t_text_pos_type[] array = tab_text_inv;
@@ -817,7 +817,7 @@ namespace u_menu_in_game
 					while (last != i);
 				}
 			}
-			if (EquipMenu.@bool)
+			if (EquipMenu.ouvert)
 			{
 				int panelX = GetPanelX(EquipMenu.Index);
 				t_text_pos_type[] array2 = tab_text_equip;

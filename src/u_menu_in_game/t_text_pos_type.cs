@@ -15,7 +15,7 @@ namespace u_menu_in_game
 	[StructLayout(LayoutKind.Auto)]
 	public struct t_menu_bool_int
 	{
-		public System.Boolean @bool;
+		public System.Boolean ouvert;
 		public System.Boolean bool2;
 		public System.Int32 Index;
 	}
