@@ -13,7 +13,7 @@ namespace u_input
    [TUnitName("u_input")]
    public partial class c_Input
    {
-      public Device  Key;
+      public Device  Keyboard;
       public Device  Mouse;
       public KeyboardState KeyState;
       public MouseState MouseState;
@@ -24,10 +24,10 @@ namespace u_input
       }
       
       [TIdentifier("KeyandmouseCreate")]
-      public c_Input([In][DefaultParameterValue(KeyMode.None)]KeyMode a)
+      public c_Input([In][DefaultParameterValue(KeyMode.None)]KeyMode mode)
       {
          // Create the objects
-         this.Key = new Device(SystemGuid.Keyboard);
+         this.Keyboard = new Device(SystemGuid.Keyboard);
          this.Mouse = new Device(SystemGuid.Mouse);
       }
       public c_Input()
@@ -35,17 +35,17 @@ namespace u_input
       }
       public void Dispose()
       {
-         this.Key.Dispose();
+         this.Keyboard.Dispose();
          this.Mouse.Dispose();
       }
       public void InitializeKeyboard(Control formctrl)
       {
          // Set the data format to the keyboard pre-defined format
-         this.Key.SetCooperativeLevel(formctrl, CooperativeLevelFlags.NonExclusive | CooperativeLevelFlags.Background);
-         this.Key.SetDataFormat(DeviceDataFormat.Keyboard);
+         this.Keyboard.SetCooperativeLevel(formctrl, CooperativeLevelFlags.NonExclusive | CooperativeLevelFlags.Background);
+         this.Keyboard.SetDataFormat(DeviceDataFormat.Keyboard);
          
          // Acquire the device
-         this.Key.Acquire();
+         this.Keyboard.Acquire();
       }
       public void InitializeMouse(Control formctrl)
       {
@@ -58,7 +58,7 @@ namespace u_input
       }
       public void Keybupdate()
       {
-         KeyState = Key.GetCurrentKeyboardState();
+         KeyState = Keyboard.GetCurrentKeyboardState();
       }
       public void Mouseupdate()
       {
