@@ -314,7 +314,7 @@ namespace u_form {
 			pclick = true;
 			chat_focus = false;
 		}
-		public void show_cursor (bool caca) {
+		public void show_cursor (bool show) {
 			Borland.Vcl.Units.Windows.ShowCursor (true);
 		}
 		public void change_size (int _w, int _h) {

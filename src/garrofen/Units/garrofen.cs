@@ -27,13 +27,13 @@ namespace garrofen.Units
 		
 		public static void RunGame() {
 			Borland.Delphi.Units.System.Randomize();
-			global::u_engine.c_engine local_c_engine = new global::u_engine.c_engine() ;
+			global::u_engine.c_engine engine = new global::u_engine.c_engine() ;
 			global::u_engine.Units.u_engine.myform.Show();
 			while (global::u_engine.Units.u_engine.myform.Created) {
-				local_c_engine.render();
+				engine.render();
 				System.Windows.Forms.Application.DoEvents();
 			}
-			local_c_engine.dispose();
+			engine.dispose();
 		}
 	}
 }
