@@ -137,7 +137,7 @@ namespace u_form {
 					this.zoom = (tmp_5 = this.zoom + 0.5F) != System.Double.PositiveInfinity && !System.Double.IsNegativeInfinity (tmp_5) && !System.Double.IsNaN (tmp_5) ? tmp_5 : throw new System.OverflowException ();
 				}
 				if (input.KeyState [Microsoft.DirectX.DirectInput.Key.X]) {
-					if (u_engine.Units.u_engine.myplayer.game_type != (byte)'c') {
+					if (u_engine.Units.u_engine.myplayer.game_type != 'c') {
 					if (u_engine.Units.u_engine.myplayer.selection_pos.exist && u_engine.Units.u_engine.myplayer.attaque.test ()) {
 						if (System.String.CompareOrdinal (u_engine.Units.u_engine.myplayer.selection_pos.t, "Espion") == 0) {
 							var tabtmp = u_engine.Units.u_engine.myennemis.recu_tab (1);
@@ -211,7 +211,7 @@ namespace u_form {
 					i = Microsoft.DirectX.Plane.IntersectLine (near, n1, n2);
 					u_engine.Units.u_engine.mymesh.plop.x = (float)((double)u_engine.Units.u_engine.myplayer.get_x () + (double)i.X + 0.5);
 					u_engine.Units.u_engine.mymesh.plop.y = (float)((double)u_engine.Units.u_engine.myplayer.get_y () + (double)i.Z + 0.5);
-					if (u_engine.Units.u_engine.myplayer.game_type != (byte)'c') {
+					if (u_engine.Units.u_engine.myplayer.game_type != 'c') {
 						if ((int)(u_engine.Units.u_engine.mymesh.plop.x) >= 0 && (int)(u_engine.Units.u_engine.mymesh.plop.x) <= u_engine.Units.u_engine.mymesh.taillex - 1 && (int)(u_engine.Units.u_engine.mymesh.plop.y) >= 0 && (int)(u_engine.Units.u_engine.mymesh.plop.y) <= u_engine.Units.u_engine.mymesh.tailley - 1) {
 							if (System.String.CompareOrdinal (u_engine.Units.u_engine.mymesh.map1 [u_engine.Units.u_engine.myplayer.etage] [(int)(u_engine.Units.u_engine.mymesh.plop.x)] [(int)(u_engine.Units.u_engine.mymesh.plop.y)]._type, "none") == 0 || System.String.CompareOrdinal (u_engine.Units.u_engine.mymesh.map1 [u_engine.Units.u_engine.myplayer.etage] [(int)(u_engine.Units.u_engine.mymesh.plop.x)] [(int)(u_engine.Units.u_engine.mymesh.plop.y)]._type, "Mur") == 0) {
 								u_engine.Units.u_engine.mymesh.plop.Texture = texture2;
@@ -258,7 +258,7 @@ namespace u_form {
 						}
 						click_x = (int)(u_engine.Units.u_engine.mymesh.plop.x);
 						click_y = (int)(u_engine.Units.u_engine.mymesh.plop.y);
-						if (u_engine.Units.u_engine.myplayer.game_type == (byte)'c') {
+						if (u_engine.Units.u_engine.myplayer.game_type == 'c') {
 							string[][] map_client = u_engine.Units.u_engine.myplayer.myreseauennemis.map_client;
 							if ((int)(u_engine.Units.u_engine.mymesh.plop.x) >= 0 && (int)(u_engine.Units.u_engine.mymesh.plop.x) <= (map_client != null ? map_client.Length : 0) - 1) {
 								string[] column = map_client[(int)(u_engine.Units.u_engine.mymesh.plop.x)];

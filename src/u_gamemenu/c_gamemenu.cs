@@ -56,31 +56,31 @@ public partial class c_gamemenu {
     public int dist_fog;
     public c_gamemenu(Microsoft.DirectX.Direct3D.Device dev, int height, int width) {
       {
-        continuer=new u_animsprite.c_animsprite(dev, @"briveria menu\menu_princ\continuer.png", @"briveria menu\menu_princ\continuer_s.png", checked((float)(unchecked(height / 5 - 15))), checked((float)(unchecked(width / 2 - 137))));
+        continuer=new u_animsprite.c_animsprite(dev, @"briveria menu\menu_princ\continuer.png", @"briveria menu\menu_princ\continuer_s.png", height / 5 - 15, width / 2 - 137);
         continuer.set_pas(300);
-        quitter=new u_animsprite.c_animsprite(dev, @"briveria menu\menu_princ\quitter.png", @"briveria menu\menu_princ\quitter1.png", checked((float)(unchecked(4 * height / 5 - 15))), checked((float)(unchecked(width / 2 - 137))));
+        quitter=new u_animsprite.c_animsprite(dev, @"briveria menu\menu_princ\quitter.png", @"briveria menu\menu_princ\quitter1.png", 4 * height / 5 - 15, width / 2 - 137);
         quitter.set_pas(300);
-        option=new u_animsprite.c_animsprite(dev, @"briveria menu\menu_princ\options.png", @"briveria menu\menu_princ\options1.png", checked((float)(unchecked(2 * height / 5 - 15))), checked((float)(unchecked(width / 2 - 137))));
+        option=new u_animsprite.c_animsprite(dev, @"briveria menu\menu_princ\options.png", @"briveria menu\menu_princ\options1.png", 2 * height / 5 - 15, width / 2 - 137);
         option.set_pas(300);
-        menu=new u_animsprite.c_animsprite(dev, @"briveria menu\menu_princ\menu princ.png", @"briveria menu\menu_princ\menu princ_s.png", checked((float)(unchecked(3 * height / 5 - 15))), checked((float)(unchecked(width / 2 - 137))));
+        menu=new u_animsprite.c_animsprite(dev, @"briveria menu\menu_princ\menu princ.png", @"briveria menu\menu_princ\menu princ_s.png", 3 * height / 5 - 15, width / 2 - 137);
         menu.set_pas(300);
-        resolution=new u_animsprite.c_animsprite(dev, @"briveria menu\menu_princ\resolution.png", @"briveria menu\menu_princ\resolution1.png", checked((float)(unchecked(height / 5 - 35))), checked((float)(unchecked(width / 2 - 137))));
-        resolutiontext=new u_animsprite.c_animsprite(dev, @"briveria menu\menu_princ\barratexte.png", @"briveria menu\menu_princ\barratexte1.png", checked((float)(unchecked(height / 5))), checked((float)(unchecked(width / 2 - 107))));
-        resolutiondroit=new u_animsprite.c_animsprite(dev, @"briveria menu\menu_princ\next.png", @"briveria menu\menu_princ\next1.png", checked((float)(unchecked(height / 5))), checked((float)(unchecked(width / 2 + 110))));
-        resolutiongauche=new u_animsprite.c_animsprite(dev, @"briveria menu\menu_princ\prec.png", @"briveria menu\menu_princ\prec1.png", checked((float)(unchecked(height / 5))), checked((float)(unchecked(width / 2 - 140))));
-        SoundButton=new u_animsprite.c_animsprite(dev, @"briveria menu\menu_princ\son.png", @"briveria menu\menu_princ\son1.png", checked((float)(unchecked(2 * height / 5 - 35))), checked((float)(unchecked(width / 2 - 137))));
-        sonoui=new u_animsprite.c_animsprite(dev, @"briveria menu\menu_princ\oui.png", @"briveria menu\menu_princ\oui1.png", checked((float)(unchecked(2 * height / 5))), checked((float)(unchecked(width / 2 - 140))));
-        sonnon=new u_animsprite.c_animsprite(dev, @"briveria menu\menu_princ\non.png", @"briveria menu\menu_princ\non1.png", checked((float)(unchecked(2 * height / 5))), checked((float)(unchecked(width / 2 + 5))));
-        FogButton=new u_animsprite.c_animsprite(dev, @"briveria menu\menu_princ\brouillard.png", @"briveria menu\menu_princ\brouillard1.png", checked((float)(unchecked(3 * height / 5 - 35))), checked((float)(unchecked(width / 2 - 137))));
-        fogtext=new u_animsprite.c_animsprite(dev, @"briveria menu\menu_princ\barratexte.png", @"briveria menu\menu_princ\barratexte1.png", checked((float)(unchecked(3 * height / 5))), checked((float)(unchecked(width / 2 - 107))));
-        fogdroit=new u_animsprite.c_animsprite(dev, @"briveria menu\menu_princ\next.png", @"briveria menu\menu_princ\next1.png", checked((float)(unchecked(3 * height / 5))), checked((float)(unchecked(width / 2 + 110))));
-        foggauche=new u_animsprite.c_animsprite(dev, @"briveria menu\menu_princ\prec.png", @"briveria menu\menu_princ\prec1.png", checked((float)(unchecked(3 * height / 5))), checked((float)(unchecked(width / 2 - 140))));
-        OkButton=new u_animsprite.c_animsprite(dev, @"briveria menu\menu_princ\ok.png", @"briveria menu\menu_princ\ok1.png", checked((float)(unchecked(4 * height / 5 - 50))), checked((float)(unchecked(width / 2 - 68))));
-        annuler=new u_animsprite.c_animsprite(dev, @"briveria menu\menu_princ\annuler.png", @"briveria menu\menu_princ\annuler1.png", checked((float)(unchecked(4 * height / 5 - 15))), checked((float)(unchecked(width / 2 - 68))));
-        apply=new u_animsprite.c_animsprite(dev, @"briveria menu\menu_princ\appliquer.png", @"briveria menu\menu_princ\appliquer1.png", checked((float)(unchecked(4 * height / 5 + 20))), checked((float)(unchecked(width / 2 - 68))));
-        text_resol=new u_font.u_text(dev, 14, System.Drawing.Color.Blue, @resol[unchecked((int)(num_resol))], "Comic Sans MS", System.Drawing.FontStyle.Regular);
+        resolution=new u_animsprite.c_animsprite(dev, @"briveria menu\menu_princ\resolution.png", @"briveria menu\menu_princ\resolution1.png", height / 5 - 35, width / 2 - 137);
+        resolutiontext=new u_animsprite.c_animsprite(dev, @"briveria menu\menu_princ\barratexte.png", @"briveria menu\menu_princ\barratexte1.png", height / 5, width / 2 - 107);
+        resolutiondroit=new u_animsprite.c_animsprite(dev, @"briveria menu\menu_princ\next.png", @"briveria menu\menu_princ\next1.png", height / 5, width / 2 + 110);
+        resolutiongauche=new u_animsprite.c_animsprite(dev, @"briveria menu\menu_princ\prec.png", @"briveria menu\menu_princ\prec1.png", height / 5, width / 2 - 140);
+        SoundButton=new u_animsprite.c_animsprite(dev, @"briveria menu\menu_princ\son.png", @"briveria menu\menu_princ\son1.png", 2 * height / 5 - 35, width / 2 - 137);
+        sonoui=new u_animsprite.c_animsprite(dev, @"briveria menu\menu_princ\oui.png", @"briveria menu\menu_princ\oui1.png", 2 * height / 5, width / 2 - 140);
+        sonnon=new u_animsprite.c_animsprite(dev, @"briveria menu\menu_princ\non.png", @"briveria menu\menu_princ\non1.png", 2 * height / 5, width / 2 + 5);
+        FogButton=new u_animsprite.c_animsprite(dev, @"briveria menu\menu_princ\brouillard.png", @"briveria menu\menu_princ\brouillard1.png", 3 * height / 5 - 35, width / 2 - 137);
+        fogtext=new u_animsprite.c_animsprite(dev, @"briveria menu\menu_princ\barratexte.png", @"briveria menu\menu_princ\barratexte1.png", 3 * height / 5, width / 2 - 107);
+        fogdroit=new u_animsprite.c_animsprite(dev, @"briveria menu\menu_princ\next.png", @"briveria menu\menu_princ\next1.png", 3 * height / 5, width / 2 + 110);
+        foggauche=new u_animsprite.c_animsprite(dev, @"briveria menu\menu_princ\prec.png", @"briveria menu\menu_princ\prec1.png", 3 * height / 5, width / 2 - 140);
+        OkButton=new u_animsprite.c_animsprite(dev, @"briveria menu\menu_princ\ok.png", @"briveria menu\menu_princ\ok1.png", 4 * height / 5 - 50, width / 2 - 68);
+        annuler=new u_animsprite.c_animsprite(dev, @"briveria menu\menu_princ\annuler.png", @"briveria menu\menu_princ\annuler1.png", 4 * height / 5 - 15, width / 2 - 68);
+        apply=new u_animsprite.c_animsprite(dev, @"briveria menu\menu_princ\appliquer.png", @"briveria menu\menu_princ\appliquer1.png", 4 * height / 5 + 20, width / 2 - 68);
+        text_resol=new u_font.u_text(dev, 14, System.Drawing.Color.Blue, @resol[num_resol], "Comic Sans MS", System.Drawing.FontStyle.Regular);
         text_resol.set_visible(false);
-        text_fog=new u_font.u_text(dev, 14, System.Drawing.Color.Blue, @fog_val[unchecked((int)(num_fog))], "Comic Sans MS", System.Drawing.FontStyle.Regular);
+        text_fog=new u_font.u_text(dev, 14, System.Drawing.Color.Blue, @fog_val[num_fog], "Comic Sans MS", System.Drawing.FontStyle.Regular);
         text_fog.set_visible(false);
         _sprite=new Microsoft.DirectX.Direct3D.Sprite(dev);
         fond=Microsoft.DirectX.Direct3D.TextureLoader.FromFile(dev, @"briveria menu\menu_princ\fond.png");
@@ -259,8 +259,8 @@ public partial class c_gamemenu {
       }
     }
     public void onresize(int width, int height) {
-      text_fog.set_coord(checked((int)(Borland.Delphi.Units.System.Trunc((double)(unchecked(width / 2 - 100))))), checked((int)(Borland.Delphi.Units.System.Trunc((double)(unchecked(3 * height / 5 - 5))))));
-      text_resol.set_coord(checked((int)(Borland.Delphi.Units.System.Trunc((double)(unchecked(width / 2 - 100))))), checked((int)(Borland.Delphi.Units.System.Trunc((double)(unchecked(height / 5 - 5))))));
+      text_fog.set_coord((int)Borland.Delphi.Units.System.Trunc(width / 2 - 100), (int)Borland.Delphi.Units.System.Trunc(3 * height / 5 - 5));
+      text_resol.set_coord((int)Borland.Delphi.Units.System.Trunc(width / 2 - 100), (int)Borland.Delphi.Units.System.Trunc(height / 5 - 5));
       continuer.change_resolution(width, height, width / 2 - 137, height / 5 - 15);
       option.change_resolution(width, height, width / 2 - 137, 2 * height / 5 - 15);
       menu.change_resolution(width, height, width / 2 - 137, 3 * height / 5 - 15);
@@ -341,7 +341,7 @@ public partial class c_gamemenu {
         if (num_resol > 5) {
           num_resol=5;
         }
-        text_resol.change_text(@resol[unchecked((int)(num_resol))]);
+        text_resol.change_text(@resol[num_resol]);
       }
       else
         if (((mouse_x > width / 2 - 140 - 10) && (mouse_x < width / 2 - 110 - 10)) && ((mouse_y > height / 5 - 10) && (mouse_y < height / 5 + 30 - 10))) {
@@ -349,7 +349,7 @@ public partial class c_gamemenu {
           if (num_resol < 0) {
             num_resol=0;
           }
-          text_resol.change_text(@resol[unchecked((int)(num_resol))]);
+          text_resol.change_text(@resol[num_resol]);
         }
         else
           if (((mouse_x > width / 2 + 110 - 10) && (mouse_x < width / 2 + 140 - 10)) && ((mouse_y > 3 * height / 5 - 10) && (mouse_y < 3 * height / 5 + 30 - 10))) {
@@ -357,8 +357,8 @@ public partial class c_gamemenu {
             if (num_fog > 4) {
               num_fog=4;
             }
-            text_fog.change_text(@fog_val[unchecked((int)(num_fog))]);
-            dist_fog=Borland.Vcl.Units.SysUtils.StrToInt(@fog_val[unchecked((int)(num_fog))]);
+            text_fog.change_text(@fog_val[num_fog]);
+            dist_fog=Borland.Vcl.Units.SysUtils.StrToInt(@fog_val[num_fog]);
           }
           else
             if (((mouse_x > width / 2 - 140 - 10) && (mouse_x < width / 2 - 110 - 10)) && ((mouse_y > 3 * height / 5 - 10) && (mouse_y < 3 * height / 5 + 30 - 10))) {
@@ -366,8 +366,8 @@ public partial class c_gamemenu {
               if (num_fog < 0) {
                 num_fog=0;
               }
-              text_fog.change_text(@fog_val[unchecked((int)(num_fog))]);
-              dist_fog=Borland.Vcl.Units.SysUtils.StrToInt(@fog_val[unchecked((int)(num_fog))]);
+              text_fog.change_text(@fog_val[num_fog]);
+              dist_fog=Borland.Vcl.Units.SysUtils.StrToInt(@fog_val[num_fog]);
             }
             else
               if (((mouse_x > width / 2 - 68 - 10) && (mouse_x < width / 2 + 68 - 10)) && ((mouse_y > 4 * height / 5 - 50 - 10) && (mouse_y < 4 * height / 5 - 35 - 10))) {
@@ -520,10 +520,10 @@ public partial class c_gamemenu {
       apply.faire_sortir();
     }
     public void Free() {
-      Borland.Delphi.TObjectHelper.Free((object)this);
+      Borland.Delphi.TObjectHelper.Free(this);
     }
     public Borland.Delphi.TClass ClassType() {
-      return Borland.Delphi.TObjectHelper.ClassType((object)this);
+      return Borland.Delphi.TObjectHelper.ClassType(this);
     }
     [Borland.Delphi.TMethodAttribute(4u)]
     public static string ClassName(c_gamemenu.c_gamemenuClass Self) {
@@ -554,10 +554,10 @@ public partial class c_gamemenu {
       return Borland.Delphi.TObjectHelper.MethodName(Self, ACode);
     }
     public object FieldAddress([System.Runtime.InteropServices.In] string AName) {
-      return Borland.Delphi.TObjectHelper.FieldAddress((object)this, AName);
+      return Borland.Delphi.TObjectHelper.FieldAddress(this, AName);
     }
     public void Dispatch(ref object Message) {
-      Borland.Delphi.TObjectHelper.Dispatch((object)this, ref Message);
+      Borland.Delphi.TObjectHelper.Dispatch(this, ref Message);
     }
 }
 }

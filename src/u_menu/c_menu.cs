@@ -147,55 +147,55 @@ namespace u_menu
             clik = new u_sound.c_sound("Sound\\keyb2.wav");
             heigth = 634;
             width = 808;
-            SoloButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\modesolo.png", "briveria menu\\menu_princ\\modesolo1.png", unchecked((float)(heigth / 5 - 15)), unchecked((float)(width / 2 - 137)));
-            MultiButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\modemulti.png", "briveria menu\\menu_princ\\modemulti1.png", unchecked((float)(2 * heigth / 5 - 15)), unchecked((float)(width / 2 - 137)));
-            OptionButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\options.png", "briveria menu\\menu_princ\\options1.png", unchecked((float)(3 * heigth / 5 - 15)), unchecked((float)(width / 2 - 137)));
-            QuitButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\quitter.png", "briveria menu\\menu_princ\\quitter1.png", unchecked((float)(4 * heigth / 5 - 15)), unchecked((float)(width / 2 - 137)));
+            SoloButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\modesolo.png", "briveria menu\\menu_princ\\modesolo1.png", heigth / 5 - 15, width / 2 - 137);
+            MultiButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\modemulti.png", "briveria menu\\menu_princ\\modemulti1.png", 2 * heigth / 5 - 15, width / 2 - 137);
+            OptionButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\options.png", "briveria menu\\menu_princ\\options1.png", 3 * heigth / 5 - 15, width / 2 - 137);
+            QuitButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\quitter.png", "briveria menu\\menu_princ\\quitter1.png", 4 * heigth / 5 - 15, width / 2 - 137);
             SiteButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\site.png", "briveria menu\\menu_princ\\site1.png", 15F, 15F);
-            ClientButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\client.png", "briveria menu\\menu_princ\\client1.png", unchecked((float)(heigth / 3 - 15)), unchecked((float)(width / 2 - 137)));
-            ServerButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\serveur.png", "briveria menu\\menu_princ\\serveur1.png", unchecked((float)(2 * heigth / 3 - 15)), unchecked((float)(width / 2 - 137)));
-            ClientNameButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\pseudo.png", "briveria menu\\menu_princ\\pseudo1.png", unchecked((float)(heigth / 4 - 35)), unchecked((float)(width / 2 - 137)));
-            ClientNameBar = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\barratexte.png", "briveria menu\\menu_princ\\barratexte1.png", unchecked((float)(heigth / 4)), unchecked((float)(width / 2 - 107)));
-            ClientIpButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\ip.png", "briveria menu\\menu_princ\\ip1.png", unchecked((float)(2 * heigth / 4 - 35)), unchecked((float)(width / 2 - 137)));
-            ClientIpBar = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\barratexte.png", "briveria menu\\menu_princ\\barratexte1.png", unchecked((float)(2 * heigth / 4)), unchecked((float)(width / 2 - 107)));
-            ClientPlayButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\jouer.png", "briveria menu\\menu_princ\\jouer1.png", unchecked((float)(3 * heigth / 4 - 15)), unchecked((float)(width / 2 - 137)));
-            ServerNameButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\pseudo.png", "briveria menu\\menu_princ\\pseudo1.png", unchecked((float)(heigth / 4 - 35)), unchecked((float)(width / 2 - 137)));
-            ServerNameBar = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\barratexte.png", "briveria menu\\menu_princ\\barratexte1.png", unchecked((float)(heigth / 4)), unchecked((float)(width / 2 - 107)));
-            ServerMapButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\choix map.png", "briveria menu\\menu_princ\\choix map1.png", unchecked((float)(2 * heigth / 4 - 35)), unchecked((float)(width / 2 - 137)));
-            ServerMapBar = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\barratexte.png", "briveria menu\\menu_princ\\barratexte1.png", unchecked((float)(2 * heigth / 4)), unchecked((float)(width / 2 - 107)));
-            ServerPlayButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\jouer.png", "briveria menu\\menu_princ\\jouer1.png", unchecked((float)(3 * heigth / 4 - 15)), unchecked((float)(width / 2 - 137)));
-            SoloMapButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\choix map.png", "briveria menu\\menu_princ\\choix map1.png", unchecked((float)(heigth / 4 - 35)), unchecked((float)(width / 2 - 137)));
-            SoloMapBar = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\barratexte.png", "briveria menu\\menu_princ\\barratexte1.png", unchecked((float)(heigth / 4)), unchecked((float)(width / 2 - 107)));
-            SoloLoadButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\charger.png", "briveria menu\\menu_princ\\charger1.png", unchecked((float)(2 * heigth / 4 - 35)), unchecked((float)(width / 2 - 137)));
-            SoloLoadBar = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\barratexte.png", "briveria menu\\menu_princ\\barratexte1.png", unchecked((float)(2 * heigth / 4)), unchecked((float)(width / 2 - 107)));
-            SoloPlayButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\choixjoueur.png", "briveria menu\\menu_princ\\choixjoueur1.png", unchecked((float)(3 * heigth / 4 - 15)), unchecked((float)(width / 2 - 137)));
-            SoloMapCheck = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\coche.png", "briveria menu\\menu_princ\\coche.png", unchecked((float)(heigth / 4 - 16)), unchecked((float)(width / 2 + 290)));
-            SoloMapUncheck = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\decoche.png", "briveria menu\\menu_princ\\decoche.png", unchecked((float)(2 * heigth / 4 - 16)), unchecked((float)(width / 2 + 290)));
-            ConfirmQuitButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\quitter.png", "briveria menu\\menu_princ\\quitter1.png", unchecked((float)(heigth / 3 - 15)), unchecked((float)(width / 2 - 137)));
-            YesButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\oui.png", "briveria menu\\menu_princ\\oui1.png", unchecked((float)(2 * heigth / 3 - 15)), unchecked((float)(width / 2 - 140)));
-            NoButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\non.png", "briveria menu\\menu_princ\\non1.png", unchecked((float)(2 * heigth / 3 - 15)), unchecked((float)(width / 2 + 5)));
-            ResolutionButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\resolution.png", "briveria menu\\menu_princ\\resolution1.png", unchecked((float)(heigth / 5 - 35)), unchecked((float)(width / 2 - 137)));
-            ResolutionBar = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\barratexte.png", "briveria menu\\menu_princ\\barratexte1.png", unchecked((float)(heigth / 5)), unchecked((float)(width / 2 - 107)));
-            ResolutionNextButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\next.png", "briveria menu\\menu_princ\\next1.png", unchecked((float)(heigth / 5)), unchecked((float)(width / 2 + 110)));
-            ResolutionPrevButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\prec.png", "briveria menu\\menu_princ\\prec1.png", unchecked((float)(heigth / 5)), unchecked((float)(width / 2 - 140)));
-            SoundButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\son.png", "briveria menu\\menu_princ\\son1.png", unchecked((float)(2 * heigth / 5 - 35)), unchecked((float)(width / 2 - 137)));
-            SoundOnButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\oui.png", "briveria menu\\menu_princ\\oui1.png", unchecked((float)(2 * heigth / 5)), unchecked((float)(width / 2 - 140)));
-            SoundOffButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\non.png", "briveria menu\\menu_princ\\non1.png", unchecked((float)(2 * heigth / 5)), unchecked((float)(width / 2 + 5)));
-            FogButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\brouillard.png", "briveria menu\\menu_princ\\brouillard1.png", unchecked((float)(3 * heigth / 5 - 35)), unchecked((float)(width / 2 - 137)));
-            FogBar = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\barratexte.png", "briveria menu\\menu_princ\\barratexte1.png", unchecked((float)(3 * heigth / 5)), unchecked((float)(width / 2 - 107)));
-            FogNextButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\next.png", "briveria menu\\menu_princ\\next1.png", unchecked((float)(3 * heigth / 5)), unchecked((float)(width / 2 + 110)));
-            FogPrevButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\prec.png", "briveria menu\\menu_princ\\prec1.png", unchecked((float)(3 * heigth / 5)), unchecked((float)(width / 2 - 140)));
-            OkButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\ok.png", "briveria menu\\menu_princ\\ok1.png", unchecked((float)(4 * heigth / 5 - 50)), unchecked((float)(width / 2 - 68)));
-            CancelButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\annuler.png", "briveria menu\\menu_princ\\annuler1.png", unchecked((float)(4 * heigth / 5 - 15)), unchecked((float)(width / 2 - 68)));
-            ApplyButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\appliquer.png", "briveria menu\\menu_princ\\appliquer1.png", unchecked((float)(4 * heigth / 5 + 20)), unchecked((float)(width / 2 - 68)));
-            TitouPlayerButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\titou.png", "briveria menu\\menu_princ\\titou.png", 150F, unchecked((float)(width / 2 - 97)));
-            CladPlayerButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\clad.png", "briveria menu\\menu_princ\\clad.png", 150F, unchecked((float)(width / 2 - 97)));
-            MoutonPlayerButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\mouton.png", "briveria menu\\menu_princ\\mouton.png", 150F, unchecked((float)(width / 2 - 97)));
-            XoyPlayerButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\xoy.png", "briveria menu\\menu_princ\\xoy.png", 150F, unchecked((float)(width / 2 - 97)));
-            PlayerNextButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\next.png", "briveria menu\\menu_princ\\next1.png", 277F, unchecked((float)(width / 2 + 107)));
-            PlayerPrevButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\prec.png", "briveria menu\\menu_princ\\prec1.png", 277F, unchecked((float)(width / 2 - 137)));
-            PlayerPlayButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\jouer.png", "briveria menu\\menu_princ\\jouer1.png", 420F, unchecked((float)(width / 2 - 137)));
-            _retour = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\retour.png", "briveria menu\\menu_princ\\retour1.png", unchecked((float)(heigth - 80)), unchecked((float)(width - 200)));
+            ClientButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\client.png", "briveria menu\\menu_princ\\client1.png", heigth / 3 - 15, width / 2 - 137);
+            ServerButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\serveur.png", "briveria menu\\menu_princ\\serveur1.png", 2 * heigth / 3 - 15, width / 2 - 137);
+            ClientNameButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\pseudo.png", "briveria menu\\menu_princ\\pseudo1.png", heigth / 4 - 35, width / 2 - 137);
+            ClientNameBar = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\barratexte.png", "briveria menu\\menu_princ\\barratexte1.png", heigth / 4, width / 2 - 107);
+            ClientIpButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\ip.png", "briveria menu\\menu_princ\\ip1.png", 2 * heigth / 4 - 35, width / 2 - 137);
+            ClientIpBar = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\barratexte.png", "briveria menu\\menu_princ\\barratexte1.png", 2 * heigth / 4, width / 2 - 107);
+            ClientPlayButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\jouer.png", "briveria menu\\menu_princ\\jouer1.png", 3 * heigth / 4 - 15, width / 2 - 137);
+            ServerNameButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\pseudo.png", "briveria menu\\menu_princ\\pseudo1.png", heigth / 4 - 35, width / 2 - 137);
+            ServerNameBar = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\barratexte.png", "briveria menu\\menu_princ\\barratexte1.png", heigth / 4, width / 2 - 107);
+            ServerMapButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\choix map.png", "briveria menu\\menu_princ\\choix map1.png", 2 * heigth / 4 - 35, width / 2 - 137);
+            ServerMapBar = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\barratexte.png", "briveria menu\\menu_princ\\barratexte1.png", 2 * heigth / 4, width / 2 - 107);
+            ServerPlayButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\jouer.png", "briveria menu\\menu_princ\\jouer1.png", 3 * heigth / 4 - 15, width / 2 - 137);
+            SoloMapButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\choix map.png", "briveria menu\\menu_princ\\choix map1.png", heigth / 4 - 35, width / 2 - 137);
+            SoloMapBar = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\barratexte.png", "briveria menu\\menu_princ\\barratexte1.png", heigth / 4, width / 2 - 107);
+            SoloLoadButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\charger.png", "briveria menu\\menu_princ\\charger1.png", 2 * heigth / 4 - 35, width / 2 - 137);
+            SoloLoadBar = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\barratexte.png", "briveria menu\\menu_princ\\barratexte1.png", 2 * heigth / 4, width / 2 - 107);
+            SoloPlayButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\choixjoueur.png", "briveria menu\\menu_princ\\choixjoueur1.png", 3 * heigth / 4 - 15, width / 2 - 137);
+            SoloMapCheck = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\coche.png", "briveria menu\\menu_princ\\coche.png", heigth / 4 - 16, width / 2 + 290);
+            SoloMapUncheck = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\decoche.png", "briveria menu\\menu_princ\\decoche.png", 2 * heigth / 4 - 16, width / 2 + 290);
+            ConfirmQuitButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\quitter.png", "briveria menu\\menu_princ\\quitter1.png", heigth / 3 - 15, width / 2 - 137);
+            YesButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\oui.png", "briveria menu\\menu_princ\\oui1.png", 2 * heigth / 3 - 15, width / 2 - 140);
+            NoButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\non.png", "briveria menu\\menu_princ\\non1.png", 2 * heigth / 3 - 15, width / 2 + 5);
+            ResolutionButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\resolution.png", "briveria menu\\menu_princ\\resolution1.png", heigth / 5 - 35, width / 2 - 137);
+            ResolutionBar = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\barratexte.png", "briveria menu\\menu_princ\\barratexte1.png", heigth / 5, width / 2 - 107);
+            ResolutionNextButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\next.png", "briveria menu\\menu_princ\\next1.png", heigth / 5, width / 2 + 110);
+            ResolutionPrevButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\prec.png", "briveria menu\\menu_princ\\prec1.png", heigth / 5, width / 2 - 140);
+            SoundButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\son.png", "briveria menu\\menu_princ\\son1.png", 2 * heigth / 5 - 35, width / 2 - 137);
+            SoundOnButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\oui.png", "briveria menu\\menu_princ\\oui1.png", 2 * heigth / 5, width / 2 - 140);
+            SoundOffButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\non.png", "briveria menu\\menu_princ\\non1.png", 2 * heigth / 5, width / 2 + 5);
+            FogButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\brouillard.png", "briveria menu\\menu_princ\\brouillard1.png", 3 * heigth / 5 - 35, width / 2 - 137);
+            FogBar = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\barratexte.png", "briveria menu\\menu_princ\\barratexte1.png", 3 * heigth / 5, width / 2 - 107);
+            FogNextButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\next.png", "briveria menu\\menu_princ\\next1.png", 3 * heigth / 5, width / 2 + 110);
+            FogPrevButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\prec.png", "briveria menu\\menu_princ\\prec1.png", 3 * heigth / 5, width / 2 - 140);
+            OkButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\ok.png", "briveria menu\\menu_princ\\ok1.png", 4 * heigth / 5 - 50, width / 2 - 68);
+            CancelButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\annuler.png", "briveria menu\\menu_princ\\annuler1.png", 4 * heigth / 5 - 15, width / 2 - 68);
+            ApplyButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\appliquer.png", "briveria menu\\menu_princ\\appliquer1.png", 4 * heigth / 5 + 20, width / 2 - 68);
+            TitouPlayerButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\titou.png", "briveria menu\\menu_princ\\titou.png", 150F, width / 2 - 97);
+            CladPlayerButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\clad.png", "briveria menu\\menu_princ\\clad.png", 150F, width / 2 - 97);
+            MoutonPlayerButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\mouton.png", "briveria menu\\menu_princ\\mouton.png", 150F, width / 2 - 97);
+            XoyPlayerButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\xoy.png", "briveria menu\\menu_princ\\xoy.png", 150F, width / 2 - 97);
+            PlayerNextButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\next.png", "briveria menu\\menu_princ\\next1.png", 277F, width / 2 + 107);
+            PlayerPrevButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\prec.png", "briveria menu\\menu_princ\\prec1.png", 277F, width / 2 - 137);
+            PlayerPlayButton = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\jouer.png", "briveria menu\\menu_princ\\jouer1.png", 420F, width / 2 - 137);
+            _retour = new u_animsprite.c_animsprite(FDevice, "briveria menu\\menu_princ\\retour.png", "briveria menu\\menu_princ\\retour1.png", heigth - 80, width - 200);
             num_player = 1;
             select_map = true;
             num_menu = 1;
@@ -233,7 +233,7 @@ namespace u_menu
             // on affiche les boutons
             mouse_x = mouse_x + 10;
             mouse_y = mouse_y + 10;
-            switch ( (int)num_menu )
+            switch ( num_menu )
             {
                 case 1: 
                     if ( _retour.est_dedans() )
@@ -1366,7 +1366,7 @@ namespace u_menu
                         }
                         if ( is_in_menu != 8 )
                         {
-                            switch ( (int)num_player )
+                            switch ( num_player )
                             {
                                 case 1: 
                                     TitouPlayerButton.faire_venir();
@@ -1383,7 +1383,7 @@ namespace u_menu
                             }
                         }
                         is_in_menu = 8;
-                        switch ( (int)num_player )
+                        switch ( num_player )
                         {
                             case 1:
                                 if ( TitouPlayerButton.est_dedans() && PlayerNextButton.est_dehors() )
@@ -1425,7 +1425,7 @@ namespace u_menu
                         {
                             PlayerPlayButton.faire_venir();
                         }
-                        switch ( (int)num_player )
+                        switch ( num_player )
                         {
                             case 1:
                                 if ( TitouPlayerButton.est_dehors() && PlayerNextButton.est_dedans() )
@@ -1576,7 +1576,7 @@ namespace u_menu
             if ( (num_menu != 1) && (num_menu != 6) && (mouse_x > width - 200) && (mouse_x < width - 20) && (mouse_y > heigth - 80) && (mouse_y < heigth - 50) )
             {
                 focus = "none";
-                switch ( (int)num_menu )
+                switch ( num_menu )
                 {
                     case 0:
                         break;
@@ -1603,7 +1603,7 @@ namespace u_menu
                         goto_menu = 1;
                         break;
                     case 8:
-                        switch ( (int)num_player )
+                        switch ( num_player )
                         {
                             case 1: 
                                 TitouPlayerButton.faire_sortir();
@@ -1622,7 +1622,7 @@ namespace u_menu
                         break;
                 }
             }
-            switch ( (int)num_menu )
+            switch ( num_menu )
             {
                 case 1:
                     if ( ( mouse_x > 15 ) && ( mouse_x < 152 ) && ( mouse_y > 15 ) && ( mouse_y < 45 ) )
@@ -1868,7 +1868,7 @@ namespace u_menu
                     {
                         goto_menu = 1;
                         ResolutionButton.faire_sortir();
-                        switch ( (int)num_resol )
+                        switch ( num_resol )
                         {
                             case 0:
                                 u_engine.Units.u_engine.myform.change_size(800, 600);
@@ -1904,7 +1904,7 @@ namespace u_menu
                     }
                     else if ( ( mouse_x > width / 2 - 68 ) && ( mouse_x < width / 2 + 68 ) && ( mouse_y > (4 * heigth) / 5 + 20 ) && ( mouse_y < (4 * heigth) / 5 + 50 ) )
                     {
-                        switch ( (int)num_resol )
+                        switch ( num_resol )
                         {
                             case 0:
                                 u_engine.Units.u_engine.myform.change_size(800, 600);
@@ -1954,7 +1954,7 @@ namespace u_menu
                     }
                     else if ( ( mouse_x > width / 2 - 137 ) && ( mouse_x < width / 2 + 137 ) && ( mouse_y > 420 ) && ( mouse_y < 450 ) )
                     {
-                        switch ( (int)num_player )
+                        switch ( num_player )
                         {
                             case 1:
                                 player_name = "titou";
@@ -2177,19 +2177,19 @@ namespace u_menu
             PlayerPrevButton.change_resolution(_width, _heigth, _width / 2 - 137, 277);
             PlayerPlayButton.change_resolution(_width, _heigth, _width / 2 - 137, 420);
             _retour.change_resolution(_width, _heigth, width - 200, heigth - 80);
-            if ( (int)num_menu != 1 )
+            if ( num_menu != 1 )
             {
                 MultiButton.set_out();
                 OptionButton.set_out();
                 QuitButton.set_out();
                 SoloButton.set_out();
             }
-            if ( (int)num_menu != 2 )
+            if ( num_menu != 2 )
             {
                 ClientButton.set_out();
                 ServerButton.set_out();
             }
-            if ( (int)num_menu != 3 )
+            if ( num_menu != 3 )
             {
                 ClientNameButton.set_out();
                 ClientNameBar.set_out();
@@ -2198,7 +2198,7 @@ namespace u_menu
                 ClientIpBar.set_out();
                 ClientPlayButton.set_out();
             }
-            if ( (int)num_menu != 4 )
+            if ( num_menu != 4 )
             {
                 ServerNameButton.set_out();
                 ServerNameBar.set_out();
@@ -2206,7 +2206,7 @@ namespace u_menu
                 ServerMapBar.set_out();
                 ServerPlayButton.set_out();
             }
-            if ( (int)num_menu != 5 )
+            if ( num_menu != 5 )
             {
                 SoloMapButton.set_out();
                 SoloMapBar.set_out();
@@ -2216,13 +2216,13 @@ namespace u_menu
                 SoloMapCheck.set_out();
                 SoloMapUncheck.set_out();
             }
-            if ( (int)num_menu != 6 )
+            if ( num_menu != 6 )
             {
                 ConfirmQuitButton.set_out();
                 YesButton.set_out();
                 NoButton.set_out();
             }
-            if ( (int)num_menu != 7 )
+            if ( num_menu != 7 )
             {
                 ResolutionButton.set_out();
                 ResolutionBar.set_out();
@@ -2239,7 +2239,7 @@ namespace u_menu
                 CancelButton.set_out();
                 ApplyButton.set_out();
             }
-            if ( (int)num_menu != 8 )
+            if ( num_menu != 8 )
             {
                 TitouPlayerButton.set_out();
                 CladPlayerButton.set_out();

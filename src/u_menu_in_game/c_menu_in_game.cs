@@ -141,7 +141,7 @@ namespace u_menu_in_game
 			if (carac.Life.stuff > 0)
 			{
 				float percent = (float)((double)(carac.Life.actuel * 100) / (double)carac.Life.stuff);
-				for (int i = 0; (float)i < percent; i++)
+				for (int i = 0; i < percent; i++)
 				{
 					_sprite.Draw(b_progre, new Microsoft.DirectX.Vector3(0f, 0f, 0f), new Microsoft.DirectX.Vector3(width - 245 + i, heigth - 75, 0f), System.Drawing.Color.White.ToArgb());
 				}
@@ -305,7 +305,7 @@ namespace u_menu_in_game
 			if (carac.Life.stuff > 0)
 			{
 				float percent = (float)((double)(carac.Life.actuel * 100) / (double)carac.Life.stuff);
-				for (int i = 0; (float)i < percent; i++)
+				for (int i = 0; i < percent; i++)
 				{
 					_sprite.Draw(b_progre, new Microsoft.DirectX.Vector3(0f, 0f, 0f), new Microsoft.DirectX.Vector3(posCarac + 14 + i, 174f, 0f), System.Drawing.Color.White.ToArgb());
 				}
@@ -313,7 +313,7 @@ namespace u_menu_in_game
 			if (carac.Experience.stuff > 0)
 			{
 				float percent = (float)((double)(carac.Experience.actuel * 100) / (double)carac.Experience.stuff);
-				for (int j = 0; (float)j < percent; j++)
+				for (int j = 0; j < percent; j++)
 				{
 					_sprite.Draw(b_progre, new Microsoft.DirectX.Vector3(0f, 0f, 0f), new Microsoft.DirectX.Vector3(posCarac + 14 + j, 210f, 0f), System.Drawing.Color.White.ToArgb());
 				}
@@ -713,7 +713,7 @@ namespace u_menu_in_game
 			if (viet > 0)
 			{
 				float percent = (float)((double)(viea * 100) / (double)viet);
-				for (int i = 0; (float)i < percent; i++)
+				for (int i = 0; i < percent; i++)
 				{
 					_sprite.Draw(b_progre, new Microsoft.DirectX.Vector3(0f, 0f, 0f), new Microsoft.DirectX.Vector3(160 + i, height - 75, 0f), System.Drawing.Color.White.ToArgb());
 				}
