@@ -20,8 +20,8 @@ namespace u_gamemenu {
 [TUnitName("u_gamemenu")]
 public partial class c_gamemenu {
 	public class c_gamemenuClass : Borland.Delphi.TClass { }
-  internal static readonly string[] @resol = new string[] {"800 / 600", "1024 / 768", "1280 / 800", "1280 / 960", "1680 / 1050", "Maximisé"};
-  internal static readonly string[] @fog_val = new string[] {"10", "15", "20", "30", "40"};
+  internal static readonly string[] resol = new string[] {"800 / 600", "1024 / 768", "1280 / 800", "1280 / 960", "1680 / 1050", "Maximisé"};
+  internal static readonly string[] fog_val = new string[] {"10", "15", "20", "30", "40"};
     internal bool visible;
     internal bool opt_bool;
     internal bool opt_est_dehors;
@@ -78,9 +78,9 @@ public partial class c_gamemenu {
         OkButton=new u_animsprite.c_animsprite(dev, @"briveria menu\menu_princ\ok.png", @"briveria menu\menu_princ\ok1.png", 4 * height / 5 - 50, width / 2 - 68);
         annuler=new u_animsprite.c_animsprite(dev, @"briveria menu\menu_princ\annuler.png", @"briveria menu\menu_princ\annuler1.png", 4 * height / 5 - 15, width / 2 - 68);
         apply=new u_animsprite.c_animsprite(dev, @"briveria menu\menu_princ\appliquer.png", @"briveria menu\menu_princ\appliquer1.png", 4 * height / 5 + 20, width / 2 - 68);
-        text_resol=new u_font.u_text(dev, 14, System.Drawing.Color.Blue, @resol[num_resol], "Comic Sans MS", System.Drawing.FontStyle.Regular);
+        text_resol=new u_font.u_text(dev, 14, System.Drawing.Color.Blue, resol[num_resol], "Comic Sans MS", System.Drawing.FontStyle.Regular);
         text_resol.set_visible(false);
-        text_fog=new u_font.u_text(dev, 14, System.Drawing.Color.Blue, @fog_val[num_fog], "Comic Sans MS", System.Drawing.FontStyle.Regular);
+        text_fog=new u_font.u_text(dev, 14, System.Drawing.Color.Blue, fog_val[num_fog], "Comic Sans MS", System.Drawing.FontStyle.Regular);
         text_fog.set_visible(false);
         _sprite=new Microsoft.DirectX.Direct3D.Sprite(dev);
         fond=Microsoft.DirectX.Direct3D.TextureLoader.FromFile(dev, @"briveria menu\menu_princ\fond.png");
@@ -341,7 +341,7 @@ public partial class c_gamemenu {
         if (num_resol > 5) {
           num_resol=5;
         }
-        text_resol.change_text(@resol[num_resol]);
+        text_resol.change_text(resol[num_resol]);
       }
       else
         if (((mouse_x > width / 2 - 140 - 10) && (mouse_x < width / 2 - 110 - 10)) && ((mouse_y > height / 5 - 10) && (mouse_y < height / 5 + 30 - 10))) {
@@ -349,7 +349,7 @@ public partial class c_gamemenu {
           if (num_resol < 0) {
             num_resol=0;
           }
-          text_resol.change_text(@resol[num_resol]);
+          text_resol.change_text(resol[num_resol]);
         }
         else
           if (((mouse_x > width / 2 + 110 - 10) && (mouse_x < width / 2 + 140 - 10)) && ((mouse_y > 3 * height / 5 - 10) && (mouse_y < 3 * height / 5 + 30 - 10))) {
@@ -357,8 +357,8 @@ public partial class c_gamemenu {
             if (num_fog > 4) {
               num_fog=4;
             }
-            text_fog.change_text(@fog_val[num_fog]);
-            dist_fog=Borland.Vcl.Units.SysUtils.StrToInt(@fog_val[num_fog]);
+            text_fog.change_text(fog_val[num_fog]);
+            dist_fog=Borland.Vcl.Units.SysUtils.StrToInt(fog_val[num_fog]);
           }
           else
             if (((mouse_x > width / 2 - 140 - 10) && (mouse_x < width / 2 - 110 - 10)) && ((mouse_y > 3 * height / 5 - 10) && (mouse_y < 3 * height / 5 + 30 - 10))) {
@@ -366,8 +366,8 @@ public partial class c_gamemenu {
               if (num_fog < 0) {
                 num_fog=0;
               }
-              text_fog.change_text(@fog_val[num_fog]);
-              dist_fog=Borland.Vcl.Units.SysUtils.StrToInt(@fog_val[num_fog]);
+              text_fog.change_text(fog_val[num_fog]);
+              dist_fog=Borland.Vcl.Units.SysUtils.StrToInt(fog_val[num_fog]);
             }
             else
               if (((mouse_x > width / 2 - 68 - 10) && (mouse_x < width / 2 + 68 - 10)) && ((mouse_y > 4 * height / 5 - 50 - 10) && (mouse_y < 4 * height / 5 - 35 - 10))) {
