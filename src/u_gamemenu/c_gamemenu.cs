@@ -302,8 +302,8 @@ public partial class c_gamemenu {
         apply.set_out();
       }
     }
-    public void set_visible(bool @bool) {
-      visible=@bool;
+    public void set_visible(bool show) {
+      visible=show;
     }
     public bool _visible() {
       bool _visible;
