@@ -501,10 +501,10 @@ namespace u_menu_in_game
 			_sprite.Draw(empl, new Microsoft.DirectX.Vector3(0f, 0f, 0f), new Microsoft.DirectX.Vector3(x + 63, 355f, 0f), System.Drawing.Color.White.ToArgb());
 		}
 
-		public int GetPanelX(int _i)
+		public int GetPanelX(int index)
 		{
 			int result;
-			if (_i == 1)
+			if (index == 1)
 			{
 				result = FirstPanelX + 5;
 			}
