@@ -22,7 +22,6 @@ namespace u_form {
 		public bool pclick;
 		public Microsoft.DirectX.Direct3D.PresentParameters presentparam;
 		public Microsoft.DirectX.Direct3D.Device Device3D;
-		public Microsoft.DirectX.Direct3D.Device _3D_device => Device3D;
 		public int _height;
 		public int _width;
 		public bool suppr;
@@ -81,13 +80,13 @@ namespace u_form {
 				u_engine.Units.u_engine.myplayer.mychat.on_key (e.KeyValue);
 			} else {
 				if (input.KeyState [Microsoft.DirectX.DirectInput.Key.I]) {
-					u_engine.Units.u_engine.mymenu_in_game.menu_ouvert (ref u_engine.Units.u_engine.mymenu_in_game.tou_i, ref u_engine.Units.u_engine.mymenu_in_game.c, ref u_engine.Units.u_engine.mymenu_in_game.p);
+					u_engine.Units.u_engine.mymenu_in_game.menu_ouvert (ref u_engine.Units.u_engine.mymenu_in_game.InventoryMenu, ref u_engine.Units.u_engine.mymenu_in_game.StatsMenu, ref u_engine.Units.u_engine.mymenu_in_game.EquipMenu);
 				}
 				if (input.KeyState [Microsoft.DirectX.DirectInput.Key.C]) {
-					u_engine.Units.u_engine.mymenu_in_game.menu_ouvert (ref u_engine.Units.u_engine.mymenu_in_game.c, ref u_engine.Units.u_engine.mymenu_in_game.tou_i, ref u_engine.Units.u_engine.mymenu_in_game.p);
+					u_engine.Units.u_engine.mymenu_in_game.menu_ouvert (ref u_engine.Units.u_engine.mymenu_in_game.StatsMenu, ref u_engine.Units.u_engine.mymenu_in_game.InventoryMenu, ref u_engine.Units.u_engine.mymenu_in_game.EquipMenu);
 				}
 				if (input.KeyState [Microsoft.DirectX.DirectInput.Key.P]) {
-					u_engine.Units.u_engine.mymenu_in_game.menu_ouvert (ref u_engine.Units.u_engine.mymenu_in_game.p, ref u_engine.Units.u_engine.mymenu_in_game.c, ref u_engine.Units.u_engine.mymenu_in_game.tou_i);
+					u_engine.Units.u_engine.mymenu_in_game.menu_ouvert (ref u_engine.Units.u_engine.mymenu_in_game.EquipMenu, ref u_engine.Units.u_engine.mymenu_in_game.StatsMenu, ref u_engine.Units.u_engine.mymenu_in_game.InventoryMenu);
 				}
 				if (input.KeyState [Microsoft.DirectX.DirectInput.Key.O]) {
 					if (u_engine.Units.u_engine.myplayer.etage != min) {
@@ -98,9 +97,9 @@ namespace u_form {
 				}
 				if (input.KeyState [Microsoft.DirectX.DirectInput.Key.Escape] && !u_engine.Units.u_engine.mymenu.show_menu ()) {
 					if (u_engine.Units.u_engine.mygamemenu._visible ()) {
-						u_engine.Units.u_engine.mygamemenu.is_visible (false);
+						u_engine.Units.u_engine.mygamemenu.set_visible (false);
 					} else {
-						u_engine.Units.u_engine.mygamemenu.is_visible (true);
+						u_engine.Units.u_engine.mygamemenu.set_visible (true);
 					}
 				}
 				if (input.KeyState [Microsoft.DirectX.DirectInput.Key.PageDown]) {
@@ -138,7 +137,7 @@ namespace u_form {
 					this.zoom = (tmp_5 = this.zoom + 0.5F) != System.Double.PositiveInfinity && !System.Double.IsNegativeInfinity (tmp_5) && !System.Double.IsNaN (tmp_5) ? tmp_5 : throw new System.OverflowException ();
 				}
 				if (input.KeyState [Microsoft.DirectX.DirectInput.Key.X]) {
-					if (u_engine.Units.u_engine.myplayer.game_type != (byte)'c') {
+					if (u_engine.Units.u_engine.myplayer.game_type != 'c') {
 					if (u_engine.Units.u_engine.myplayer.selection_pos.exist && u_engine.Units.u_engine.myplayer.attaque.ConsumeExpired ()) {
 						if (System.String.CompareOrdinal (u_engine.Units.u_engine.myplayer.selection_pos.EnemyKind, "Espion") == 0) {
 							var tabtmp = u_engine.Units.u_engine.myennemis.recu_tab (1);
@@ -212,7 +211,7 @@ namespace u_form {
 					i = Microsoft.DirectX.Plane.IntersectLine (near, n1, n2);
 					u_engine.Units.u_engine.mymesh.plop.x = (float)((double)u_engine.Units.u_engine.myplayer.get_x () + (double)i.X + 0.5);
 					u_engine.Units.u_engine.mymesh.plop.y = (float)((double)u_engine.Units.u_engine.myplayer.get_y () + (double)i.Z + 0.5);
-					if (u_engine.Units.u_engine.myplayer.game_type != (byte)'c') {
+					if (u_engine.Units.u_engine.myplayer.game_type != 'c') {
 						if ((int)(u_engine.Units.u_engine.mymesh.plop.x) >= 0 && (int)(u_engine.Units.u_engine.mymesh.plop.x) <= u_engine.Units.u_engine.mymesh.taillex - 1 && (int)(u_engine.Units.u_engine.mymesh.plop.y) >= 0 && (int)(u_engine.Units.u_engine.mymesh.plop.y) <= u_engine.Units.u_engine.mymesh.tailley - 1) {
 							if (System.String.CompareOrdinal (u_engine.Units.u_engine.mymesh.map1 [u_engine.Units.u_engine.myplayer.etage] [(int)(u_engine.Units.u_engine.mymesh.plop.x)] [(int)(u_engine.Units.u_engine.mymesh.plop.y)]._type, "none") == 0 || System.String.CompareOrdinal (u_engine.Units.u_engine.mymesh.map1 [u_engine.Units.u_engine.myplayer.etage] [(int)(u_engine.Units.u_engine.mymesh.plop.x)] [(int)(u_engine.Units.u_engine.mymesh.plop.y)]._type, "Mur") == 0) {
 								u_engine.Units.u_engine.mymesh.plop.Texture = texture2;
@@ -259,7 +258,7 @@ namespace u_form {
 						}
 						click_x = (int)(u_engine.Units.u_engine.mymesh.plop.x);
 						click_y = (int)(u_engine.Units.u_engine.mymesh.plop.y);
-						if (u_engine.Units.u_engine.myplayer.game_type == (byte)'c') {
+						if (u_engine.Units.u_engine.myplayer.game_type == 'c') {
 							string[][] map_client = u_engine.Units.u_engine.myplayer.myreseauennemis.map_client;
 							if ((int)(u_engine.Units.u_engine.mymesh.plop.x) >= 0 && (int)(u_engine.Units.u_engine.mymesh.plop.x) <= (map_client != null ? map_client.Length : 0) - 1) {
 								string[] column = map_client[(int)(u_engine.Units.u_engine.mymesh.plop.x)];
@@ -315,7 +314,7 @@ namespace u_form {
 			pclick = true;
 			chat_focus = false;
 		}
-		public void show_cursor (bool caca) {
+		public void show_cursor (bool show) {
 			Borland.Vcl.Units.Windows.ShowCursor (true);
 		}
 		public void change_size (int _w, int _h) {
