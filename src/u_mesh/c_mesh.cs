@@ -39,18 +39,14 @@ namespace u_mesh
     {
 
         internal int dep_etage, StartX, StartY;
-        public int ObjectCount;
+        public int nbrobj;
         public bool modif_tab_cont;
         public int taillex;
         public int tailley;
-        public objet_map[][][] TileGrid;
+        public objet_map[][][] map1;
         public int nbretage;
-        public t_object[][] ObjectGrid;
+        public t_object[][] map2;
         public bool map_ok;
-        public ref objet_map[][][] map1 => ref TileGrid;
-        public ref t_object[][] map2 => ref ObjectGrid;
-        public int nbrobj => ObjectCount;
-        public tdepart dep_eta() { return GetStartPoint(); }
 
         public tmesh[] tab_mesh;
         public Fmesh plop;
@@ -62,24 +58,24 @@ namespace u_mesh
             int etage;
             int i;
 
-            TileGrid[z][x][y]._type = "none";
+            map1[z][x][y]._type = "none";
 
-            TileGrid[z][x][y].Name = "none";
+            map1[z][x][y].Name = "none";
 
 
             _yield = 0;
-            for (etage = _yield; etage <= ObjectGrid[z].Length - 1; etage++)
+            for (etage = _yield; etage <= map2[z].Length - 1; etage++)
             {
                 int _yield2;
                 {
                     _yield2 = 0;
-                    for (i = _yield2; i <= ObjectGrid[z][etage].tab_etage.Length - 1; i++)
+                    for (i = _yield2; i <= map2[z][etage].tab_etage.Length - 1; i++)
                     {
-                        if ((((ObjectGrid[z][etage].tab_etage[i].x == x) && (ObjectGrid[z][etage].tab_etage[i].y == y))))
+                        if ((((map2[z][etage].tab_etage[i].x == x) && (map2[z][etage].tab_etage[i].y == y))))
                         {
-                            ObjectGrid[z][etage].tab_etage[i].x = ObjectGrid[z][etage].tab_etage[(ObjectGrid[z][etage].tab_etage).Length - 1].x;
-                            ObjectGrid[z][etage].tab_etage[i].y = ObjectGrid[z][etage].tab_etage[(ObjectGrid[z][etage].tab_etage).Length - 1].y;
-                            Array.Resize(ref ObjectGrid[z][etage].tab_etage, (ObjectGrid[z][etage].tab_etage).Length - 1);
+                            map2[z][etage].tab_etage[i].x = map2[z][etage].tab_etage[(map2[z][etage].tab_etage).Length - 1].x;
+                            map2[z][etage].tab_etage[i].y = map2[z][etage].tab_etage[(map2[z][etage].tab_etage).Length - 1].y;
+                            Array.Resize(ref map2[z][etage].tab_etage, (map2[z][etage].tab_etage).Length - 1);
                         }
                     }
                 }
@@ -93,38 +89,38 @@ namespace u_mesh
         {
             int a;
             Microsoft.DirectX.Direct3D.ExtendedMaterial[] mtrl;
-            for (a = 1; a <= ObjectGrid[etage].Length; a++)
+            for (a = 1; a <= map2[etage].Length; a++)
             {
 
                 Array.Resize(ref tab_mesh, a);
-                if ((((ObjectGrid[etage][a - 1].objet.Name) == ("Depart"))))
+                if ((((map2[etage][a - 1].objet.Name) == ("Depart"))))
                 {
                     plop.mesh = Microsoft.DirectX.Direct3D.Mesh.FromFile("meshes\\lolm.x", Microsoft.DirectX.Direct3D.MeshFlags.Managed, device, out mtrl);
                     plop.Texture = Microsoft.DirectX.Direct3D.TextureLoader.FromFile(device, "meshes\\image005.jpg");
-                    tab_mesh[a - 1].Name = ObjectGrid[etage][a - 1].objet.Name;
+                    tab_mesh[a - 1].Name = map2[etage][a - 1].objet.Name;
                     tab_mesh[a - 1].mesh = Microsoft.DirectX.Direct3D.Mesh.FromFile("meshes\\sol.x", Microsoft.DirectX.Direct3D.MeshFlags.Managed, device, out mtrl);
                     tab_mesh[a - 1].materials = mtrl[0].Material3D;
                     tab_mesh[a - 1].texture = Microsoft.DirectX.Direct3D.TextureLoader.FromFile(device, "meshes\\mur1.jpg");
-                    TileGrid[etage][ObjectGrid[etage][a - 1].tab_etage[0].x][ObjectGrid[etage][a - 1].tab_etage[0].y]._type = "none";
+                    map1[etage][map2[etage][a - 1].tab_etage[0].x][map2[etage][a - 1].tab_etage[0].y]._type = "none";
                 }
-                else if ((((ObjectGrid[etage][a - 1].objet.Name) == ("Monte"))))
+                else if ((((map2[etage][a - 1].objet.Name) == ("Monte"))))
                 {
 
-                    tab_mesh[a - 1].Name = ObjectGrid[etage][a - 1].objet.Name;
-                    tab_mesh[a - 1].mesh = Microsoft.DirectX.Direct3D.Mesh.FromFile(ObjectGrid[etage][a - 1].objet.mesh, Microsoft.DirectX.Direct3D.MeshFlags.Managed, device, out mtrl);
+                    tab_mesh[a - 1].Name = map2[etage][a - 1].objet.Name;
+                    tab_mesh[a - 1].mesh = Microsoft.DirectX.Direct3D.Mesh.FromFile(map2[etage][a - 1].objet.mesh, Microsoft.DirectX.Direct3D.MeshFlags.Managed, device, out mtrl);
                     tab_mesh[a - 1].texture = Microsoft.DirectX.Direct3D.TextureLoader.FromFile(device, "meshes\\PLATEOX2.jpg");
                 }
-                else if ((((ObjectGrid[etage][a - 1].objet.Name) == ("none"))))
+                else if ((((map2[etage][a - 1].objet.Name) == ("none"))))
                 {
-                    tab_mesh[a - 1].Name = ObjectGrid[etage][a - 1].objet.Name;
+                    tab_mesh[a - 1].Name = map2[etage][a - 1].objet.Name;
                     tab_mesh[a - 1].mesh = Microsoft.DirectX.Direct3D.Mesh.FromFile("meshes\\sol.x", Microsoft.DirectX.Direct3D.MeshFlags.Managed, device, out mtrl);
                     tab_mesh[a - 1].materials = mtrl[0].Material3D;
                     tab_mesh[a - 1].texture = Microsoft.DirectX.Direct3D.TextureLoader.FromFile(device, "meshes\\mur1.jpg");
                 }
                 else
                 {
-                    tab_mesh[a - 1].Name = ObjectGrid[etage][a - 1].objet.Name;
-                    tab_mesh[a - 1].mesh = Microsoft.DirectX.Direct3D.Mesh.FromFile(ObjectGrid[etage][a - 1].objet.mesh, Microsoft.DirectX.Direct3D.MeshFlags.Managed, device, out mtrl);
+                    tab_mesh[a - 1].Name = map2[etage][a - 1].objet.Name;
+                    tab_mesh[a - 1].mesh = Microsoft.DirectX.Direct3D.Mesh.FromFile(map2[etage][a - 1].objet.mesh, Microsoft.DirectX.Direct3D.MeshFlags.Managed, device, out mtrl);
 
                     tab_mesh[a - 1].materials = mtrl[0].Material3D;
                     tab_mesh[a - 1].texture = Microsoft.DirectX.Direct3D.TextureLoader.FromFile(device, "meshes\\" + mtrl[0].TextureFilename);
@@ -136,10 +132,10 @@ namespace u_mesh
 
         public void loadmap(string path, char game_type)
         {
-            map_ok = u_load.Units.u_load.load_map(ref TileGrid, ref taillex, ref tailley, ref nbretage, ref ObjectCount, ref dep_etage, ref StartX, ref StartY, path, game_type);
+            map_ok = u_load.Units.u_load.load_map(ref map1, ref taillex, ref tailley, ref nbretage, ref nbrobj, ref dep_etage, ref StartX, ref StartY, path, game_type);
             if (map_ok)
             {
-                ObjectGrid = u_load.Units.u_load.tri_map(TileGrid, taillex, tailley, nbretage, dep_etage, ObjectCount);
+                map2 = u_load.Units.u_load.tri_map(map1, taillex, tailley, nbretage, dep_etage, nbrobj);
             }
         }
 
@@ -164,7 +160,7 @@ namespace u_mesh
 
         }
 
-        public tdepart GetStartPoint()
+        public tdepart dep_eta()
         {
             tdepart Result;
             Result.etage = dep_etage;
@@ -183,18 +179,18 @@ namespace u_mesh
             _yield = 0;
             _yield2 = 0;
             _yield3 = 0;
-            comp = TileGrid[z][x][y]._type;
-            for (i = _yield; i <= ObjectGrid[z].Length - 1; i++)
+            comp = map1[z][x][y]._type;
+            for (i = _yield; i <= map2[z].Length - 1; i++)
             {
-                for (j = _yield2; j <= ObjectGrid[z][i].tab_etage.Length - 1; j++)
+                for (j = _yield2; j <= map2[z][i].tab_etage.Length - 1; j++)
                 {
-                    if ((((ObjectGrid[z][i].tab_etage[j].x == x) && (ObjectGrid[z][i].tab_etage[j].y == y))) && (((ObjectGrid[z][i].objet._type) == (comp))))
+                    if ((((map2[z][i].tab_etage[j].x == x) && (map2[z][i].tab_etage[j].y == y))) && (((map2[z][i].objet._type) == (comp))))
                     {
-                        if ((((ObjectGrid[z][i].objet._type) == ("Argent")) || ((ObjectGrid[z][i].objet._type) == ("Ram")) || ((ObjectGrid[z][i].objet._type) == ("Carte graphique")) || ((ObjectGrid[z][i].objet._type) == ("Disque dur")) || ((ObjectGrid[z][i].objet._type) == ("Armes"))))
+                        if ((((map2[z][i].objet._type) == ("Argent")) || ((map2[z][i].objet._type) == ("Ram")) || ((map2[z][i].objet._type) == ("Carte graphique")) || ((map2[z][i].objet._type) == ("Disque dur")) || ((map2[z][i].objet._type) == ("Armes"))))
                         {
                             Result.statut = t_statut.dynamique;
                         }
-                        else if ((((ObjectGrid[z][i].objet._type) == ("Coffre"))))
+                        else if ((((map2[z][i].objet._type) == ("Coffre"))))
                         {
                             Result.statut = t_statut.conteneur;
                         }
@@ -204,13 +200,13 @@ namespace u_mesh
                         }
                         Result.objet_i = i;
                         Result.position_j = j;
-                        _yield3 = ObjectGrid[z].Length - 1 + 1;
-                        j = ObjectGrid[z][i].tab_etage.Length - 1;
+                        _yield3 = map2[z].Length - 1 + 1;
+                        j = map2[z][i].tab_etage.Length - 1;
                     }
 
                 }
                 _yield2 = 0;
-                if (!(((i <= ObjectGrid[z].Length - 1) && (_yield3 <= ObjectGrid[z].Length - 1))))
+                if (!(((i <= map2[z].Length - 1) && (_yield3 <= map2[z].Length - 1))))
                 {
                     break;
                 }
@@ -235,8 +231,8 @@ namespace u_mesh
 
 
 
-                cont.Name = ObjectGrid[z][stat.objet_i].objet.Name;
-                cont._type = ObjectGrid[z][stat.objet_i].objet._type;
+                cont.Name = map2[z][stat.objet_i].objet.Name;
+                cont._type = map2[z][stat.objet_i].objet._type;
                 cont.equip = false;
                 cont.GraphicCode = 'd';
 
@@ -250,33 +246,33 @@ namespace u_mesh
                 {
                     if ((cont._type == ("Ram")))
                     {
-                        cont.carac1 = ObjectGrid[z][stat.objet_i].objet.taille;
+                        cont.carac1 = map2[z][stat.objet_i].objet.taille;
                         cont.quantite = 1;
                         cont.icone = "briveria menu\\icone\\ram 512.png";
                     }
 
                     if ((cont._type == ("Carte graphique")))
                     {
-                        cont.carac1 = ObjectGrid[z][stat.objet_i].objet.puissance;
+                        cont.carac1 = map2[z][stat.objet_i].objet.puissance;
                         cont.quantite = 1;
                     }
 
                     if ((cont._type == ("Disque dur")))
                     {
-                        cont.carac1 = ObjectGrid[z][stat.objet_i].objet.capacite;
+                        cont.carac1 = map2[z][stat.objet_i].objet.capacite;
                         cont.quantite = 1;
                     }
 
                     if ((cont._type == ("Armes")))
                     {
-                        cont.carac1 = ObjectGrid[z][stat.objet_i].objet.portee;
-                        cont.carac2 = ObjectGrid[z][stat.objet_i].objet.degat;
+                        cont.carac1 = map2[z][stat.objet_i].objet.portee;
+                        cont.carac2 = map2[z][stat.objet_i].objet.degat;
                         cont.quantite = 1;
                     }
 
                     if ((cont._type == ("Argent")))
                     {
-                        cont.quantite = ObjectGrid[z][stat.objet_i].objet.quantite;
+                        cont.quantite = map2[z][stat.objet_i].objet.quantite;
                     }
 
                     Array.Resize(ref tab_cont, (tab_cont == null ? 0 : tab_cont.Length) + 1);
@@ -287,7 +283,7 @@ namespace u_mesh
 
                 else if ((cont._type == ("Argent")))
                 {
-                    cont.quantite = ObjectGrid[z][stat.objet_i].objet.quantite;
+                    cont.quantite = map2[z][stat.objet_i].objet.quantite;
                     tab_cont[i].quantite = tab_cont[i].quantite + cont.quantite;
                     u_engine.Units.u_engine.myplayer.mychat.add_text("Vous venez de ramasser: " + Borland.Vcl.Units.SysUtils.IntToStr(cont.quantite) + " pieces d'or");
                 }
@@ -299,44 +295,44 @@ namespace u_mesh
                     u_engine.Units.u_engine.myplayer.mychat.add_text("Vous venez de ramasser un autre: " + cont.Name);
                 }
 
-                ObjectGrid[z][stat.objet_i].tab_etage[stat.position_j] = ObjectGrid[z][stat.objet_i].tab_etage[(ObjectGrid[z][stat.objet_i].tab_etage).Length - 1];
+                map2[z][stat.objet_i].tab_etage[stat.position_j] = map2[z][stat.objet_i].tab_etage[(map2[z][stat.objet_i].tab_etage).Length - 1];
 
-                Array.Resize(ref ObjectGrid[z][stat.objet_i].tab_etage, (ObjectGrid[z][stat.objet_i].tab_etage).Length - 1);
-
-
+                Array.Resize(ref map2[z][stat.objet_i].tab_etage, (map2[z][stat.objet_i].tab_etage).Length - 1);
 
 
 
 
 
-                if (x < taillex - 1 && ((((TileGrid[z][x + 1][y]._type) == ("none"))) || (((TileGrid[z][x + 1][y]._type) == ("Sol")))))
+
+
+                if (x < taillex - 1 && ((((map1[z][x + 1][y]._type) == ("none"))) || (((map1[z][x + 1][y]._type) == ("Sol")))))
                 {
                     comp = x + 1;
                     comp_y = y;
-                    comp2 = TileGrid[z][x + 1][y]._type;
+                    comp2 = map1[z][x + 1][y]._type;
                 }
-                else if (x > 0 && ((((TileGrid[z][x - 1][y]._type) == ("none"))) || (((TileGrid[z][x - 1][y]._type) == ("Sol")))))
+                else if (x > 0 && ((((map1[z][x - 1][y]._type) == ("none"))) || (((map1[z][x - 1][y]._type) == ("Sol")))))
                 {
                     comp = x - 1;
                     comp_y = y;
-                    comp2 = TileGrid[z][x - 1][y]._type;
+                    comp2 = map1[z][x - 1][y]._type;
                 }
-                else if (y < tailley - 1 && ((((TileGrid[z][x][y + 1]._type) == ("none"))) || (((TileGrid[z][x][y + 1]._type) == ("Sol")))))
+                else if (y < tailley - 1 && ((((map1[z][x][y + 1]._type) == ("none"))) || (((map1[z][x][y + 1]._type) == ("Sol")))))
                 {
                     comp = x;
                     comp_y = y + 1;
-                    comp2 = TileGrid[z][x][y + 1]._type;
+                    comp2 = map1[z][x][y + 1]._type;
                 }
-                else if (y > 0 && ((((TileGrid[z][x][y - 1]._type) == ("none"))) || (((TileGrid[z][x][y - 1]._type) == ("Sol")))))
+                else if (y > 0 && ((((map1[z][x][y - 1]._type) == ("none"))) || (((map1[z][x][y - 1]._type) == ("Sol")))))
                 {
                     comp = x;
                     comp_y = y - 1;
-                    comp2 = TileGrid[z][x][y - 1]._type;
+                    comp2 = map1[z][x][y - 1]._type;
                 }
                 else
                 {
-                    TileGrid[z][x][y]._type = "none";
-                    TileGrid[z][x][y].Name = "none";
+                    map1[z][x][y]._type = "none";
+                    map1[z][x][y].Name = "none";
                     return;
                 }
 
@@ -345,20 +341,20 @@ namespace u_mesh
 
 
 
-                TileGrid[z][x][y].mesh = TileGrid[z][comp][comp_y].mesh;
-                TileGrid[z][x][y]._type = TileGrid[z][comp][comp_y]._type;
-                TileGrid[z][x][y].Name = TileGrid[z][comp][comp_y].Name;
+                map1[z][x][y].mesh = map1[z][comp][comp_y].mesh;
+                map1[z][x][y]._type = map1[z][comp][comp_y]._type;
+                map1[z][x][y].Name = map1[z][comp][comp_y].Name;
 
 
                 i = 0;
-                while (((i <= ObjectGrid[z].Length - 1) && ((ObjectGrid[z][i].objet._type != comp2))))
+                while (((i <= map2[z].Length - 1) && ((map2[z][i].objet._type != comp2))))
                 {
                     i++;
                 }
 
-                Array.Resize(ref ObjectGrid[z][i].tab_etage, (ObjectGrid[z][i].tab_etage).Length + 1);
-                ObjectGrid[z][i].tab_etage[(ObjectGrid[z][i].tab_etage).Length - 1].x = x;
-                ObjectGrid[z][i].tab_etage[(ObjectGrid[z][i].tab_etage).Length - 1].y = y;
+                Array.Resize(ref map2[z][i].tab_etage, (map2[z][i].tab_etage).Length + 1);
+                map2[z][i].tab_etage[(map2[z][i].tab_etage).Length - 1].x = x;
+                map2[z][i].tab_etage[(map2[z][i].tab_etage).Length - 1].y = y;
 
 
 
@@ -408,16 +404,16 @@ namespace u_mesh
                 objtemp.portee = contenu.carac1;
                 objtemp.degat = contenu.carac2;
             }
-            TileGrid[z][x][y] = objtemp;
+            map1[z][x][y] = objtemp;
             _yield = 0;
-            for (i = (_yield); i <= (ObjectGrid[z].Length - 1); i++)
+            for (i = (_yield); i <= (map2[z].Length - 1); i++)
             {
-                if ((((ObjectGrid[z][i].objet._type) == (objtemp._type)) && ((ObjectGrid[z][i].objet.Name) == (objtemp.Name))))
+                if ((((map2[z][i].objet._type) == (objtemp._type)) && ((map2[z][i].objet.Name) == (objtemp.Name))))
                 {
-                    Array.Resize(ref ObjectGrid[z][i].tab_etage, (ObjectGrid[z][i].tab_etage).Length + 1);
-                    ObjectGrid[z][i].tab_etage[ObjectGrid[z][i].tab_etage.Length - 1].x = x;
+                    Array.Resize(ref map2[z][i].tab_etage, (map2[z][i].tab_etage).Length + 1);
+                    map2[z][i].tab_etage[map2[z][i].tab_etage.Length - 1].x = x;
 
-                    ObjectGrid[z][i].tab_etage[ObjectGrid[z][i].tab_etage.Length - 1].y = y;
+                    map2[z][i].tab_etage[map2[z][i].tab_etage.Length - 1].y = y;
                     trouve = true;
                     break;
                 }
@@ -425,12 +421,12 @@ namespace u_mesh
 
             if (!(trouve))
             {
-                Array.Resize(ref ObjectGrid[z], ObjectGrid[z].Length + 1);
+                Array.Resize(ref map2[z], map2[z].Length + 1);
 
-                ObjectGrid[z][ObjectGrid[z].Length - 1].objet = objtemp;
-                Array.Resize(ref ObjectGrid[z][ObjectGrid[z].Length - 1].tab_etage, 1);
-                ObjectGrid[z][ObjectGrid[z].Length - 1].tab_etage[0].x = x;
-                ObjectGrid[z][ObjectGrid[z].Length - 1].tab_etage[0].y = y;
+                map2[z][map2[z].Length - 1].objet = objtemp;
+                Array.Resize(ref map2[z][map2[z].Length - 1].tab_etage, 1);
+                map2[z][map2[z].Length - 1].tab_etage[0].x = x;
+                map2[z][map2[z].Length - 1].tab_etage[0].y = y;
 
 
                 Array.Resize(ref tab_mesh, (tab_mesh == null ? 0 : tab_mesh.Length) + 1);

@@ -124,7 +124,7 @@ namespace u_player {
         
         public virtual void load_player(Microsoft.DirectX.Direct3D.Device dev_) {
             if (this.game_type != 'c') {
-                this.etage_actif = u_engine.Units.u_engine.mymesh.GetStartPoint().etage;
+                this.etage_actif = u_engine.Units.u_engine.mymesh.dep_eta().etage;
             }
 
             this.player_mesh = Microsoft.DirectX.Direct3D.Mesh.FromFile("meshes\\joueur.x", Microsoft.DirectX.Direct3D.MeshFlags.SystemMemory, dev_);
@@ -133,7 +133,7 @@ namespace u_player {
             this.texture_cyberix = Microsoft.DirectX.Direct3D.TextureLoader.FromFile(dev_, "meshes\\cyberix.png");
             this.texture_mouton = Microsoft.DirectX.Direct3D.TextureLoader.FromFile(dev_, "meshes\\mouton.png");
             if (this.game_type != 'c') {
-                u_engine.Units.u_engine.mymesh.loader_mesh(dev_, u_engine.Units.u_engine.mymesh.GetStartPoint().etage);
+                u_engine.Units.u_engine.mymesh.loader_mesh(dev_, u_engine.Units.u_engine.mymesh.dep_eta().etage);
             }
 
             this.mychat.SetVisible(true);
@@ -169,13 +169,13 @@ namespace u_player {
             else {
                 this.is_loaded = true;
                 this.load_player(form_dev);
-                this.player_x = u_engine.Units.u_engine.mymesh.GetStartPoint().X;
-                this.player_y = u_engine.Units.u_engine.mymesh.GetStartPoint().Y;
+                this.player_x = u_engine.Units.u_engine.mymesh.dep_eta().X;
+                this.player_y = u_engine.Units.u_engine.mymesh.dep_eta().Y;
             }
         }
 
         public virtual void calcul_astar(int to_x, int to_y) {
-            this.myastar.init_sg(this.player_x, this.player_y, to_x, to_y, this.etage, u_engine.Units.u_engine.mymesh.taillex, u_engine.Units.u_engine.mymesh.tailley, u_engine.Units.u_engine.mymesh.ObjectGrid);
+            this.myastar.init_sg(this.player_x, this.player_y, to_x, to_y, this.etage, u_engine.Units.u_engine.mymesh.taillex, u_engine.Units.u_engine.mymesh.tailley, u_engine.Units.u_engine.mymesh.map2);
         }
 
         public virtual int get_x() {
@@ -205,10 +205,10 @@ namespace u_player {
                 this.arrive = true;
             }
             else {
-                u_engine.Units.u_engine.mymesh.TileGrid[u_engine.Units.u_engine.myplayer.etage][old_player_x][old_player_y]._type = "none";
-                u_engine.Units.u_engine.mymesh.TileGrid[u_engine.Units.u_engine.myplayer.etage][old_player_x][old_player_y].Name = "none";
-                u_engine.Units.u_engine.mymesh.TileGrid[u_engine.Units.u_engine.myplayer.etage][this.player_x][this.player_y]._type = "joueur";
-                u_engine.Units.u_engine.mymesh.TileGrid[u_engine.Units.u_engine.myplayer.etage][this.player_x][this.player_y].Name = "joueur";
+                u_engine.Units.u_engine.mymesh.map1[u_engine.Units.u_engine.myplayer.etage][old_player_x][old_player_y]._type = "none";
+                u_engine.Units.u_engine.mymesh.map1[u_engine.Units.u_engine.myplayer.etage][old_player_x][old_player_y].Name = "none";
+                u_engine.Units.u_engine.mymesh.map1[u_engine.Units.u_engine.myplayer.etage][this.player_x][this.player_y]._type = "joueur";
+                u_engine.Units.u_engine.mymesh.map1[u_engine.Units.u_engine.myplayer.etage][this.player_x][this.player_y].Name = "joueur";
             }
 
             if ((this.game_type == 's')
@@ -236,7 +236,7 @@ namespace u_player {
                 this.clientorserveur = new u_server.C_server();
                 this.clientorserveur.connectclient(4545, this.host_, this.pseudo_);
                 u_engine.Units.u_engine.mymesh = new u_mesh.c_mesh("titoujtecul.tmp", this.game_type);
-                u_engine.Units.u_engine.mymesh.loader_mesh(u_engine.Units.u_engine.myform._3D_device, u_engine.Units.u_engine.mymesh.GetStartPoint().etage);
+                u_engine.Units.u_engine.mymesh.loader_mesh(u_engine.Units.u_engine.myform._3D_device, u_engine.Units.u_engine.mymesh.dep_eta().etage);
                 this.myastar = new u_astar.C_Astar();
                 u_engine.Units.u_engine.mymenu_in_game = new u_menu_in_game.c_menu_in_game(u_engine.Units.u_engine.myform._3D_device, u_engine.Units.u_engine.myplayer.carac, u_engine.Units.u_engine.myplayer.tab_contenu, u_engine.Units.u_engine.mymenu.player_name);
             }

@@ -400,7 +400,7 @@ namespace u_briveria.Units
                                                     u_engine.Units.u_engine.myplayer.carac.Life.stuff = (int)Borland.Delphi.Units.System.Trunc(u_engine.Units.u_engine.myplayer.carac.Life.stuff * 1.3);
                                                 }
                                                 q_or_not = false;
-                                                u_engine.Units.u_engine.mymesh.TileGrid[u_engine.Units.u_engine.myplayer.etage][NpcX][NpcY].script = "<quest>vous avez deja fait cette quete</quest>";
+                                                u_engine.Units.u_engine.mymesh.map1[u_engine.Units.u_engine.myplayer.etage][NpcX][NpcY].script = "<quest>vous avez deja fait cette quete</quest>";
                                                 dialog.tabdial[c].dial = " ";
                                                 if (Borland.Delphi.Units.System.CompareStr(dialog.tabdial[c].balise_exit, "<exit>") == 0)
                                                 {
