@@ -54,7 +54,6 @@ namespace u_mesh
 
         public void suppr_obj_res(int x, int y, int z)
         {
-            int _yield;
             int etage;
             int i;
 
@@ -63,13 +62,10 @@ namespace u_mesh
             map1[z][x][y].Name = "none";
 
 
-            _yield = 0;
-            for (etage = _yield; etage <= map2[z].Length - 1; etage++)
+            for (etage = 0; etage <= map2[z].Length - 1; etage++)
             {
-                int _yield2;
                 {
-                    _yield2 = 0;
-                    for (i = _yield2; i <= map2[z][etage].tab_etage.Length - 1; i++)
+                    for (i = 0; i <= map2[z][etage].tab_etage.Length - 1; i++)
                     {
                         if ((((map2[z][etage].tab_etage[i].x == x) && (map2[z][etage].tab_etage[i].y == y))))
                         {
@@ -174,15 +170,13 @@ namespace u_mesh
 
             int i, j;
             string comp;
-            int _yield, _yield2, _yield3;
+            int _yield3;
 
-            _yield = 0;
-            _yield2 = 0;
             _yield3 = 0;
             comp = map1[z][x][y]._type;
-            for (i = _yield; i <= map2[z].Length - 1; i++)
+            for (i = 0; i <= map2[z].Length - 1; i++)
             {
-                for (j = _yield2; j <= map2[z][i].tab_etage.Length - 1; j++)
+                for (j = 0; j <= map2[z][i].tab_etage.Length - 1; j++)
                 {
                     if ((((map2[z][i].tab_etage[j].x == x) && (map2[z][i].tab_etage[j].y == y))) && (((map2[z][i].objet._type) == (comp))))
                     {
@@ -205,7 +199,6 @@ namespace u_mesh
                     }
 
                 }
-                _yield2 = 0;
                 if (!(((i <= map2[z].Length - 1) && (_yield3 <= map2[z].Length - 1))))
                 {
                     break;
@@ -367,7 +360,6 @@ namespace u_mesh
 
         public void ajout_obj(int x, int y, int z, t_contenu contenu, Microsoft.DirectX.Direct3D.Device dev)
         {
-            int _yield;
             int i;
             bool trouve;
             objet_map objtemp = new objet_map();
@@ -405,8 +397,7 @@ namespace u_mesh
                 objtemp.degat = contenu.carac2;
             }
             map1[z][x][y] = objtemp;
-            _yield = 0;
-            for (i = (_yield); i <= (map2[z].Length - 1); i++)
+            for (i = 0; i <= (map2[z].Length - 1); i++)
             {
                 if ((((map2[z][i].objet._type) == (objtemp._type)) && ((map2[z][i].objet.Name) == (objtemp.Name))))
                 {
