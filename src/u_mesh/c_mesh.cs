@@ -54,7 +54,7 @@ namespace u_mesh
 
         public void suppr_obj_res(int x, int y, int z)
         {
-            int etage;
+            int objet;
             int i;
 
             map1[z][x][y]._type = "none";
@@ -62,16 +62,16 @@ namespace u_mesh
             map1[z][x][y].Name = "none";
 
 
-            for (etage = 0; etage <= map2[z].Length - 1; etage++)
+            for (objet = 0; objet <= map2[z].Length - 1; objet++)
             {
                 {
-                    for (i = 0; i <= map2[z][etage].tab_etage.Length - 1; i++)
+                    for (i = 0; i <= map2[z][objet].tab_etage.Length - 1; i++)
                     {
-                        if ((((map2[z][etage].tab_etage[i].x == x) && (map2[z][etage].tab_etage[i].y == y))))
+                        if ((((map2[z][objet].tab_etage[i].x == x) && (map2[z][objet].tab_etage[i].y == y))))
                         {
-                            map2[z][etage].tab_etage[i].x = map2[z][etage].tab_etage[(map2[z][etage].tab_etage).Length - 1].x;
-                            map2[z][etage].tab_etage[i].y = map2[z][etage].tab_etage[(map2[z][etage].tab_etage).Length - 1].y;
-                            Array.Resize(ref map2[z][etage].tab_etage, (map2[z][etage].tab_etage).Length - 1);
+                            map2[z][objet].tab_etage[i].x = map2[z][objet].tab_etage[(map2[z][objet].tab_etage).Length - 1].x;
+                            map2[z][objet].tab_etage[i].y = map2[z][objet].tab_etage[(map2[z][objet].tab_etage).Length - 1].y;
+                            Array.Resize(ref map2[z][objet].tab_etage, (map2[z][objet].tab_etage).Length - 1);
                         }
                     }
                 }
@@ -170,9 +170,9 @@ namespace u_mesh
 
             int i, j;
             string comp;
-            int _yield3;
+            int fin;
 
-            _yield3 = 0;
+            fin = 0;
             comp = map1[z][x][y]._type;
             for (i = 0; i <= map2[z].Length - 1; i++)
             {
@@ -194,12 +194,12 @@ namespace u_mesh
                         }
                         Result.objet_i = i;
                         Result.position_j = j;
-                        _yield3 = map2[z].Length - 1 + 1;
+                        fin = map2[z].Length - 1 + 1;
                         j = map2[z][i].tab_etage.Length - 1;
                     }
 
                 }
-                if (!(((i <= map2[z].Length - 1) && (_yield3 <= map2[z].Length - 1))))
+                if (!(((i <= map2[z].Length - 1) && (fin <= map2[z].Length - 1))))
                 {
                     break;
                 }
