@@ -248,7 +248,7 @@ public class FloorTests
         var engine = Game.StartSolo("donjon.map");
         Game.Render(engine);
         var senar = u_engine.Units.u_engine.mysenar;
-        Briveria.TypedWord = "3 Kamikaze";
+        Briveria.objectif_mission = "3 Kamikaze";
         Briveria.quetelance = true;
         Briveria.mars = 111;
         senar.quete_inhit();
@@ -260,7 +260,7 @@ public class FloorTests
         Assert.False(Briveria.quetelance);
         Assert.True(Briveria.obj);
         Assert.Equal(1111, Briveria.mars);
-        Briveria.TypedWord = "12 Kamikaze";
+        Briveria.objectif_mission = "12 Kamikaze";
         Briveria.quetelance = true;
         senar.quete_inhit();
         senar.CurrentCount = 2;

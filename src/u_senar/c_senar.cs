@@ -53,18 +53,18 @@ namespace u_senar {
 
 		public void quete_inhit() {
 			string desc = "";
-			int length = u_briveria.TypedWord != null ? u_briveria.TypedWord.Length : 0;
+			int length = u_briveria.objectif_mission != null ? u_briveria.objectif_mission.Length : 0;
 			int index = 1;
-			while (index <= length && (u_briveria.TypedWord[index - 1] < '0' || u_briveria.TypedWord[index - 1] > '9')) 
+			while (index <= length && (u_briveria.objectif_mission[index - 1] < '0' || u_briveria.objectif_mission[index - 1] > '9')) 
 				index++;
 			targetCount = 0;
-			while (index <= length && u_briveria.TypedWord[index - 1] >= '0' && u_briveria.TypedWord[index - 1] <= '9') {
-				targetCount = targetCount * 10 + Borland.Vcl.Units.SysUtils.StrToInt(u_briveria.TypedWord[index - 1].ToString());
+			while (index <= length && u_briveria.objectif_mission[index - 1] >= '0' && u_briveria.objectif_mission[index - 1] <= '9') {
+				targetCount = targetCount * 10 + Borland.Vcl.Units.SysUtils.StrToInt(u_briveria.objectif_mission[index - 1].ToString());
 				index++;
 			}
 			index++;
 			while (index <= length) {
-				desc += u_briveria.TypedWord[index - 1];
+				desc += u_briveria.objectif_mission[index - 1];
 				index++;
 			}
 			u_briveria.inhit = false;
@@ -81,7 +81,7 @@ namespace u_senar {
 					u_briveria.obj = true;
 					u_briveria.quetelance = false;
 					u_briveria.konner = true;
-					u_briveria.TypedWord = "";
+					u_briveria.objectif_mission = "";
 					mission = "";
 					u_briveria.mars = u_briveria.mars * 10 + 1;
 					u_briveria.counter = 1;

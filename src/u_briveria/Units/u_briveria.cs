@@ -13,7 +13,7 @@ namespace u_briveria.Units
         public static bool obj;
         public static bool quetelance;
         public static bool inhit;
-        public static string TypedWord;
+        public static string objectif_mission;
         public static char type_mission;
         public static int counter;
         public static bool q_or_not;
@@ -41,7 +41,7 @@ namespace u_briveria.Units
                 obj = false;
                 quetelance = false;
                 inhit = false;
-                TypedWord = "";
+                objectif_mission = "";
                 type_mission = (char)32; // ' '
                 konner = true;
                 mars = 0L;
@@ -57,7 +57,7 @@ namespace u_briveria.Units
             obj = false;
             quetelance = false;
             inhit = false;
-            TypedWord = "";
+            objectif_mission = "";
             type_mission = (char)32; // ' '
             konner = true;
             mars = 0L;
@@ -436,7 +436,7 @@ namespace u_briveria.Units
                                                 l = dialog.tabdial[a].dial?.Length ?? 0;
                                                 for (g = c; g <= l; g++)
                                                 {
-                                                    TypedWord += Borland.Delphi.Units.System.CharToStr(dialog.tabdial[a].dial[g - 1]);
+                                                    objectif_mission += Borland.Delphi.Units.System.CharToStr(dialog.tabdial[a].dial[g - 1]);
                                                 }
                                                 type_mission = dialog.tabdial[a].dial[0];
                                                 inhit = true;
