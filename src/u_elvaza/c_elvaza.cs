@@ -44,9 +44,9 @@ namespace u_elvaza
 			this.cadre_ag = TextureLoader.FromFile(dev, "briveria menu\\elvaza\\cadre_ag.png");
 			this.selec = TextureLoader.FromFile(dev, "briveria menu\\elvaza\\selec.png");
 			this.baluchon = TextureLoader.FromFile(dev, "briveria menu\\elvaza\\baluchon.png");
-			this.b_save = new c_animsprite(dev, "briveria menu\\menu_princ\\save.png", "briveria menu\\menu_princ\\save_s.png", (float)(2 * height / 5), (float)(width / 2 - 137));
-			this.NoButton = new c_animsprite(dev, "briveria menu\\menu_princ\\non.png", "briveria menu\\menu_princ\\non1.png", (float)(2 * height / 5 + 35), (float)(width / 2 + 5));
-			this.YesButton = new c_animsprite(dev, "briveria menu\\menu_princ\\oui.png", "briveria menu\\menu_princ\\oui1.png", (float)(2 * height / 5 + 35), (float)(width / 2 - 140));
+			this.b_save = new c_animsprite(dev, "briveria menu\\menu_princ\\save.png", "briveria menu\\menu_princ\\save_s.png", 2 * height / 5, width / 2 - 137);
+			this.NoButton = new c_animsprite(dev, "briveria menu\\menu_princ\\non.png", "briveria menu\\menu_princ\\non1.png", 2 * height / 5 + 35, width / 2 + 5);
+			this.YesButton = new c_animsprite(dev, "briveria menu\\menu_princ\\oui.png", "briveria menu\\menu_princ\\oui1.png", 2 * height / 5 + 35, width / 2 - 140);
 			this.visible = false;
 			this.goto_elvaza = false;
 			this.tab_coor_sprite = new t_coor_sprite_t[4];
@@ -126,7 +126,7 @@ namespace u_elvaza
 				if (!this.goto_elvaza)
 				{
 					this._sprite.Begin(SpriteFlags.AlphaBlend);
-					this._sprite.Draw(this.fond, new Vector3((float) 0, (float) 0, (float) 0), new Vector3((float) 0, (float) 0, (float) 0), Color.White.ToArgb());
+					this._sprite.Draw(this.fond, new Vector3(0, 0, 0), new Vector3(0, 0, 0), Color.White.ToArgb());
 					this._sprite.End();
 					if (this.b_save.est_dehors())
 					{
@@ -270,17 +270,17 @@ namespace u_elvaza
 		public void  aff_elvaza(int width, int height, ref t_contenu[] tab)
 		{
 			this._sprite.Begin(SpriteFlags.AlphaBlend);
-			this._sprite.Draw(this.fond_sur, new Vector3((float) 0, (float) 0, (float) 0), new Vector3((float) 0, (float) 0, (float) 0), Color.White.ToArgb());
-			this._sprite.Draw(this.icone, new Vector3((float) 0, (float) 0, (float) 0), new Vector3((float) (width / 2 - 175), (float) 40, (float) 0), Color.White.ToArgb());
-			this._sprite.Draw(this.baluchon, new Vector3((float) 0, (float) 0, (float) 0), new Vector3((float) 20, (float) 20, (float) 0), Color.White.ToArgb());
-			this._sprite.Draw(this.text_cadre, new Vector3((float) 0, (float) 0, (float) 0), new Vector3((float) 20, (float) (height / 3), (float) 0), Color.White.ToArgb());
-			this._sprite.Draw(this.text_cadre, new Vector3((float) 0, (float) 0, (float) 0), new Vector3((float) (width - 256 - 20), (float) (height / 3), (float) 0), Color.White.ToArgb());
-			this._sprite.Draw(this.ajout, new Vector3((float) 0, (float) 0, (float) 0), new Vector3((float) (width / 2 - 16), (float) (height / 3 + 100 - 36), (float) 0), Color.White.ToArgb());
-			this._sprite.Draw(this.suppr, new Vector3((float) 0, (float) 0, (float) 0), new Vector3((float) (width / 2 - 16), (float) (height / 3 + 100 + 20), (float) 0), Color.White.ToArgb());
-			this._sprite.Draw(this.petit_cadre, new Vector3((float) 0, (float) 0, (float) 0), new Vector3((float) (width - 128 - 30), (float) (height - 64 - 50), (float) 0), Color.White.ToArgb());
-			this._sprite.Draw(this.petit_cadre, new Vector3((float) 0, (float) 0, (float) 0), new Vector3((float) (width - 128 - 30), (float) (height - 64 - 15), (float) 0), Color.White.ToArgb());
-			this._sprite.Draw(this.petit_cadre, new Vector3((float) 0, (float) 0, (float) 0), new Vector3((float) 118, (float) (height / 3 + 260), (float) 0), Color.White.ToArgb());
-			this._sprite.Draw(this.petit_cadre, new Vector3((float) 0, (float) 0, (float) 0), new Vector3((float) (width - 128 - 30), (float) (height / 3 + 260), (float) 0), Color.White.ToArgb());
+			this._sprite.Draw(this.fond_sur, new Vector3(0, 0, 0), new Vector3(0, 0, 0), Color.White.ToArgb());
+			this._sprite.Draw(this.icone, new Vector3(0, 0, 0), new Vector3(width / 2 - 175, 40, 0), Color.White.ToArgb());
+			this._sprite.Draw(this.baluchon, new Vector3(0, 0, 0), new Vector3(20, 20, 0), Color.White.ToArgb());
+			this._sprite.Draw(this.text_cadre, new Vector3(0, 0, 0), new Vector3(20, height / 3, 0), Color.White.ToArgb());
+			this._sprite.Draw(this.text_cadre, new Vector3(0, 0, 0), new Vector3(width - 256 - 20, height / 3, 0), Color.White.ToArgb());
+			this._sprite.Draw(this.ajout, new Vector3(0, 0, 0), new Vector3(width / 2 - 16, height / 3 + 100 - 36, 0), Color.White.ToArgb());
+			this._sprite.Draw(this.suppr, new Vector3(0, 0, 0), new Vector3(width / 2 - 16, height / 3 + 100 + 20, 0), Color.White.ToArgb());
+			this._sprite.Draw(this.petit_cadre, new Vector3(0, 0, 0), new Vector3(width - 128 - 30, height - 64 - 50, 0), Color.White.ToArgb());
+			this._sprite.Draw(this.petit_cadre, new Vector3(0, 0, 0), new Vector3(width - 128 - 30, height - 64 - 15, 0), Color.White.ToArgb());
+			this._sprite.Draw(this.petit_cadre, new Vector3(0, 0, 0), new Vector3(118, height / 3 + 260, 0), Color.White.ToArgb());
+			this._sprite.Draw(this.petit_cadre, new Vector3(0, 0, 0), new Vector3(width - 128 - 30, height / 3 + 260, 0), Color.White.ToArgb());
 			
 			this._sprite.End();
 			if (this.selec_bool)
@@ -375,7 +375,7 @@ namespace u_elvaza
 		public void  aff_selec(int x, int y)
 		{
 			this._sprite.Begin(SpriteFlags.AlphaBlend);
-			this._sprite.Draw(this.selec, new Vector3((float) 0, (float) 0, (float) 0), new Vector3((float) x, (float) y, (float) 0), Color.White.ToArgb());
+			this._sprite.Draw(this.selec, new Vector3(0, 0, 0), new Vector3(x, y, 0), Color.White.ToArgb());
 			this._sprite.End();
 		}
 		

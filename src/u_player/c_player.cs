@@ -113,7 +113,7 @@ namespace u_player {
             this.timer = new u_timer.C_timer();
             this.Life = 1000;
             this.attaque = new u_timer.C_timer();
-            this.attaque.Arm(((uint)(2000)));
+            this.attaque.Arm(2000);
             this.prout_etage.monte = false;
             this.prout_etage.descend = false;
             if (this.game_type != 'c') {

@@ -166,7 +166,7 @@ namespace u_briveria.Units
                         {
                             if ((script[a - 1] == 60) && script[a + 1 - 1] == 47 && d >= 1L) // '<', '/'
                             {
-                                d = Borland.Delphi.Units.System.Trunc((double)d / 10d);
+                                d = Borland.Delphi.Units.System.Trunc(d / 10d);
                                 while (script[a - 1] != 62) // '>'
                                 {
                                     dialog.tabdial[b].balise_ferme += Borland.Delphi.Units.System.CharToStr(script[a - 1]);
@@ -185,7 +185,7 @@ namespace u_briveria.Units
                     {
                         if ((script[a - 1] == 60) && script[a + 1 - 1] == 47 && d >= 1L) // '<', '/'
                         {
-                            d = Borland.Delphi.Units.System.Trunc((double)d / 10d);
+                            d = Borland.Delphi.Units.System.Trunc(d / 10d);
                             while (script[a - 1] != 62) // '>'
                             {
                                 dialog.tabdial[b].balise_ferme += Borland.Delphi.Units.System.CharToStr(script[a - 1]);
