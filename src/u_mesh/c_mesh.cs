@@ -139,10 +139,7 @@ namespace u_mesh
 
         public void suppr_obj(int x, int y, int z, ref t_contenu[] tab_cont)
         {
-            t_stat_coor_obj_map stat;
-
-            stat = don_stat_objet(x, y, z);
-            supp_map1_2(x, y, z, stat, ref tab_cont);
+            supp_map1_2(x, y, z, don_stat_objet(x, y, z), ref tab_cont);
 
 
 

@@ -179,15 +179,11 @@ namespace u_player {
         }
 
         public virtual int get_x() {
-            int result = 0;
-            result = this.player_x;
-            return result;
+            return this.player_x;
         }
 
         public virtual int get_y() {
-            int result = 0;
-            result = this.player_y;
-            return result;
+            return this.player_y;
         }
         
         public virtual void player_avance() {

@@ -48,8 +48,7 @@ namespace u_briveria.Units
                 counter = 0;
                 q_or_not = false;
             }
-            string a = traite_tab(ref dialoge, ref konner, mars, counter, ref myplay);
-            return a;
+            return traite_tab(ref dialoge, ref konner, mars, counter, ref myplay);
         }
         
         public static void traite_script(ref Tscript dialog, string script)
