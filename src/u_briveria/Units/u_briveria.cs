@@ -13,7 +13,7 @@ namespace u_briveria.Units
         public static bool obj;
         public static bool quetelance;
         public static bool inhit;
-        public static string TypedWord;
+        public static string objectif_mission;
         public static char type_mission;
         public static int counter;
         public static bool q_or_not;
@@ -41,15 +41,14 @@ namespace u_briveria.Units
                 obj = false;
                 quetelance = false;
                 inhit = false;
-                TypedWord = "";
+                objectif_mission = "";
                 type_mission = (char)32; // ' '
                 konner = true;
                 mars = 0L;
                 counter = 0;
                 q_or_not = false;
             }
-            string a = traite_tab(ref dialoge, ref konner, mars, counter, ref myplay);
-            return a;
+            return traite_tab(ref dialoge, ref konner, mars, counter, ref myplay);
         }
         
         public static void traite_script(ref Tscript dialog, string script)
@@ -57,7 +56,7 @@ namespace u_briveria.Units
             obj = false;
             quetelance = false;
             inhit = false;
-            TypedWord = "";
+            objectif_mission = "";
             type_mission = (char)32; // ' '
             konner = true;
             mars = 0L;
@@ -166,7 +165,7 @@ namespace u_briveria.Units
                         {
                             if ((script[a - 1] == 60) && script[a + 1 - 1] == 47 && d >= 1L) // '<', '/'
                             {
-                                d = Borland.Delphi.Units.System.Trunc((double)d / 10d);
+                                d = Borland.Delphi.Units.System.Trunc(d / 10d);
                                 while (script[a - 1] != 62) // '>'
                                 {
                                     dialog.tabdial[b].balise_ferme += Borland.Delphi.Units.System.CharToStr(script[a - 1]);
@@ -185,7 +184,7 @@ namespace u_briveria.Units
                     {
                         if ((script[a - 1] == 60) && script[a + 1 - 1] == 47 && d >= 1L) // '<', '/'
                         {
-                            d = Borland.Delphi.Units.System.Trunc((double)d / 10d);
+                            d = Borland.Delphi.Units.System.Trunc(d / 10d);
                             while (script[a - 1] != 62) // '>'
                             {
                                 dialog.tabdial[b].balise_ferme += Borland.Delphi.Units.System.CharToStr(script[a - 1]);
@@ -400,7 +399,7 @@ namespace u_briveria.Units
                                                     u_engine.Units.u_engine.myplayer.carac.Life.stuff = (int)Borland.Delphi.Units.System.Trunc(u_engine.Units.u_engine.myplayer.carac.Life.stuff * 1.3);
                                                 }
                                                 q_or_not = false;
-                                                u_engine.Units.u_engine.mymesh.TileGrid[u_engine.Units.u_engine.myplayer.etage][NpcX][NpcY].script = "<quest>vous avez deja fait cette quete</quest>";
+                                                u_engine.Units.u_engine.mymesh.map1[u_engine.Units.u_engine.myplayer.etage][NpcX][NpcY].script = "<quest>vous avez deja fait cette quete</quest>";
                                                 dialog.tabdial[c].dial = " ";
                                                 if (Borland.Delphi.Units.System.CompareStr(dialog.tabdial[c].balise_exit, "<exit>") == 0)
                                                 {
@@ -436,7 +435,7 @@ namespace u_briveria.Units
                                                 l = dialog.tabdial[a].dial?.Length ?? 0;
                                                 for (g = c; g <= l; g++)
                                                 {
-                                                    TypedWord += Borland.Delphi.Units.System.CharToStr(dialog.tabdial[a].dial[g - 1]);
+                                                    objectif_mission += Borland.Delphi.Units.System.CharToStr(dialog.tabdial[a].dial[g - 1]);
                                                 }
                                                 type_mission = dialog.tabdial[a].dial[0];
                                                 inhit = true;
