@@ -49,7 +49,7 @@ public partial class C_ennemis {
         int g = 0;
         int temp = (mapobj[etge] != null ? mapobj[etge].Length : 0) - 1;
         for (g = i; g <= temp; g++) {
-            if (Borland.Delphi.TObjectHelper.Equals(mapobj[etge][g].objet._type, "Espion")) {
+            if (string.Equals(mapobj[etge][g].objet._type, "Espion")) {
                 cyphers = SetLength(cyphers, (mapobj[etge][g].tab_etage != null ? mapobj[etge][g].tab_etage.Length : 0));
                 int temp_2 = (cyphers != null ? cyphers.Length : 0) - 1;
                 for (i = 0; i <= temp_2; i++) {
@@ -76,7 +76,7 @@ public partial class C_ennemis {
                     cyphers[i].thread = new fred_aster();
                 }
             }
-            else if (Borland.Delphi.TObjectHelper.Equals(mapobj[etge][g].objet._type, "Kamikaze")) {
+            else if (string.Equals(mapobj[etge][g].objet._type, "Kamikaze")) {
                 kamikazes = SetLength(kamikazes, (mapobj[etge][g].tab_etage != null ? mapobj[etge][g].tab_etage.Length : 0));
                 int temp_3 = (kamikazes != null ? kamikazes.Length : 0) - 1;
                 for (i = 0; i <= temp_3; i++) {
@@ -107,7 +107,7 @@ public partial class C_ennemis {
                     kamikazes[i].particle = new TParticle(u_engine.Units.u_engine.myform.Device3D);
                 }
             }
-            else if (Borland.Delphi.TObjectHelper.Equals(mapobj[etge][g].objet._type, "Ennemi dynamique")) {
+            else if (string.Equals(mapobj[etge][g].objet._type, "Ennemi dynamique")) {
                 warriors = SetLength(warriors, (mapobj[etge][g].tab_etage != null ? mapobj[etge][g].tab_etage.Length : 0));
                 int temp_4 = (warriors != null ? warriors.Length : 0) - 1;
                 for (i = 0; i <= temp_4; i++) {
@@ -419,11 +419,11 @@ public partial class C_ennemis {
         t_pipi result = new t_pipi();
         int i = 0;
         result.tab = new C_ennemi[0];
-        if (Borland.Delphi.TObjectHelper.Equals(mouton[z][x][y]._type, "Espion")) {
+        if (string.Equals(mouton[z][x][y]._type, "Espion")) {
             result.tab = cyphers;
             result.Name = "Espion";
         }
-        else if (Borland.Delphi.TObjectHelper.Equals(mouton[z][x][y]._type, "Kamikaze")) {
+        else if (string.Equals(mouton[z][x][y]._type, "Kamikaze")) {
             result.tab = kamikazes;
             result.Name = "Kamikaze";
         }
@@ -438,7 +438,7 @@ public partial class C_ennemis {
         if (i <= (result.tab != null ? result.tab.Length : 0) - 1) {
             result.tab[i].Life.actuel = result.tab[i].Life.actuel - deg;
             if (result.tab[i].Life.actuel < 1) {
-                if (Borland.Delphi.TObjectHelper.Equals(u_engine.Units.u_engine.myplayer.selection_pos.EnemyKind, mouton[z][x][y]._type)) {
+                if (string.Equals(u_engine.Units.u_engine.myplayer.selection_pos.EnemyKind, mouton[z][x][y]._type)) {
                     if (u_engine.Units.u_engine.myplayer.selection_pos.posj == i) {
                         u_engine.Units.u_engine.myplayer.selection_pos.exist = false;
                     }
@@ -463,10 +463,10 @@ public partial class C_ennemis {
     }
     
     public void aggro(Selection selection_pos, int player_x, int player_y) {
-        if (Borland.Delphi.TObjectHelper.Equals(selection_pos.EnemyKind, "Espion")) {
+        if (string.Equals(selection_pos.EnemyKind, "Espion")) {
             cyphers[selection_pos.posj].Flee();
         }
-        else if (Borland.Delphi.TObjectHelper.Equals(selection_pos.EnemyKind, "Kamikaze")) {
+        else if (string.Equals(selection_pos.EnemyKind, "Kamikaze")) {
             kamikazes[selection_pos.posj].attak(player_x, player_y);
             kamikazes[selection_pos.posj].traitement_k(u_engine.Units.u_engine.myplayer.etage, u_engine.Units.u_engine.mymesh.taillex, u_engine.Units.u_engine.mymesh.tailley, player_x, player_y, ref u_engine.Units.u_engine.mymesh.map1, ref u_engine.Units.u_engine.mymesh.map2, true);
         }
