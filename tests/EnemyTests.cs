@@ -17,6 +17,13 @@ public class EnemyTests
         return false;
     }
 
+    // Renders frames until the enemy has made the move that the test checks, for up to a minute: a walk heads for a random cell,
+    // and one that no path reaches costs a 5 s wait before the next pick.
+    static void RunUntilMoved(u_engine.c_engine engine, u_ia.C_ennemi enemy, (int, int) from)
+    {
+        for (var clock = Stopwatch.StartNew(); from.Equals((enemy.emplacement.x, enemy.emplacement.y)) && clock.ElapsedMilliseconds < 60000;) Game.Render(engine);
+    }
+
     // Turns the spy at (2, 6) up its column, where the player starts (1, 1); it starts facing left.
     static void SpyFacesThePlayer() =>
         typeof(u_ia.C_ennemi).GetField("orientation", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(Enemies.recu_tab(1)[0], 0);
@@ -51,8 +58,9 @@ public class EnemyTests
         var engine = Game.StartSolo("donjon.map");
         SpyFacesThePlayer();
         Run(engine, 3000);
-        Assert.NotEqual((2, 6), (Enemies.recu_tab(1)[0].emplacement.x, Enemies.recu_tab(1)[0].emplacement.y));
         Assert.Contains(Enemies.recu_tab(2), k => Distance(k, 1, 1) == 1);
+        RunUntilMoved(engine, Enemies.recu_tab(1)[0], (2, 6));
+        Assert.NotEqual((2, 6), (Enemies.recu_tab(1)[0].emplacement.x, Enemies.recu_tab(1)[0].emplacement.y));
         Game.Stop(engine);
     }
 
@@ -74,6 +82,7 @@ public class EnemyTests
         var start = (Enemies.recu_tab(3)[0].emplacement.x, Enemies.recu_tab(3)[0].emplacement.y);
         Assert.True(Enemies.copy_tab(new u_ia.C_ennemi[0], 2));
         Run(engine, 2500);
+        RunUntilMoved(engine, Enemies.recu_tab(3)[0], start);
         Assert.NotEqual(start, (Enemies.recu_tab(3)[0].emplacement.x, Enemies.recu_tab(3)[0].emplacement.y));
         Game.ClickCell(engine, 2, 1);
         var warrior = Enemies.recu_tab(3)[0];

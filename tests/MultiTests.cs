@@ -121,7 +121,10 @@ public class MultiTests
                 string frame = Wait(engine);
                 Assert.Contains("mesh meshes\\joueur.x 1.5 0 1.5 meshes\\garnovan.png", frame);
                 Assert.Contains("mesh meshes\\joueur.x 1 0.6 1", frame);
-                for (var clock = System.Diagnostics.Stopwatch.StartNew(); clock.ElapsedMilliseconds < 6000;) Game.Render(engine);
+                // Frames until an enemy moves (its #ennmove is then sent), for up to a minute: a walk to a cell that no path reaches waits 5 s.
+                var enemies = new[] { 1, 2, 3 }.SelectMany(kind => u_engine.Units.u_engine.myennemis.recu_tab(kind)).ToArray();
+                var places = enemies.Select(e => e.emplacement).ToArray();
+                for (var clock = System.Diagnostics.Stopwatch.StartNew(); enemies.Select(e => e.emplacement).SequenceEqual(places) && clock.ElapsedMilliseconds < 60000;) Game.Render(engine);
                 bob.Expect("#ennmove");
             }
         }
